@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class BattleStatisticStar : MonoBehaviour
+{
+    public GameObject[] winStars;
+
+    /// <summary>
+    /// Shows the first count stars out of three; winStars needs at least three entries.
+    /// </summary>
+    public void SetCount(int count)
+    {
+		for(int i=0;i<3;i++)
+		{
+			if(i<count)
+			{
+				winStars[i].SetActive(true);
+			}
+			else
+			{
+				winStars[i].SetActive(false);		
+			}
+		}
+	}
+}

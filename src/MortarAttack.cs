@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Mortar state that fires once per interval at the target position and then goes back to the
+/// previous state.
+/// </summary>
+public class MortarAttack : TowerAttack
+{
+    Vector3 _targetPos;
+
+    public MortarAttack(Vector3 targetPos)
+    {
+        _targetPos = targetPos;
+    }
+
+    protected override bool AimTarget()
+    {
+        return true;
+    }
+    protected override void AttackTarget()
+    {
+        GameObject obj =
+            ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(_modelBullet.PrefabPath);
+        var bullet = obj.GetComponent<ViewMortarBullet>();
+        bullet.Init(_modelBullet);
+        bullet.transform.position = _attackPoint.position;
+        // This x value is stored but the bullet is given the target's own position.
+        _targetPos.x = _tsfTarget.position.x;
+        bullet.SetTarget(_tsfTarget.position);
+        obj.SetActive(true);
+    }
+
+    protected override bool CheckTargetAvailable()
+    {
+        return true;
+    }
+
+    public override void Excute(ViewBuilding t, float deltaTime)
+    {
+        // Aim and availability checks are bypassed; only the interval controls the shot.
+        if (Time.time - _lastTime > _interval)
+        {
+            AttackTarget();
+            _lastTime = Time.time;
+            t.StateMgr.ChangePreviousState();
+        }
+    }
+}
