@@ -1,11 +1,5 @@
 using UnityEngine;
 using Core.MVC;
-using Core.Controller;
-using Core.Net;
-using Core.View.UI;
-using Core.Net.Http;
-using Core.Env;
-using Core.Net.WebSocket;
 
 /// <summary>
 /// Owns the battlefield view object and forwards battle queries to its ViewBattlefield;

@@ -17,7 +17,7 @@ public class DataManager : ToolSingleton<DataManager>
                 "file://" + System.IO.Directory.GetCurrentDirectory() + "Resources";
 #else
                 //for iPhone
-                "file://" + Application.streamingAssetsPath;
+                "file://" + Application.streamingAssetsPath + "/";
 #endif
 
     [HideInInspector]

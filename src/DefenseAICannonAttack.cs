@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.Asset;
 
 /// <summary>
 /// Aims the gun and the turret at the current target each frame and fires one bullet once the gun

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.Asset;
 
 /// <summary>
 /// Aims the ballista at the target and drops bullets from pooled, inactive assets.

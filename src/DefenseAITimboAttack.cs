@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.Asset;
 
 /// <summary>
 /// Fires a bullet along a fixed horizontal line, a full radius to one side, and ignores individual

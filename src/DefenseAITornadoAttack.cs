@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.Asset;
 
 /// <summary>
 /// Fires a bullet a full radius to the chosen side, ignoring individual targets.

@@ -58,7 +58,7 @@ public class ManagerBattlefield : BattleBase
         int mapID = mLevel + (UILevelWindow.IsGeneral() ? 1000 : 2000);
         if ((LevelManager.Instance.ActiveLevel == mLevel + 1) && !LevelManager.Instance.UnlockCondition(mapID))
         {
-            Core.MVC.ShowWindowData showData = new Core.MVC.ShowWindowData();
+            ShowWindowData showData = new ShowWindowData();
             showData.data = mapID;
             UIManager.GetInstance().ShowWindow(WindowID.WindowID_LevelLock, showData);
             return;

@@ -104,7 +104,8 @@ public class ModelMilitary : Model
 		unit.GetAttack(demage);
 		if (!unit.IsAlive)
 		{
-			_unitCount--;
+			if (ConstantFun.IsMilitary(int.Parse(unit.UnitID)))
+				_unitCount--;
 			base.RaiseEvent(EventTypes.MilitaryDie, unit.UnitID);
 			// AttackItemClear can fire from either a unit death or a missile exploding, whichever
 			// leaves nothing active.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.Asset;
 
 /// <summary>
 /// Mortar state that fires once per interval at the target position and then goes back to the

@@ -22,7 +22,7 @@ public class StopMoveState : StateBase<ViewUnit>
         path += "effect_duyepao";
         GameObject go = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(path);
         ViewFrozenEffect vs = go.GetComponent<ViewFrozenEffect>();
-        vs.Init(_lastTime, path);
+        vs.Init(_lastTime, path, null);
         vs.transform.position = t.gameObject.transform.position;
         go.SetActive(true);
     }

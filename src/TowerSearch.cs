@@ -28,7 +28,7 @@ public abstract class TowerSearch : StateBase<ViewBuilding>
         {
             if (SearchTarget())
             {
-                t.StateMgr.SetTargets(_target);
+                t.StateMgr.SetTargets(new GameObject[] { _target });
                 t.StateMgr.ChangeState(t.GetState(StateEnum.State_Attack));
             }
             // The timer resets after every attempt, hit or miss.

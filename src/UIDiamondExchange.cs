@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Core.Utilitys;
 
 /// <summary>
 /// Pop-up that lists up to three shortfalls and their diamond price. The confirm action is supplied

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.MVC;
 
 /// <summary>
 /// One level button: star rating, lock state and click routing.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core.Asset;
 
 /// <summary>
 /// When the core blows up, destroys the core, ceiling and any standing walls, then shows smoke and

@@ -1,0 +1,138 @@
+// The host: plays the part of the Unity player. It loads the boot scene, then reads one command a
+// line from standard input and runs at least one frame (fixed 1/45 s) after each:
+//   run N | click <path> | tap x y | drag x1 y1 x2 y2 | screen | load <SceneName> | quit
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main()
+	{
+		Engine.LoadScene("Boot");
+		Engine.Step();
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] a = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (a.Length == 0 || a[0].StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line.Trim());
+			switch (a[0])
+			{
+				case "run": Engine.Run(Math.Max(1, int.Parse(a[1]))); break;
+				case "click": Click(line.Trim().Substring(5).Trim()); break;
+				case "tap":
+					Input.Press(new Vector2(float.Parse(a[1]), float.Parse(a[2])));
+					Engine.Step();
+					Input.Release();
+					Engine.Step();
+					break;
+				case "drag":
+					Vector2 from = new Vector2(float.Parse(a[1]), float.Parse(a[2]));
+					Vector2 to = new Vector2(float.Parse(a[3]), float.Parse(a[4]));
+					Input.Press(from);
+					Engine.Step();
+					for (int i = 1; i <= 5; i++)
+					{
+						Input.MoveTo(from + (to - from) * (i / 5f));
+						Engine.Step();
+					}
+					Input.Release();
+					Engine.Step();
+					break;
+				case "screen": Screen(); Engine.Step(); break;
+				case "load": Application.LoadLevel(a[1]); Engine.Step(); break;
+				case "quit": return;
+				default: Console.WriteLine("unknown command"); break;
+			}
+		}
+	}
+
+	// Every active object, depth first, with its hierarchy path.
+	static void Walk(Transform t, string path, List<KeyValuePair<string, GameObject>> list)
+	{
+		if (!t.gameObject.activeSelf)
+			return;
+		list.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
+		foreach (Transform c in t)
+			Walk(c, path + "/" + c.name, list);
+	}
+
+	static List<KeyValuePair<string, GameObject>> Active(Transform top, string path)
+	{
+		List<KeyValuePair<string, GameObject>> list = new List<KeyValuePair<string, GameObject>>();
+		if (top != null)
+			Walk(top, path, list);
+		else
+		{
+			foreach (GameObject g in Engine.Roots())
+				Walk(g.transform, g.name, list);
+		}
+		return list;
+	}
+
+	// NGUI's click: the OnClick message to the active object whose path ends with the given one.
+	static void Click(string path)
+	{
+		foreach (KeyValuePair<string, GameObject> kv in Active(null, null))
+		{
+			if (kv.Key == path || kv.Key.EndsWith("/" + path))
+			{
+				Console.WriteLine("click " + kv.Key);
+				kv.Value.SendMessage("OnClick");
+				Engine.Step();
+				return;
+			}
+		}
+		Console.WriteLine("not found: " + path);
+		Engine.Step();
+	}
+
+	static bool Is(Type t, string name)
+	{
+		for (; t != null; t = t.BaseType)
+		{
+			if (t.Name == name)
+				return true;
+		}
+		return false;
+	}
+
+	static object Member(object o, string name)
+	{
+		PropertyInfo p = o.GetType().GetProperty(name);
+		if (p != null)
+			return p.GetValue(o, null);
+		FieldInfo f = o.GetType().GetField(name);
+		return f != null ? f.GetValue(o) : null;
+	}
+
+	// Each active window (a component deriving from UIBaseWindow): its labels, sprites and clickables.
+	static void Screen()
+	{
+		int windows = 0;
+		foreach (KeyValuePair<string, GameObject> w in Active(null, null))
+		{
+			if (Array.Find(w.Value.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIBaseWindow"); }) == null)
+				continue;
+			windows++;
+			Console.WriteLine("window " + w.Value.name + " (" + w.Key + ")");
+			foreach (KeyValuePair<string, GameObject> kv in Active(w.Value.transform, w.Value.name))
+			{
+				foreach (Component c in kv.Value.GetComponents<Component>())
+				{
+					if (Is(c.GetType(), "UILabel") && ((Behaviour)c).enabled)
+						Console.WriteLine("  label  " + kv.Key + " \"" + Member(c, "text") + "\"");
+					else if (Is(c.GetType(), "UISprite") && ((Behaviour)c).enabled)
+						Console.WriteLine("  sprite " + kv.Key + " " + Member(c, "spriteName"));
+				}
+				if (Array.Exists(kv.Value.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIButton") || Is(c.GetType(), "UIEventListener") || Is(c.GetType(), "Collider"); }))
+					Console.WriteLine("  button " + kv.Key);
+			}
+		}
+		if (windows == 0)
+			Console.WriteLine("no window");
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a block's life bar, which lives under the UI root, over the block's place on the screen.
+/// </summary>
+public class Axis2DFrom3D : MonoBehaviour
+{
+	private Transform _lifebar;
+
+	public Transform Lifebar
+	{
+		get { return _lifebar; }
+		set { _lifebar = value; }
+	}
+
+	public void SetShow(bool show)
+	{
+		_lifebar.gameObject.SetActive(show);
+	}
+
+	void LateUpdate()
+	{
+		if (_lifebar == null || !_lifebar.gameObject.activeSelf)
+			return;
+		// Screen pixels to the UI root's virtual screen, whose origin is the screen centre.
+		Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
+		UIManager ui = UIManager.GetInstance();
+		_lifebar.localPosition = new Vector3((screenPos.x / Screen.width - 0.5f) * ui.SceneWight, (screenPos.y / Screen.height - 0.5f) * ui.SceneHeight, 0);
+	}
+}

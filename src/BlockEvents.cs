@@ -1,0 +1,7 @@
+public enum BlockEvents
+{
+	BeDestory,
+	BeFrozen,
+	Collapse,
+	GetAttack,
+}

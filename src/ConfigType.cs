@@ -1,0 +1,4 @@
+public enum ConfigType
+{
+	CFGT_PROPERTY_DIAMOND = 50000,
+}

@@ -1,0 +1,6 @@
+public enum EditBuildingEvents
+{
+	DestroyBuilding,
+	SelectBuiding,
+	UpdateGridPos,
+}

@@ -1,0 +1,5 @@
+public enum EditEvents
+{
+	CreateBuilding,
+	SaveResult,
+}

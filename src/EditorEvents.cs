@@ -1,0 +1,9 @@
+public enum EditorEvents
+{
+	CameraMove,
+	ClickBuildingIcon,
+	EditDeleteBuiding,
+	EditDragBuiding,
+	EditDragEnd,
+	EditSelectBuiding,
+}

@@ -1,0 +1,4 @@
+public enum EntityType
+{
+	AGAIN_MISSILE = 40000,
+}

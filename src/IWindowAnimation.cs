@@ -1,0 +1,8 @@
+public interface IWindowAnimation
+{
+	void EnterAnimation(EventDelegate.Callback onComplete);
+
+	void QuitAnimation(EventDelegate.Callback onComplete);
+
+	void ResetAnimation();
+}

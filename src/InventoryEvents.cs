@@ -1,0 +1,5 @@
+public enum InventoryEvents
+{
+	UseInventory,
+	UseMissile,
+}

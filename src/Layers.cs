@@ -1,0 +1,7 @@
+public enum Layers
+{
+	Military,
+	DefensMilitary,
+	Obstacle,
+	UI,
+}

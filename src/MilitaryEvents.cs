@@ -1,0 +1,6 @@
+public enum MilitaryEvents
+{
+	CreateMagic,
+	CreateMissile,
+	CreateUnit,
+}

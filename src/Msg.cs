@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Receives the phone SDK's payment result, which the SDK sends with UnitySendMessage to the "Msg"
+/// object's PayResult, and hands it to onCallBack ("0" means paid).
+/// </summary>
+public class Msg : MonoBehaviour
+{
+	private static Msg _instance;
+	public static Msg Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				GameObject go = new GameObject("Msg");
+				_instance = go.AddComponent<Msg>();
+				DontDestroyOnLoad(go);
+			}
+			return _instance;
+		}
+	}
+
+	public Action<string> onCallBack;
+
+	public void PayResult(string result)
+	{
+		if (onCallBack != null)
+		{
+			onCallBack(result);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+public enum RecordEvents
+{
+	SelfCrystalChange,
+	SelfGoldChange,
+	SpoilsCrystalChange,
+	SpoilsGoldChange,
+}

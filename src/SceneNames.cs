@@ -1,0 +1,7 @@
+public enum SceneNames
+{
+	SceneLevel,
+	SceneBattlefield,
+	SceneActivity,
+	SceneCastleEdit,
+}

@@ -1,0 +1,4 @@
+public enum SceneTypes
+{
+	battlefield = 1,
+}

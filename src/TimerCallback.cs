@@ -1,0 +1,3 @@
+using System.Collections;
+
+public delegate IEnumerator TimerCallback(params object[] args);

@@ -1,0 +1,6 @@
+namespace Core.MVC
+{
+	public class UIView : View
+	{
+	}
+}

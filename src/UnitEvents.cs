@@ -1,0 +1,9 @@
+public enum UnitEvents
+{
+	AddAttack,
+	Die,
+	GetAttack,
+	Repel,
+	StopMove,
+	SubAttackSpeed,
+}

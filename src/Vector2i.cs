@@ -1,0 +1,14 @@
+/// <summary>
+/// A cell, or an offset in cells, on the castle editor's grid.
+/// </summary>
+public struct Vector2i
+{
+	public int x;
+	public int y;
+
+	public Vector2i(int x, int y)
+	{
+		this.x = x;
+		this.y = y;
+	}
+}

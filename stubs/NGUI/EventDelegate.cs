@@ -1,0 +1,55 @@
+// Stand-in for NGUI's EventDelegate (NGUI itself cannot run here).
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	// The inspector form: a method called by name on a component.
+	public MonoBehaviour target;
+	public string methodName;
+
+	Callback mCallback;
+
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+	}
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public void Execute()
+	{
+		if (mCallback != null)
+		{
+			mCallback();
+		}
+		else if (target != null && !string.IsNullOrEmpty(methodName))
+		{
+			MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			method.Invoke(target, null);
+		}
+	}
+
+	// Replaces every earlier entry; a null callback just empties the list.
+	public static void Set(List<EventDelegate> list, Callback callback)
+	{
+		list.Clear();
+		if (callback != null)
+			list.Add(new EventDelegate(callback));
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		// A callback may Set the same list again, so the entries of this moment are called.
+		EventDelegate[] entries = list.ToArray();
+		for (int i = 0; i < entries.Length; i++)
+			entries[i].Execute();
+	}
+}

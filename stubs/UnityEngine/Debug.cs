@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.Debug (Unity itself cannot run here); messages go to standard output.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			Console.WriteLine(message);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Console.WriteLine("Warning: " + message);
+		}
+
+		public static void LogError(object message)
+		{
+			Console.WriteLine("Error: " + message);
+		}
+
+		// Nothing is drawn here.
+		public static void DrawLine(Vector3 start, Vector3 end)
+		{
+		}
+	}
+}

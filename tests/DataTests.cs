@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The shipped tables, read as the game reads them: DataManager's Start fetches csv.assetbundle with
+// WWW, takes each CsvData of the AssetBundle and parses it with CsvReader.
+public static class ShippedTables
+{
+	// The first registration of a table wins, so a test that adds rows of its own should call this
+	// first. Tables that such a test registered before the shipped ones are dropped here.
+	public static void Load()
+	{
+		if (CsvManager.Instance.GetData<TemplateCastleMap>("1000") != null)
+			return;
+		BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+		typeof(CsvManager).GetField("_Instance", statics).SetValue(null, null);
+		typeof(CsvDoubleKeyManager).GetField("_instance", statics).SetValue(null, null);
+		Engine.Reset();
+		DataManager data = ToolSingleton<DataManager>.Instance;
+		Engine.Run(3);
+		// Loading ends in LoadConfigFinish, which starts the menu's controllers on the global bus.
+		ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_GLOBAL);
+	}
+}
+
+public class DataTests
+{
+	[Fact]
+	public void TablesLoadFromTheBundleWithQuotedFieldsAndBothKeys()
+	{
+		ShippedTables.Load();
+		Assert.True(DataManager.HasDoneResource);
+		// A quoted field keeps its commas, and the fields after it stay in their columns.
+		TemplateShop bombs = CsvManager.Instance.GetData<TemplateShop>("40000");
+		Assert.Equal("Bombs blow up walls, towers and defenders", bombs.explain);
+		Assert.Equal((int)MoneyType.MT_Diamond, bombs.type);
+		// A troop's levels are one group of the double-key table, keyed by level.
+		Assert.Equal(3, CsvDoubleKeyManager.Instance.GetDataByType<TemplateMilitary>(10010002).Count);
+		Assert.Equal(12, CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(10010002, 2).maxDamage);
+		// An empty cell that DataManager reads through empty2number is 0.
+		Assert.Equal(0, CsvDoubleKeyManager.Instance.GetData<RoomDatas>(1, 20001).bulletId);
+		// A missing key is null, as LevelManager.UnlockCondition and the level lock expect.
+		Assert.Null(CsvManager.Instance.GetData<TemplateCastleMap>("1079"));
+		Assert.Null(CsvDoubleKeyManager.Instance.GetData<EffectProp>(30001, 4));
+	}
+
+	// Every map the game can enter names only rows that exist; a missing one throws mid-level
+	// (ModelCastle, ModelInventory, UIGame's boss bar, the star rewards, the prop bar).
+	[Fact]
+	public void EveryEnterableMapNamesRowsThatExist()
+	{
+		ShippedTables.Load();
+		CsvManager csv = CsvManager.Instance;
+		CsvDoubleKeyManager dk = CsvDoubleKeyManager.Instance;
+		List<string> mapIds = new List<string>();
+		foreach (int first in new int[] { 1000, 2000 })
+		{
+			for (int id = first; csv.GetData<TemplateCastleMap>(id.ToString()) != null; id++)
+				mapIds.Add(id.ToString());
+		}
+		for (int type = 1; type <= 2; type++)
+		{
+			for (int difficult = 1; difficult <= 2; difficult++)
+				mapIds.AddRange(ActivityConfig.Instance().get(type, difficult, "mapId").Split('<'));
+		}
+		Assert.True(mapIds.Count > 12);
+		foreach (string mapId in mapIds)
+		{
+			TemplateCastleMap map = csv.GetData<TemplateCastleMap>(mapId);
+			string[] ids = map.buildingId.ToStringArray();
+			Assert.Equal(ids.Length, map.gridX.ToIntArray().Length);
+			Assert.Equal(ids.Length, map.gridY.ToIntArray().Length);
+			int defenders = 0;
+			foreach (string id in ids)
+			{
+				int n = int.Parse(id);
+				if (ConstantFun.IsDefenseMilitary(n))
+				{
+					Assert.NotNull(dk.GetData<TemplateMilitary>(n, 1));
+					defenders++;
+					continue;
+				}
+				Assert.True(ConstantFun.IsNormalRoom(n) ? csv.GetData<TemplateRoom>(id) != null : csv.GetData<TemplateDefense>(id) != null, mapId + " " + id);
+				RoomDatas data = dk.GetData<RoomDatas>(map.buildDataId, n);
+				Assert.True(data.bulletId == 0 || csv.GetData<TemplateBullet>(data.bulletId.ToString()) != null);
+			}
+			Assert.True(defenders > 0, mapId);
+			int[] inventory = map.inventory.ToIntArray();
+			for (int i = 0; i < inventory.Length; i += 2)
+				Assert.True(ConstantFun.IsMilitary(inventory[i]) && dk.GetData<TemplateMilitary>(inventory[i], 1) != null, mapId);
+			Assert.True(map.reward1 != "" && map.reward2 != "" && map.reward3 != "", mapId);
+			if (map.propCount != "")
+				Assert.Equal(dk.GetCsv<EffectProp>().Count * 2, map.propCount.ToIntArray().Length);
+		}
+	}
+}
