@@ -38,6 +38,9 @@ public class UIManager : ToolSingleton<UIManager>
 		_uiLayer = LayerMask.NameToLayer(Layers.UI.ToString());
 		gameObject.layer = _uiLayer;
 		uiroot = transform;
+		// Far from the game world, so the UI colliders never meet its bodies (Unity keeps them apart
+		// by the layers' collision settings).
+		transform.position = new Vector3(0f, 0f, -10000f);
 		// As NGUI's root does, one UI unit is one pixel of the virtual screen, seen by an
 		// orthographic camera of size 1.
 		transform.localScale = new Vector3(2f / ManualHeight, 2f / ManualHeight, 2f / ManualHeight);
@@ -123,14 +126,14 @@ public class UIManager : ToolSingleton<UIManager>
 		{
 			((IWindowAnimation)window).ResetAnimation();
 		}
+		if (window.WindowData.showMode == UIWindowShowMode.HideOther)
+		{
+			HideOtherWindows(window, id);
+		}
 		// The main menu is where every return ends, so nothing is kept behind it.
 		if ((data != null && data.forceClearBackSeqData) || id == WindowID.WindowID_MainMenu)
 		{
 			_backSequence.Clear();
-		}
-		if (window.WindowData.showMode == UIWindowShowMode.HideOther)
-		{
-			HideOtherWindows(window, id);
 		}
 		DoShowWindow(window, id, data == null ? null : data.data);
 	}
@@ -145,34 +148,27 @@ public class UIManager : ToolSingleton<UIManager>
 	// Hides the other shown Normal windows and records them to be shown again on return.
 	void HideOtherWindows(UIBaseWindow window, WindowID id)
 	{
-		List<WindowID> hidden = new List<WindowID>();
-		for (int i = 0; i < _shownWindows.Count; i++)
-		{
-			WindowID other = _shownWindows[i];
-			if (other != id && _allWindows[other].WindowData.windowType == UIWindowType.Normal)
-			{
-				hidden.Add(other);
-			}
-		}
-		if (hidden.Count == 0)
-		{
-			return;
-		}
-		for (int i = 0; i < hidden.Count; i++)
-		{
-			HideWindow(hidden[i]);
-		}
 		BackWindowSequenceData sequence = new BackWindowSequenceData();
 		sequence.hideTargetWindow = window;
 		sequence.backShowTargets = new List<WindowID>();
-		for (int i = 0; i < hidden.Count; i++)
+		List<WindowID> shown = new List<WindowID>(_shownWindows);
+		for (int i = 0; i < shown.Count; i++)
 		{
-			if (_allWindows[hidden[i]].WindowData.showMode != UIWindowShowMode.NoNeedBack)
+			UIBaseWindow other = _allWindows[shown[i]];
+			if (shown[i] == id || other.WindowData.windowType != UIWindowType.Normal)
 			{
-				sequence.backShowTargets.Add(hidden[i]);
+				continue;
+			}
+			HideWindow(shown[i]);
+			if (other.WindowData.showMode != UIWindowShowMode.NoNeedBack)
+			{
+				sequence.backShowTargets.Add(shown[i]);
 			}
 		}
-		_backSequence.Add(sequence);
+		if (sequence.backShowTargets.Count > 0)
+		{
+			_backSequence.Add(sequence);
+		}
 	}
 
 	// The created window, made from its prefab on first use; null (and logged) when it cannot be.

@@ -112,16 +112,19 @@ public class UIManagerTests : IDisposable
 	}
 
 	[Fact]
-	public void AModalPopUpBlocksReturnAndGetsTheShowData()
+	public void AModalPopUpCoversTheScreenBlocksReturnAndGetsTheShowData()
 	{
 		_ui.ShowWindow(WindowID.WindowID_Preview);
 		_ui.ShowWindow(WindowID.WindowID_PreviewEnd);
+		Input.Press(new Vector2(100f, 600f));
+		Assert.False(_ui.IsMouseOverUI);
 		ShowWindowData data = new ShowWindowData();
 		data.data = 7;
 		_ui.ShowWindow(WindowID.WindowID_Pause, data);
 
 		Assert.Equal(7, Page(WindowID.WindowID_Pause).lastData);
 		Assert.Same(_ui.GetTargetRoot(UIWindowType.PopUp), Page(WindowID.WindowID_Pause).transform.parent);
+		Assert.True(_ui.IsMouseOverUI);
 		Assert.False(_ui.ReturnWindow());
 		Assert.NotNull(_ui.GetGameWindow(WindowID.WindowID_PreviewEnd));
 	}
