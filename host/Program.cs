@@ -10,7 +10,7 @@ public static class Program
 {
 	public static void Main()
 	{
-		Engine.LoadScene("Boot");
+		Engine.LoadScene("SceneLevel");
 		Engine.Step();
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -74,7 +74,7 @@ public static class Program
 	}
 
 	// NGUI's click: the OnClick message to the active object whose path ends with the given one.
-	static void Click(string path)
+	public static void Click(string path)
 	{
 		foreach (KeyValuePair<string, GameObject> kv in Active(null, null))
 		{
@@ -110,7 +110,7 @@ public static class Program
 	}
 
 	// Each active window (a component deriving from UIBaseWindow): its labels, sprites and clickables.
-	static void Screen()
+	public static void Screen()
 	{
 		int windows = 0;
 		foreach (KeyValuePair<string, GameObject> w in Active(null, null))

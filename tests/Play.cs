@@ -1,0 +1,78 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+// Starts the game as the host does: a fresh save folder, the game's statics as they are when the
+// program starts, the boot scene, then frames, clicks and taps through the host's own commands.
+public static class Play
+{
+	static Dictionary<FieldInfo, object> _start = new Dictionary<FieldInfo, object>();
+
+	// Before any test runs: the game's static fields as the program starts with them.
+	[ModuleInitializer]
+	internal static void TakeStart()
+	{
+		foreach (Type t in typeof(ManagerMain).Assembly.GetTypes())
+		{
+			if (t.ContainsGenericParameters)
+				continue;
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!f.IsLiteral && !f.IsInitOnly)
+					_start[f] = f.GetValue(null);
+			}
+		}
+	}
+
+	// A new save folder holding the given prefs ("key", value, ...), the statics reset, and the boot
+	// scene run until the main menu is up.
+	public static void Boot(params object[] prefs)
+	{
+		foreach (KeyValuePair<FieldInfo, object> kv in _start)
+		{
+			object v = kv.Value;
+			if (v is IList || v is IDictionary)
+				v = Activator.CreateInstance(v.GetType());
+			kv.Key.SetValue(null, v);
+		}
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+		Engine.Reset();
+		for (int i = 0; i + 1 < prefs.Length; i += 2)
+		{
+			if (prefs[i + 1] is int)
+				PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
+			else
+				PlayerPrefs.SetString((string)prefs[i], prefs[i + 1].ToString());
+		}
+		Engine.LoadScene("SceneLevel");
+		Engine.Run(10);
+	}
+
+	public static void Run(int frames)
+	{
+		Engine.Run(frames);
+	}
+
+	public static void Click(string path)
+	{
+		Program.Click(path);
+		Engine.Run(2);
+	}
+
+	public static T Window<T>(WindowID id) where T : UIBaseWindow
+	{
+		return UIManager.GetInstance().GetGameWindow(id) as T;
+	}
+
+	public static string Label(Component window, string path)
+	{
+		return GameUtility.FindDeepChild<UILabel>(window.gameObject, path).text;
+	}
+}
