@@ -1,6 +1,6 @@
 // The host: plays the part of the Unity player. It loads the boot scene, then reads one command a
 // line from standard input and runs at least one frame (fixed 1/45 s) after each:
-//   run N | click <path> | tap x y | drag x1 y1 x2 y2 | screen | load <SceneName> | quit
+//   run N | click <path>[#n] | tap x y | drag x1 y1 x2 y2 | screen | load <SceneName> | quit
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -73,12 +73,17 @@ public static class Program
 		return list;
 	}
 
-	// NGUI's click: the OnClick message to the active object whose path ends with the given one.
+	// NGUI's click: the OnClick message to the active object whose path ends with the given one;
+	// "<path>#n" takes the n-th such object (from 1), for clones that share a name.
 	public static void Click(string path)
 	{
+		int n = 1;
+		int mark = path.LastIndexOf('#');
+		if (mark > 0 && int.TryParse(path.Substring(mark + 1), out n))
+			path = path.Substring(0, mark);
 		foreach (KeyValuePair<string, GameObject> kv in Active(null, null))
 		{
-			if (kv.Key == path || kv.Key.EndsWith("/" + path))
+			if ((kv.Key == path || kv.Key.EndsWith("/" + path)) && --n <= 0)
 			{
 				Console.WriteLine("click " + kv.Key);
 				kv.Value.SendMessage("OnClick");

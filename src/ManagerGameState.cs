@@ -38,15 +38,15 @@ public class ManagerGameState : ToolSingleton<ManagerGameState>
     {
         get
         {
-            if (_activityMaps.ContainsKey(_levelType + _difficultType) == false)
+            if (_activityMaps.ContainsKey(_levelType * 10 + _difficultType) == false)
                 return string.Empty;
-            return _activityMaps[_levelType + _difficultType];
+            return _activityMaps[_levelType * 10 + _difficultType];
         }
         set
         {
-            if (_activityMaps.ContainsKey(_levelType + _difficultType) == false)
-                _activityMaps.Add(_levelType + _difficultType, value);
-            _activityMaps[_levelType + _difficultType] = value;
+            if (_activityMaps.ContainsKey(_levelType * 10 + _difficultType) == false)
+                _activityMaps.Add(_levelType * 10 + _difficultType, value);
+            _activityMaps[_levelType * 10 + _difficultType] = value;
         }
     }
 
@@ -99,7 +99,7 @@ public class ManagerGameState : ToolSingleton<ManagerGameState>
                     }
                     if (ManagerActivity.Instance)
                     {
-                        _activityMaps[_levelType + _difficultType] = string.Empty;
+                        _activityMaps[_levelType * 10 + _difficultType] = string.Empty;
                     }
                     break;
                 case GameState.GS_Game_Over:

@@ -251,6 +251,15 @@ public class UIManager : ToolSingleton<UIManager>
 		return _allWindows[id];
 	}
 
+	// The platform's back key (Android's back is Escape) does what the top bar's Return does.
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			ReturnWindow();
+		}
+	}
+
 	// Back button: the current full-screen window's own return logic, else the windows it hid.
 	// Nothing happens while a modal pop-up is open; those close through their own buttons.
 	public bool ReturnWindow()

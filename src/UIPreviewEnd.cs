@@ -49,12 +49,12 @@ public class UIPreviewEnd : UIBaseWindow
     {
         base.ShowWindow(data);
 
-        // The battle model, controller 4 and cached prefabs are released before ChangeSceneBegin
+        // The battle model, the battle controllers and cached prefabs are released before ChangeSceneBegin
         // is raised, so nothing from the battle is held into the new scene.
         EnterAnimation(delegate()
         {
             ModelBattlefield.Instance.DestorySelf();
-            ManagerController.Instance.ReleaseCTR(4);
+            ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_BATTLEFIELD_PLAY);
              ToolSingleton<AssetPrefabFactory>.Instance.Clean();
             NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin,SceneNames.SceneLevel,"Level");
         });

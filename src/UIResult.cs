@@ -70,6 +70,12 @@ public class UIResult : UIBaseWindow , IWindowAnimation
         UIEventListener.Get(_btnShare).onClick = (_) =>
         {
         };
+        UIEventListener.Get(_btnStrategy).onClick = (_) =>
+        {
+            ShowWindowData data = new ShowWindowData();
+            data.data = CsvManager.Instance.GetData<TemplateCastleMap>(ModelBattlefield.Instance.CurMapID).strategy - 1;
+            UIManager.GetInstance().ShowWindow(WindowID.WindowID_Strategy, data);
+        };
     }
 
     public void ShareInfomation()
@@ -95,6 +101,7 @@ public class UIResult : UIBaseWindow , IWindowAnimation
         ResetAnimation();
         base.ShowWindow(data);
         _guidance.SetActive(false);
+        _btnStrategy.SetActive(ModelBattlefield.Instance.modelCastle.IsStrategy());
         // Assumes the Game window exists and is a UIGame. A null or another type throws here.
         UIGame gameUI = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
         _battleResult.Result(gameUI.GameTarget.GetTargetFinishCount());

@@ -54,6 +54,9 @@ public class ViewBattlefield : View
 		GameObject go = AssetPrefabFactory.Instance.GetAsset(unit.PrefabPath);
 		// Set before Init, whose first state reads it; searches tell the two sides apart by it.
 		go.layer = LayerMask.NameToLayer(layer.ToString());
+		// Kept under the battlefield: searches that take a collider's parent as the target (FlyMove)
+		// need one on every unit.
+		go.transform.parent = transform;
 		ViewUnit view = go.GetComponent<ViewUnit>();
 		view.Init(unit);
 		// A unit back from the pool is already listed.

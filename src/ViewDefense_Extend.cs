@@ -6,6 +6,13 @@ using UnityEngine;
 public class ViewTargetsDefense : ViewBuilding
 {
     public ViewTargetsDefens theCore;
+
+    public override void Init(Core.MVC.Model model)
+    {
+        base.Init(model);
+        theCore.Init((model as ModelDefense).theCore);
+        theCore.InitAI(theCore.gameObject.Get<DefenseAITimboSearch>(), theCore.gameObject.Get<DefenseAIArtilleryAttack>(false));
+    }
 }
 
 public class ViewBombDefense : ViewBuilding

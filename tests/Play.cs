@@ -75,4 +75,27 @@ public static class Play
 	{
 		return GameUtility.FindDeepChild<UILabel>(window.gameObject, path).text;
 	}
+
+	// The host's drag: press, five moves, release, a frame each.
+	public static void Drag(Vector2 from, Vector2 to)
+	{
+		Input.Press(from);
+		Engine.Step();
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.MoveTo(from + (to - from) * (i / 5f));
+			Engine.Step();
+		}
+		Input.Release();
+		Engine.Step();
+	}
+
+	// The host's tap: a touch at a screen point, released on the next frame.
+	public static void Tap(Vector2 screen)
+	{
+		Input.Press(screen);
+		Engine.Step();
+		Input.Release();
+		Engine.Step();
+	}
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+// Serializable, so a copied prefab's inspector entries call the copy's own components.
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();

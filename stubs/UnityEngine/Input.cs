@@ -16,6 +16,7 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
+		Escape = 27,
 		LeftControl = 306
 	}
 

@@ -13,6 +13,8 @@
 // Values: numbers, true/false, enum names, "text" (\" \\ \n escapes), x,y[,z[,w]] vectors (a quaternion
 // as x,y,z euler angles or x,y,z,w), r,g,b[,a] colours, null, #a/b = the object at that path in the
 // same file (`#.` the root) as the field's type (GameObject, Transform or a component on it),
+// #a/b:Method = for an EventDelegate field or list, the inspector's call of Method on the component
+// of a/b that has it,
 // @Some/Prefab = that resource (the prefab, a component of the field's type on it, or an asset),
 // [v;v;v] = an array or List.
 // All fields are set first; then Awake/OnEnable run on the active objects in file order.
@@ -189,6 +191,8 @@ namespace UnityEngine
 		{
 			if (text == "null" && !type.IsValueType)
 				return null;
+			if (text.StartsWith("#") && type == typeof(EventDelegate))
+				return Delegate(line, text, byPath);
 			if (text.StartsWith("#"))
 			{
 				GameObject g;
@@ -270,6 +274,21 @@ namespace UnityEngine
 					return c;
 			}
 			throw Fail(line, text + " has no " + type.Name);
+		}
+
+		static EventDelegate Delegate(Line line, string text, Dictionary<string, GameObject> byPath)
+		{
+			int colon = text.LastIndexOf(':');
+			GameObject g;
+			if (colon < 0 || !byPath.TryGetValue(text.Substring(1, colon - 1), out g))
+				throw Fail(line, "no object at " + text);
+			string method = text.Substring(colon + 1);
+			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
+			{
+				if (m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+					return new EventDelegate(m, method);
+			}
+			throw Fail(line, text + " has no component with " + method);
 		}
 
 		static Exception Fail(Line line, string message)

@@ -108,6 +108,7 @@ namespace UnityEngine
 		{
 			MoveBodies();
 			MouseEvents();
+			UIDragEvents.StepFrame();
 		}
 
 		// Rigidbodies fall by gravity and move by their velocity in steps no longer than half their

@@ -1,0 +1,32 @@
+using UnityEngine;
+using Core.MVC;
+
+public class ViewPenguinWarrior : ViewUnit
+{
+    public ViewPenguinWarrior():base()
+    {
+    }
+
+    public override void Init(Model model)
+    {
+        base.Init(model);
+
+        _stateArray.Add(StateEnum.State_Gravity, new GravityState());
+        _stateArray.Add(StateEnum.State_Fall, new FallState());
+        // Walks to the first thing in range and strikes it directly.
+        _stateArray.Add(StateEnum.State_Move, new MoveState());
+        _stateArray.Add(StateEnum.State_Attack, new MeleeAttack());
+
+        _stateArray.Add(StateEnum.State_GameOver, new GameOverState());
+        _stateArray.Add(StateEnum.State_Die, new DieState());
+        _stateArray.Add(StateEnum.State_Repel, new RepelState());
+        _stateArray.Add(StateEnum.State_StopMove, new StopMoveState());
+
+        _stateSound.Add(UnitAnimStates.drop, "Sound/military/penguin_drop");
+        _stateSound.Add(UnitAnimStates.attack, "Sound/military/penguin_attack_01");
+        _stateSound.Add(UnitAnimStates.die, "Sound/military/penguin_death");
+
+        _stateMachine.SetCurrentState(GetState(StateEnum.State_Fall));
+        _stateMachine.SetGlobalState(GetState(StateEnum.State_Gravity));
+    }
+}

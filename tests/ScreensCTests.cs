@@ -1,0 +1,199 @@
+using Core.MVC;
+using UnityEngine;
+using Xunit;
+
+// The troop upgrade, research and achievements screens, the pop-ups after a battle (unlock, strategy,
+// level lock) and the intro screens, played from the main menu as the host does.
+public class ScreensCTests
+{
+	static GameObject Child(Component window, string grid, int n)
+	{
+		return GameUtility.FindDeepChild(window.gameObject, grid).GetChild(n).gameObject;
+	}
+
+	// The host's click on clone n of a grid, which the host's path cannot tell from its first.
+	static void ClickChild(Component window, string grid, int n)
+	{
+		Child(window, grid, n).SendMessage("OnClick");
+		Play.Run(3);
+	}
+
+	static bool Shown(Component window, string path)
+	{
+		return GameUtility.FindDeepChild(window.gameObject, path).gameObject.activeInHierarchy;
+	}
+
+	static int Pref(string key)
+	{
+		return PlayerPrefs.GetInt(key);
+	}
+
+	[Fact]
+	public void MilitaryUpgradeShowsTroopsAndUpgradesWithGoldAndMaterialOrDiamonds()
+	{
+		Play.Boot("AC_Small_Level", 7, "50001", 1000, "50002", 5, "50000", 25);
+		Play.Click("Start");
+		Play.Click("MilitaryBtn");
+		Play.Run(30);
+		UIMilitaryUpgrade win = Play.Window<UIMilitaryUpgrade>(WindowID.WindowID_MilitaryUpgrade);
+		const string list = "Bottom/MilitaryList";
+		Assert.Equal(8, GameUtility.FindDeepChild(win.gameObject, list).childCount);
+		// The bear is chosen first: its stats, the next level's gain and cost, and its animation.
+		Assert.Equal("Bear boxer", Play.Label(win, "Center/name"));
+		Assert.Equal("lv-1", Play.Label(win, "Center/level"));
+		Assert.Equal("120", Play.Label(win, "Center/life"));
+		Assert.Equal("+30", Play.Label(win, "Center/right_life/num"));
+		Assert.Equal("5", Play.Label(win, "Center/stuffIcon/stuffCount"));
+		Assert.Equal("300", Play.Label(win, "Center/goldIcon/goldCount"));
+		SkeletonAnimation anim = GameUtility.FindDeepChild<SkeletonAnimation>(win.gameObject, "SkeletonAnimation");
+		Assert.Equal("BearBoxer", anim.skeletonDataAsset.name);
+		Assert.Equal("attack", anim.AnimationName);
+		// The bear's upgrade is paid for, the cat's material is missing; at level 7 nothing is locked.
+		Assert.True(Shown(Child(win, list, 0).transform, "upgrade"));
+		Assert.False(Shown(Child(win, list, 1).transform, "upgrade"));
+		Assert.False(Shown(Child(win, list, 7).transform, "lock"));
+		Play.Click("MoveBtn");
+		Assert.Equal("move", anim.AnimationName);
+
+		Play.Click("upgradeBtn");
+		Assert.Equal(2, Pref("10010001level"));
+		Assert.Equal(700, Pref("50001"));
+		Assert.Equal(0, Pref("50002"));
+		Assert.Equal("lv-2", Play.Label(win, "Center/level"));
+		Assert.Equal("win", anim.AnimationName);
+
+		// The cat's 5 missing materials cost 20 diamonds.
+		ClickChild(win, list, 1);
+		Assert.Equal("Cat shooter", Play.Label(win, "Center/name"));
+		Assert.Equal("CatShooter", anim.skeletonDataAsset.name);
+		Play.Click("upgradeBtn");
+		Assert.Equal("20", Play.Label(Play.Window<UIDiamondExchange>(WindowID.WindowID_DiamondExchange), "Center/Diamond/count"));
+		Play.Click("Center/Btns/LeftBtn");
+		Assert.Equal(2, Pref("10010002level"));
+		Assert.Equal(5, Pref("50000"));
+		Assert.Equal(400, Pref("50001"));
+
+		// The penguin's 20 diamonds are more than the 5 left: the shop opens and nothing is spent.
+		ClickChild(win, list, 2);
+		Play.Click("upgradeBtn");
+		Play.Click("Center/Btns/LeftBtn");
+		Assert.NotNull(Play.Window<UIShop>(WindowID.WindowID_Shop));
+		Assert.Equal(1, PlayerPrefs.GetInt("10010003level", 1));
+		Assert.Equal(5, Pref("50000"));
+		Play.Click("Shop/topLeft/Close");
+		Play.Run(30);
+
+		Play.Click("Center/goto");
+		Assert.NotNull(Play.Window<UIActivity>(WindowID.WindowID_Activity));
+		Play.Click("Activity/Center/Close");
+		Play.Click("MilitaryUpgrade/Center/close");
+		Assert.Null(Play.Window<UIMilitaryUpgrade>(WindowID.WindowID_MilitaryUpgrade));
+		Assert.NotNull(Play.Window<UILevelWindow>(WindowID.WindowID_Level));
+	}
+
+	[Fact]
+	public void StudyUpgradesWithMaterialsThenWithDiamondsForTheShortfall()
+	{
+		Play.Boot("50002", 20, "50003", 7, "50000", 50);
+		Play.Click("Start");
+		Play.Click("BtnStudy");
+		Play.Run(30);
+		UIStudy win = Play.Window<UIStudy>(WindowID.WindowID_Study);
+		Assert.Equal(3, GameUtility.FindDeepChild(win.gameObject, "ItemGrid").childCount);
+		Assert.Equal("Heal", Play.Label(win, "baseInfo/name"));
+		Assert.Equal("1/3", Play.Label(Child(win, "ItemGrid", 0).transform, "level"));
+		Assert.True(Shown(Child(win, "ItemGrid", 0).transform, "flag"));
+		ClickChild(win, "ItemGrid", 1);
+		Assert.Equal("Rage", Play.Label(win, "baseInfo/name"));
+		Assert.Equal("icon_stuff3", GameUtility.FindDeepChild<UISprite>(win.gameObject, "upgradeInfo/Stuff2/icon").spriteName);
+
+		// Heal 1 → 2 takes 5 and 5 materials.
+		ClickChild(win, "ItemGrid", 0);
+		Play.Click("upgradeInfo/upgradeBtn");
+		Assert.Equal(2, Pref("30001"));
+		Assert.Equal(15, Pref("50002"));
+		Assert.Equal(2, Pref("50003"));
+		Assert.Equal("2/3", Play.Label(Child(win, "ItemGrid", 0).transform, "level"));
+		Assert.Equal("10", Play.Label(win, "upgradeInfo/Stuff1/Label"));
+
+		// 2 → 3 lacks 8 of the second material: 8 x 0.5 diamonds, rounded.
+		Play.Click("upgradeInfo/upgradeBtn");
+		Assert.Equal("4", Play.Label(Play.Window<UIDiamondExchange>(WindowID.WindowID_DiamondExchange), "Center/Diamond/count"));
+		Play.Click("Center/Btns/LeftBtn");
+		Assert.Equal(3, Pref("30001"));
+		Assert.Equal(46, Pref("50000"));
+		Assert.Equal(5, Pref("50002"));
+		Assert.Equal(0, Pref("50003"));
+		Assert.False(Shown(win, "upgradeInfo/upgradeBtn"));
+
+		Play.Click("topleft/Return");
+		Assert.Null(Play.Window<UIStudy>(WindowID.WindowID_Study));
+		Assert.NotNull(Play.Window<UILevelWindow>(WindowID.WindowID_Level));
+	}
+
+	[Fact]
+	public void AchievementsShowProgressByTabAndCreditAClaimOnce()
+	{
+		Play.Boot("20002", 12);
+		Play.Click("Start");
+		UILevelWindow map = Play.Window<UILevelWindow>(WindowID.WindowID_Level);
+		Assert.True(Shown(map, "BottomRight/Achievements/flag"));
+		Play.Click("BottomRight/Achievements");
+		Play.Run(5);
+		UIAchievements win = Play.Window<UIAchievements>(WindowID.WindowID_UIAchievements);
+		Assert.True(Shown(win, "Scroll View1"));
+		Assert.False(Shown(win, "Scroll View2"));
+		Assert.True(Shown(win, "TabGrid/AchvTab1/flag"));
+		Assert.False(Shown(win, "TabGrid/AchvTab2/flag"));
+		// Of the two core-room achievements only the first is shown, met: 12 of 10.
+		AchvItem core = Child(win, "Scroll View1/ItemGrid1", 1).GetComponent<AchvItem>();
+		Assert.Equal("12 / 10", core.lblCount.text);
+		Assert.False(Child(win, "Scroll View1/ItemGrid1", 2).activeSelf);
+		Assert.Equal("0 / 5", Play.Label(Child(win, "Scroll View1/ItemGrid1", 0).transform, "count"));
+
+		Play.Click("btnGet");
+		Assert.Equal(500, Pref("50001"));
+		Assert.Equal(1, Pref("Ach2"));
+		Assert.False(core.gameObject.activeSelf);
+		Assert.Equal("12 / 30", Play.Label(Child(win, "Scroll View1/ItemGrid1", 2).transform, "count"));
+		Assert.False(Shown(win, "TabGrid/AchvTab1/flag"));
+		Assert.False(Shown(map, "BottomRight/Achievements/flag"));
+
+		Play.Click("TabGrid/AchvTab2");
+		Assert.False(Shown(win, "Scroll View1"));
+		Assert.Equal("1 / 2", Play.Label(Child(win, "Scroll View2/ItemGrid2", 0).transform, "count"));
+		Play.Click("btnEsc");
+		Assert.Null(Play.Window<UIAchievements>(WindowID.WindowID_UIAchievements));
+		// Shown again, the claimed reward stays claimed and offers nothing more.
+		Play.Click("BottomRight/Achievements");
+		Assert.False(core.gameObject.activeSelf);
+		Assert.False(Shown(win, "TabGrid/AchvTab1/flag"));
+		Assert.Equal(500, Pref("50001"));
+	}
+
+	// The intro plays over a battle: the boss starts talking once Preview has faded in, and PreviewEnd
+	// tears the battle down and returns to the map.
+	[Fact]
+	public void PreviewFadesInToTheTalkAndPreviewEndLeavesTheBattleForTheMap()
+	{
+		Play.Boot();
+		string talk = null;
+		NotifyManager.AddEventHandler(EventTypes.UnitStartTalk, delegate(object[] objs) { talk = (string)objs[0]; });
+		Play.Click("Start");
+		Play.Click("Level1");
+		Play.Run(30);
+		UIManager.GetInstance().ShowWindow(WindowID.WindowID_Preview);
+		Play.Run(20);
+		Assert.Null(talk);
+		Assert.Null(Play.Window<UIGame>(WindowID.WindowID_Game));
+		Play.Run(30);
+		Assert.Equal("10000", talk);
+
+		UIManager.GetInstance().ShowWindow(WindowID.WindowID_PreviewEnd);
+		Play.Run(80);
+		Assert.Null(ModelBattlefield.Instance.modelCastle);
+		Assert.Null(Play.Window<UIPreviewEnd>(WindowID.WindowID_PreviewEnd));
+		Assert.NotNull(Play.Window<UILevelWindow>(WindowID.WindowID_Level));
+		Assert.NotNull(Play.Window<UITopbar>(WindowID.WindowID_TopBar));
+	}
+}
