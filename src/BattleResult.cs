@@ -126,7 +126,7 @@ public class BattleResult : MonoBehaviour
                 ModelBattlefield.Instance.modelCastle.GetWinReward();
             }
             else
-                ModelBattlefield.Instance.modelCastle.GetStarReward(0, star);
+                ModelBattlefield.Instance.modelCastle.GetStarReward(historyStar, star);
             // Only a better star count is saved, so a worse rerun keeps the best score.
             if (star > historyStar)
                 PlayerPrefs.SetInt(levelKey.ToString(), star);

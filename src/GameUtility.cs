@@ -2,7 +2,8 @@ using UnityEngine;
 
 public static class GameUtility
 {
-	// A path from root first, then any descendant (inactive ones too) with that name.
+	// A path from root first, then any descendant (inactive ones too) with that name, or below which
+	// that path leads.
 	public static Transform FindDeepChild(GameObject root, string path)
 	{
 		Transform found = root.transform.Find(path);
@@ -31,7 +32,11 @@ public static class GameUtility
 			{
 				return child;
 			}
-			Transform found = FindByName(child, name);
+			Transform found = name.IndexOf('/') > 0 ? child.Find(name) : null;
+			if (found == null)
+			{
+				found = FindByName(child, name);
+			}
 			if (found != null)
 			{
 				return found;

@@ -55,7 +55,7 @@ public class ManagerBattlefield : BattleBase
         }
 
 
-        int mapID = mLevel + (UILevelWindow.IsGeneral() ? 1000 : 2000);
+        int mapID = mLevel + 1 + (UILevelWindow.IsGeneral() ? 1000 : 2000);
         if ((LevelManager.Instance.ActiveLevel == mLevel + 1) && !LevelManager.Instance.UnlockCondition(mapID))
         {
             ShowWindowData showData = new ShowWindowData();

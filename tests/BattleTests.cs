@@ -35,8 +35,7 @@ public class BattleTests : IDisposable
 	public BattleTests()
 	{
 		// The shipped tables first: the first registration of a table wins.
-		ShippedTables.Load();
-		Engine.Reset();
+		Play.Boot();
 		RoomDatas data = new RoomDatas();
 		data.groupId = GROUP;
 		data.buildId = int.Parse(ROOM);

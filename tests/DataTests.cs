@@ -3,33 +3,12 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The shipped tables, read as the game reads them: DataManager's Start fetches csv.assetbundle with
-// WWW, takes each CsvData of the AssetBundle and parses it with CsvReader.
-public static class ShippedTables
-{
-	// The first registration of a table wins, so a test that adds rows of its own should call this
-	// first. Tables that such a test registered before the shipped ones are dropped here.
-	public static void Load()
-	{
-		if (CsvManager.Instance.GetData<TemplateCastleMap>("1000") != null)
-			return;
-		BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-		typeof(CsvManager).GetField("_Instance", statics).SetValue(null, null);
-		typeof(CsvDoubleKeyManager).GetField("_instance", statics).SetValue(null, null);
-		Engine.Reset();
-		DataManager data = ToolSingleton<DataManager>.Instance;
-		Engine.Run(3);
-		// Loading ends in LoadConfigFinish, which starts the menu's controllers on the global bus.
-		ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_GLOBAL);
-	}
-}
-
 public class DataTests
 {
 	[Fact]
 	public void TablesLoadFromTheBundleWithQuotedFieldsAndBothKeys()
 	{
-		ShippedTables.Load();
+		Play.Boot();
 		Assert.True(DataManager.HasDoneResource);
 		// A quoted field keeps its commas, and the fields after it stay in their columns.
 		TemplateShop bombs = CsvManager.Instance.GetData<TemplateShop>("40000");
@@ -50,7 +29,7 @@ public class DataTests
 	[Fact]
 	public void EveryEnterableMapNamesRowsThatExist()
 	{
-		ShippedTables.Load();
+		Play.Boot();
 		CsvManager csv = CsvManager.Instance;
 		CsvDoubleKeyManager dk = CsvDoubleKeyManager.Instance;
 		List<string> mapIds = new List<string>();

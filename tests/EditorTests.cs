@@ -44,6 +44,7 @@ public class EditorTests : IDisposable
 
 	public EditorTests()
 	{
+		Play.Boot();
 		Dictionary<string, TemplateEditRoom> table = CsvManager.Instance.GetCsv<TemplateEditRoom>();
 		if (table == null)
 		{

@@ -98,4 +98,19 @@ public static class Play
 		Input.Release();
 		Engine.Step();
 	}
+
+	// Runs until the window shows; false if it has not after the given frames.
+	public static bool RunUntil(WindowID id, int frames)
+	{
+		for (int i = 0; i < frames && UIManager.GetInstance().GetGameWindow(id) == null; i++)
+			Engine.Run(1);
+		return UIManager.GetInstance().GetGameWindow(id) != null;
+	}
+
+	// Whether the object at that path (as GameObject.Find takes it) is there and shown.
+	public static bool Shown(string path)
+	{
+		GameObject g = GameObject.Find(path);
+		return g != null && g.activeInHierarchy;
+	}
 }

@@ -1,21 +1,31 @@
+using System;
+using System.IO;
 using Core.MVC;
 using UnityEngine;
 using Xunit;
 
 // The troop upgrade, research and achievements screens, the pop-ups after a battle (unlock, strategy,
 // level lock) and the intro screens, played from the main menu as the host does.
-public class ScreensCTests
+public class ScreensCTests : IDisposable
 {
+	TextWriter _stdout = Console.Out;
+	StringWriter _log = new StringWriter();
+
+	// What the game logs goes to _log; no line of it may be an error.
+	public ScreensCTests()
+	{
+		Console.SetOut(_log);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(_stdout);
+		Assert.DoesNotContain("Error:", _log.ToString());
+	}
+
 	static GameObject Child(Component window, string grid, int n)
 	{
 		return GameUtility.FindDeepChild(window.gameObject, grid).GetChild(n).gameObject;
-	}
-
-	// The host's click on clone n of a grid, which the host's path cannot tell from its first.
-	static void ClickChild(Component window, string grid, int n)
-	{
-		Child(window, grid, n).SendMessage("OnClick");
-		Play.Run(3);
 	}
 
 	static bool Shown(Component window, string path)
@@ -28,53 +38,84 @@ public class ScreensCTests
 		return PlayerPrefs.GetInt(key);
 	}
 
+	// Runs until the window shows; false if it has not after the given frames.
+	static bool RunUntil(WindowID id, int frames)
+	{
+		for (int i = 0; i < frames && UIManager.GetInstance().GetGameWindow(id) == null; i++)
+			Play.Run(1);
+		return UIManager.GetInstance().GetGameWindow(id) != null;
+	}
+
+	// Level n with its first two troops, all of them placed left of the castle, at double speed.
+	static void Attack(int level)
+	{
+		Play.Click("Start");
+		Play.Click("Level" + level);
+		Play.Run(3);
+		Play.Click("AttackSelect(Clone)#1");
+		Play.Click("AttackSelect(Clone)#2");
+		Play.Click("StartGame");
+		Play.Click("SpeedUp");
+		for (int n = 1; n <= 2; n++)
+		{
+			Play.Click("AttackItemTable/Item" + n);
+			for (int i = 0; i < 6; i++)
+				Play.Tap(Camera.main.WorldToScreenPoint(new Vector3(24, 3, 0)));
+		}
+	}
+
+	// Reached at normal level 4 from hard level 3's lock, which wants the cat at level 2.
 	[Fact]
 	public void MilitaryUpgradeShowsTroopsAndUpgradesWithGoldAndMaterialOrDiamonds()
 	{
-		Play.Boot("AC_Small_Level", 7, "50001", 1000, "50002", 5, "50000", 25);
+		Play.Boot("AC_Small_Level", 3, "Difficult_Level", 2, "50001", 1000, "50003", 5, "50000", 25);
 		Play.Click("Start");
-		Play.Click("MilitaryBtn");
+		Play.Click("SelModeBtn");
+		Play.Click("Level3");
+		Play.Click("LevelLock/item2/Button");
 		Play.Run(30);
 		UIMilitaryUpgrade win = Play.Window<UIMilitaryUpgrade>(WindowID.WindowID_MilitaryUpgrade);
 		const string list = "Bottom/MilitaryList";
 		Assert.Equal(8, GameUtility.FindDeepChild(win.gameObject, list).childCount);
-		// The bear is chosen first: its stats, the next level's gain and cost, and its animation.
-		Assert.Equal("Bear boxer", Play.Label(win, "Center/name"));
+		// The cat is chosen: its stats, the next level's gain and cost, and its animation.
+		Assert.Equal("Cat shooter", Play.Label(win, "Center/name"));
 		Assert.Equal("lv-1", Play.Label(win, "Center/level"));
-		Assert.Equal("120", Play.Label(win, "Center/life"));
+		Assert.Equal("80", Play.Label(win, "Center/life"));
 		Assert.Equal("+30", Play.Label(win, "Center/right_life/num"));
 		Assert.Equal("5", Play.Label(win, "Center/stuffIcon/stuffCount"));
 		Assert.Equal("300", Play.Label(win, "Center/goldIcon/goldCount"));
 		SkeletonAnimation anim = GameUtility.FindDeepChild<SkeletonAnimation>(win.gameObject, "SkeletonAnimation");
-		Assert.Equal("BearBoxer", anim.skeletonDataAsset.name);
+		Assert.Equal("CatShooter", anim.skeletonDataAsset.name);
 		Assert.Equal("attack", anim.AnimationName);
-		// The bear's upgrade is paid for, the cat's material is missing; at level 7 nothing is locked.
-		Assert.True(Shown(Child(win, list, 0).transform, "upgrade"));
-		Assert.False(Shown(Child(win, list, 1).transform, "upgrade"));
-		Assert.False(Shown(Child(win, list, 7).transform, "lock"));
+		// The cat's upgrade is paid for, the bear's material is missing; troops 6 to 8 unlock later.
+		Assert.True(Shown(Child(win, list, 1).transform, "upgrade"));
+		Assert.False(Shown(Child(win, list, 0).transform, "upgrade"));
+		Assert.False(Shown(Child(win, list, 4).transform, "lock"));
+		Assert.True(Shown(Child(win, list, 5).transform, "lock"));
+		Assert.True(Shown(Child(win, list, 7).transform, "lock"));
 		Play.Click("MoveBtn");
 		Assert.Equal("move", anim.AnimationName);
 
 		Play.Click("upgradeBtn");
-		Assert.Equal(2, Pref("10010001level"));
+		Assert.Equal(2, Pref("10010002level"));
 		Assert.Equal(700, Pref("50001"));
-		Assert.Equal(0, Pref("50002"));
+		Assert.Equal(0, Pref("50003"));
 		Assert.Equal("lv-2", Play.Label(win, "Center/level"));
 		Assert.Equal("win", anim.AnimationName);
 
-		// The cat's 5 missing materials cost 20 diamonds.
-		ClickChild(win, list, 1);
-		Assert.Equal("Cat shooter", Play.Label(win, "Center/name"));
-		Assert.Equal("CatShooter", anim.skeletonDataAsset.name);
+		// The bear's 5 missing materials cost 20 diamonds.
+		Play.Click("UpgradeItem(Clone)#1");
+		Assert.Equal("Bear boxer", Play.Label(win, "Center/name"));
+		Assert.Equal("BearBoxer", anim.skeletonDataAsset.name);
 		Play.Click("upgradeBtn");
 		Assert.Equal("20", Play.Label(Play.Window<UIDiamondExchange>(WindowID.WindowID_DiamondExchange), "Center/Diamond/count"));
 		Play.Click("Center/Btns/LeftBtn");
-		Assert.Equal(2, Pref("10010002level"));
+		Assert.Equal(2, Pref("10010001level"));
 		Assert.Equal(5, Pref("50000"));
 		Assert.Equal(400, Pref("50001"));
 
 		// The penguin's 20 diamonds are more than the 5 left: the shop opens and nothing is spent.
-		ClickChild(win, list, 2);
+		Play.Click("UpgradeItem(Clone)#3");
 		Play.Click("upgradeBtn");
 		Play.Click("Center/Btns/LeftBtn");
 		Assert.NotNull(Play.Window<UIShop>(WindowID.WindowID_Shop));
@@ -103,12 +144,12 @@ public class ScreensCTests
 		Assert.Equal("Heal", Play.Label(win, "baseInfo/name"));
 		Assert.Equal("1/3", Play.Label(Child(win, "ItemGrid", 0).transform, "level"));
 		Assert.True(Shown(Child(win, "ItemGrid", 0).transform, "flag"));
-		ClickChild(win, "ItemGrid", 1);
+		Play.Click("StudyItem(Clone)#2");
 		Assert.Equal("Rage", Play.Label(win, "baseInfo/name"));
 		Assert.Equal("icon_stuff3", GameUtility.FindDeepChild<UISprite>(win.gameObject, "upgradeInfo/Stuff2/icon").spriteName);
 
 		// Heal 1 → 2 takes 5 and 5 materials.
-		ClickChild(win, "ItemGrid", 0);
+		Play.Click("StudyItem(Clone)#1");
 		Play.Click("upgradeInfo/upgradeBtn");
 		Assert.Equal(2, Pref("30001"));
 		Assert.Equal(15, Pref("50002"));
@@ -195,5 +236,56 @@ public class ScreensCTests
 		Assert.Null(Play.Window<UIPreviewEnd>(WindowID.WindowID_PreviewEnd));
 		Assert.NotNull(Play.Window<UILevelWindow>(WindowID.WindowID_Level));
 		Assert.NotNull(Play.Window<UITopbar>(WindowID.WindowID_TopBar));
+	}
+
+	[Fact]
+	public void UnlockShowsTheNewTroopThenTheResultWhoseNextLevelMeetsTheLevelLock()
+	{
+		Play.Boot("AC_Small_Level", 3, "55001", 30);
+		Attack(4);
+		// The first core kill of level 4 unlocks the suslik.
+		Assert.True(RunUntil(WindowID.WindowID_Unlock, 2500));
+		UIUnlock unlock = Play.Window<UIUnlock>(WindowID.WindowID_Unlock);
+		Assert.Null(Play.Window<UIResult>(WindowID.WindowID_Result));
+		Assert.Equal("icon_suslik2", GameUtility.FindDeepChild<UISprite>(unlock.gameObject, "Icon").spriteName);
+		Assert.Equal("Suslik", Play.Label(unlock, "mingzi/Label"));
+		Assert.Equal("70", Play.Label(unlock, "Left/life/num"));
+		Assert.Equal("16", Play.Label(unlock, "Left/attack/num"));
+		Assert.Equal("1", Play.Label(unlock, "Left/defense/num"));
+		Play.Click("Unlock/Button");
+		Play.Run(20);
+		Assert.Null(Play.Window<UIUnlock>(WindowID.WindowID_Unlock));
+		UIResult result = Play.Window<UIResult>(WindowID.WindowID_Result);
+		Assert.False(Shown(result, "Battle/BtnStrategy"));
+
+		// Level 5 (map 1004) wants 5 stars, more than this win's: NextLevel shows its lock.
+		Play.Click("Result/Battle/NextLevel");
+		UILevelLock levelLock = Play.Window<UILevelLock>(WindowID.WindowID_LevelLock);
+		Assert.Equal("[ff0000] collect  5", Play.Label(levelLock, "item1/Label"));
+		Assert.Equal("1003", ModelBattlefield.Instance.CurMapID);
+		Play.Click("LevelLock/Close");
+		Play.Run(20);
+		Assert.Null(Play.Window<UILevelLock>(WindowID.WindowID_LevelLock));
+		Assert.NotNull(Play.Window<UIResult>(WindowID.WindowID_Result));
+	}
+
+	// Level 3 (map 1002) has strategy 1.
+	[Fact]
+	public void TheResultOfALevelWithAStrategyOpensIt()
+	{
+		Play.Boot("AC_Small_Level", 2, "55001", 30);
+		Attack(3);
+		Assert.True(RunUntil(WindowID.WindowID_Unlock, 2500));
+		Play.Click("Unlock/Button");
+		Play.Run(20);
+		Play.Click("Result/Battle/BtnStrategy");
+		UIStrategy strategy = Play.Window<UIStrategy>(WindowID.WindowID_Strategy);
+		Assert.Equal("strategy_01", GameUtility.FindDeepChild<UISprite>(strategy.gameObject, "text").spriteName);
+		Assert.Equal("strategy01", GameUtility.FindDeepChild<UISprite>(strategy.gameObject, "view").spriteName);
+		Play.Run(20);
+		Play.Click("Strategy/close");
+		Play.Run(20);
+		Assert.False(strategy.gameObject.activeSelf);
+		Assert.NotNull(Play.Window<UIResult>(WindowID.WindowID_Result));
 	}
 }
