@@ -23,31 +23,37 @@ public static class Program
 			{
 				case "run": Engine.Run(Math.Max(1, int.Parse(a[1]))); break;
 				case "click": Click(line.Trim().Substring(5).Trim()); break;
-				case "tap":
-					Input.Press(new Vector2(float.Parse(a[1]), float.Parse(a[2])));
-					Engine.Step();
-					Input.Release();
-					Engine.Step();
-					break;
-				case "drag":
-					Vector2 from = new Vector2(float.Parse(a[1]), float.Parse(a[2]));
-					Vector2 to = new Vector2(float.Parse(a[3]), float.Parse(a[4]));
-					Input.Press(from);
-					Engine.Step();
-					for (int i = 1; i <= 5; i++)
-					{
-						Input.MoveTo(from + (to - from) * (i / 5f));
-						Engine.Step();
-					}
-					Input.Release();
-					Engine.Step();
-					break;
+				case "tap": Tap(new Vector2(float.Parse(a[1]), float.Parse(a[2]))); break;
+				case "drag": Drag(new Vector2(float.Parse(a[1]), float.Parse(a[2])), new Vector2(float.Parse(a[3]), float.Parse(a[4]))); break;
 				case "screen": Screen(); Engine.Step(); break;
 				case "load": Application.LoadLevel(a[1]); Engine.Step(); break;
 				case "quit": return;
 				default: Console.WriteLine("unknown command"); break;
 			}
 		}
+	}
+
+	// A touch (and mouse press) at a screen point, released on the next frame.
+	public static void Tap(Vector2 pos)
+	{
+		Input.Press(pos);
+		Engine.Step();
+		Input.Release();
+		Engine.Step();
+	}
+
+	// A touch moved from one point to the other over five frames, then released.
+	public static void Drag(Vector2 from, Vector2 to)
+	{
+		Input.Press(from);
+		Engine.Step();
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.MoveTo(from + (to - from) * (i / 5f));
+			Engine.Step();
+		}
+		Input.Release();
+		Engine.Step();
 	}
 
 	// Every active object, depth first, with its hierarchy path.

@@ -7,9 +7,8 @@ using Xunit;
 
 // The battle's content as a player meets it: a castle map entered as the level map enters it, one
 // troop kind picked in the Game window, the battle started, troops, missiles and props placed with
-// taps on the field; then what the troops, towers, blocks and items did. The engine's console is
-// kept, so an exception anywhere in the frames ("Error:") fails the test.
-public class BattleContentTests : IDisposable
+// taps on the field; then what the troops, towers, blocks and items did.
+public class BattleContentTests : GameTest
 {
 	const int BEAR = 10010001;
 	const int CAT = 10010002;
@@ -20,23 +19,10 @@ public class BattleContentTests : IDisposable
 	const int RABBIT = 10010007;
 	const int FLY = 10010008;
 
-	TextWriter _console = Console.Out;
-	StringWriter _log = new StringWriter();
 	// What happened: event names (CoreDestory with the building id), troop states, "slowed", and
 	// the names of the objects the battle spawned.
 	HashSet<string> _seen = new HashSet<string>();
 
-	public BattleContentTests()
-	{
-		Console.SetOut(_log);
-	}
-
-	// The battle's controllers go with the test, so no later test gets its handlers.
-	public void Dispose()
-	{
-		Console.SetOut(_console);
-		ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_BATTLEFIELD_PLAY);
-	}
 
 	// Boots with stamina and every troop unlocked, enters the map, picks the troops and starts.
 	void Enter(int map, params int[] troops)
@@ -129,7 +115,6 @@ public class BattleContentTests : IDisposable
 			}
 		}
 		Assert.Empty(Array.FindAll(expected, delegate(string m) { return !_seen.Contains(m); }));
-		Assert.DoesNotContain("Error:", _log.ToString());
 	}
 
 	// Troops: each kind falls onto the field (the fly flies), goes its own way to its own target and
@@ -163,7 +148,6 @@ public class BattleContentTests : IDisposable
 		Transform hit = unit.StateMgr.GetTarget(0).transform;
 		Assert.Equal(target, hit.parent.name + "/" + hit.name);
 		Assert.True(CastleLife() < life);
-		Assert.DoesNotContain("Error:", _log.ToString());
 	}
 
 	// Defenses: each kind finds the troops in its range and shoots its own bullet at them, with
@@ -277,6 +261,5 @@ public class BattleContentTests : IDisposable
 		Select(40000);
 		Tap(28.5f, 1);
 		Assert.NotNull(Play.Window<UIBaseWindow>(WindowID.WindowID_Shop));
-		Assert.DoesNotContain("Error:", _log.ToString());
 	}
 }

@@ -7,23 +7,8 @@ using Xunit;
 // is map 1000: a room and the core room side by side from grid x 5 (world x 27), an archer tower on the
 // core room, the goblin boss at world x 34; six bears and four cats; targets: the core, 60% of the castle,
 // a win within 60 s.
-public class BattleFlowTests : IDisposable
+public class BattleFlowTests : GameTest
 {
-	TextWriter _stdout = Console.Out;
-	StringWriter _log = new StringWriter();
-
-	// What the game logs goes to _log; no line of it may be an error.
-	public BattleFlowTests()
-	{
-		Console.SetOut(_log);
-	}
-
-	public void Dispose()
-	{
-		Console.SetOut(_stdout);
-		Assert.DoesNotContain("Error:", _log.ToString());
-	}
-
 	static UIGame Game
 	{
 		get { return Play.Window<UIGame>(WindowID.WindowID_Game); }

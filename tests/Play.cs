@@ -76,27 +76,14 @@ public static class Play
 		return GameUtility.FindDeepChild<UILabel>(window.gameObject, path).text;
 	}
 
-	// The host's drag: press, five moves, release, a frame each.
 	public static void Drag(Vector2 from, Vector2 to)
 	{
-		Input.Press(from);
-		Engine.Step();
-		for (int i = 1; i <= 5; i++)
-		{
-			Input.MoveTo(from + (to - from) * (i / 5f));
-			Engine.Step();
-		}
-		Input.Release();
-		Engine.Step();
+		Program.Drag(from, to);
 	}
 
-	// The host's tap: a touch at a screen point, released on the next frame.
 	public static void Tap(Vector2 screen)
 	{
-		Input.Press(screen);
-		Engine.Step();
-		Input.Release();
-		Engine.Step();
+		Program.Tap(screen);
 	}
 
 	// Runs until the window shows; false if it has not after the given frames.
@@ -112,5 +99,23 @@ public static class Play
 	{
 		GameObject g = GameObject.Find(path);
 		return g != null && g.activeInHierarchy;
+	}
+}
+
+// A test of the running game: what the game logs is kept, and no line of it may be an error.
+public class GameTest : IDisposable
+{
+	TextWriter _stdout = Console.Out;
+	protected StringWriter _log = new StringWriter();
+
+	public GameTest()
+	{
+		Console.SetOut(_log);
+	}
+
+	public virtual void Dispose()
+	{
+		Console.SetOut(_stdout);
+		Xunit.Assert.DoesNotContain("Error:", _log.ToString());
 	}
 }

@@ -6,23 +6,8 @@ using Xunit;
 
 // The troop upgrade, research and achievements screens, the pop-ups after a battle (unlock, strategy,
 // level lock) and the intro screens, played from the main menu as the host does.
-public class ScreensCTests : IDisposable
+public class ScreensCTests : GameTest
 {
-	TextWriter _stdout = Console.Out;
-	StringWriter _log = new StringWriter();
-
-	// What the game logs goes to _log; no line of it may be an error.
-	public ScreensCTests()
-	{
-		Console.SetOut(_log);
-	}
-
-	public void Dispose()
-	{
-		Console.SetOut(_stdout);
-		Assert.DoesNotContain("Error:", _log.ToString());
-	}
-
 	static GameObject Child(Component window, string grid, int n)
 	{
 		return GameUtility.FindDeepChild(window.gameObject, grid).GetChild(n).gameObject;
