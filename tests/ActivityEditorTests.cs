@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 // Activity mode, the castle editor and the web loader, driven as the host drives the game.
-public class ActivityEditorTests
+public class ActivityEditorTests : GameTest
 {
 	// Activity from the level map: below level 10 only a message; at level 10 the guidance once, the Activity
 	// window, a map of the chosen type and difficulty (type 1 hard and type 2 normal have their own), the

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class DataTests
+public class DataTests : GameTest
 {
 	[Fact]
 	public void TablesLoadFromTheBundleWithQuotedFieldsAndBothKeys()

@@ -5,7 +5,7 @@ using Xunit;
 
 // The shop, material exchange, settings, pause toggles, VIP and first-recharge windows, and purchases
 // through the SDK stand-in, played from the main menu as the host does.
-public class ScreensBTests
+public class ScreensBTests : GameTest
 {
 	// The window's shop tab, item or exchange button n (0-based) of a grid of same-named clones.
 	static GameObject Child(Component window, string grid, int n)
