@@ -1,6 +1,6 @@
 // The host: plays the part of the Unity player. It loads the boot scene, then reads one command a
 // line from standard input and runs at least one frame (fixed 1/45 s) after each:
-//   run N | click <path>[#n] | tap x y | drag x1 y1 x2 y2 | screen | load <SceneName> | quit
+//   run N | click <path>[#n] | tap x y | drag x1 y1 x2 y2 | key <KeyCode> [down|up] | screen | load <SceneName> | quit
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -25,6 +25,7 @@ public static class Program
 				case "click": Click(line.Trim().Substring(5).Trim()); break;
 				case "tap": Tap(new Vector2(float.Parse(a[1]), float.Parse(a[2]))); break;
 				case "drag": Drag(new Vector2(float.Parse(a[1]), float.Parse(a[2])), new Vector2(float.Parse(a[3]), float.Parse(a[4]))); break;
+				case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1]), a.Length < 3 || a[2] != "up"); Engine.Step(); break;
 				case "screen": Screen(); Engine.Step(); break;
 				case "load": Application.LoadLevel(a[1]); Engine.Step(); break;
 				case "quit": return;
