@@ -23,14 +23,6 @@ public class ScreensCTests : GameTest
 		return PlayerPrefs.GetInt(key);
 	}
 
-	// Runs until the window shows; false if it has not after the given frames.
-	static bool RunUntil(WindowID id, int frames)
-	{
-		for (int i = 0; i < frames && UIManager.GetInstance().GetGameWindow(id) == null; i++)
-			Play.Run(1);
-		return UIManager.GetInstance().GetGameWindow(id) != null;
-	}
-
 	// Level n with its first two troops, all of them placed left of the castle, at double speed.
 	static void Attack(int level)
 	{
@@ -229,7 +221,7 @@ public class ScreensCTests : GameTest
 		Play.Boot("AC_Small_Level", 3, "55001", 30);
 		Attack(4);
 		// The first core kill of level 4 unlocks the suslik.
-		Assert.True(RunUntil(WindowID.WindowID_Unlock, 2500));
+		Assert.True(Play.RunUntil(WindowID.WindowID_Unlock, 2500));
 		UIUnlock unlock = Play.Window<UIUnlock>(WindowID.WindowID_Unlock);
 		Assert.Null(Play.Window<UIResult>(WindowID.WindowID_Result));
 		Assert.Equal("icon_suslik2", GameUtility.FindDeepChild<UISprite>(unlock.gameObject, "Icon").spriteName);
@@ -260,7 +252,7 @@ public class ScreensCTests : GameTest
 	{
 		Play.Boot("AC_Small_Level", 2, "55001", 30);
 		Attack(3);
-		Assert.True(RunUntil(WindowID.WindowID_Unlock, 2500));
+		Assert.True(Play.RunUntil(WindowID.WindowID_Unlock, 2500));
 		Play.Click("Unlock/Button");
 		Play.Run(20);
 		Play.Click("Result/Battle/BtnStrategy");
