@@ -121,7 +121,8 @@ public static class Program
 		return f != null ? f.GetValue(o) : null;
 	}
 
-	// Each active window (a component deriving from UIBaseWindow): its labels, sprites and clickables.
+	// Each active window (a component deriving from UIBaseWindow): its labels, sprites and clickables;
+	// then, under the scene's name, those of the scene's own UI outside UIManager (roots with a widget).
 	public static void Screen()
 	{
 		int windows = 0;
@@ -131,20 +132,37 @@ public static class Program
 				continue;
 			windows++;
 			Console.WriteLine("window " + w.Value.name + " (" + w.Key + ")");
-			foreach (KeyValuePair<string, GameObject> kv in Active(w.Value.transform, w.Value.name))
-			{
-				foreach (Component c in kv.Value.GetComponents<Component>())
-				{
-					if (Is(c.GetType(), "UILabel") && ((Behaviour)c).enabled)
-						Console.WriteLine("  label  " + kv.Key + " \"" + Member(c, "text") + "\"");
-					else if (Is(c.GetType(), "UISprite") && ((Behaviour)c).enabled)
-						Console.WriteLine("  sprite " + kv.Key + " " + Member(c, "spriteName"));
-				}
-				if (Array.Exists(kv.Value.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIButton") || Is(c.GetType(), "UIEventListener") || Is(c.GetType(), "Collider"); }))
-					Console.WriteLine("  button " + kv.Key);
-			}
+			Console.Write(string.Concat(Lines(w.Value.transform, w.Value.name)));
 		}
 		if (windows == 0)
 			Console.WriteLine("no window");
+		string heading = "scene " + Application.loadedLevelName + "\n";
+		foreach (GameObject g in Engine.Roots())
+		{
+			List<string> lines = Array.Exists(g.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIManager"); }) ? new List<string>() : Lines(g.transform, g.name);
+			if (lines.Exists(delegate(string l) { return !l.StartsWith("  button"); }))
+			{
+				Console.Write(heading + string.Concat(lines));
+				heading = "";
+			}
+		}
+	}
+
+	static List<string> Lines(Transform top, string path)
+	{
+		List<string> lines = new List<string>();
+		foreach (KeyValuePair<string, GameObject> kv in Active(top, path))
+		{
+			foreach (Component c in kv.Value.GetComponents<Component>())
+			{
+				if (Is(c.GetType(), "UILabel") && ((Behaviour)c).enabled)
+					lines.Add("  label  " + kv.Key + " \"" + Member(c, "text") + "\"\n");
+				else if (Is(c.GetType(), "UISprite") && ((Behaviour)c).enabled)
+					lines.Add("  sprite " + kv.Key + " " + Member(c, "spriteName") + "\n");
+			}
+			if (Array.Exists(kv.Value.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIButton") || Is(c.GetType(), "UIEventListener") || Is(c.GetType(), "Collider"); }))
+				lines.Add("  button " + kv.Key + "\n");
+		}
+		return lines;
 	}
 }

@@ -49,6 +49,7 @@ public class UIActivityResult : UIBaseWindow
 	public override void ShowWindow(object data = null)
 	{
 		base.ShowWindow(data);
+		((UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game)).HideCountdown();
 
 		ModelCastle castle = ModelBattlefield.Instance.modelCastle;
 		_victory.SetActive(castle.RoomCoreDestory);

@@ -74,6 +74,7 @@ public class ActivityEditorTests : GameTest
 		Play.Run(15);
 		UIActivityResult result = Play.Window<UIActivityResult>(WindowID.WindowID_ActivityResult);
 		Assert.True(result.transform.Find("Center/Victory").gameObject.activeSelf);
+		Assert.False(Play.Shown("Game/Top/Countdown"));
 		Assert.Equal(staminaAfterWin, PlayerPrefs.GetInt("55001"));
 	}
 
@@ -88,7 +89,6 @@ public class ActivityEditorTests : GameTest
 		Play.Run(2);
 		Transform menu = GameObject.Find("BuildingMenu/Grid").transform;
 		Assert.Equal(new[] { "Room", "Core room", "Archer tower" }, new[] { Name(menu, 0), Name(menu, 1), Name(menu, 2) });
-		UILabel result = GameObject.Find("Result").GetComponent<UILabel>();
 		Transform rooms = GameObject.Find("ViewEidtCastle").transform;
 
 		// Twice the same room under the middle of the view (cell 10): they overlap.
@@ -103,15 +103,17 @@ public class ActivityEditorTests : GameTest
 		Assert.Equal(new Vector3(40f, 0f, 0f), rooms.GetChild(1).position);
 		Assert.Equal(Color.white, Tint(rooms.GetChild(0)));
 		Assert.Equal(Color.white, Tint(rooms.GetChild(1)));
-		Assert.Equal("数据已保存", result.text);
+		string screen = Screen();
+		Assert.Contains("scene SceneCastleEdit\n", screen);
+		Assert.Contains("label  Result \"数据已保存\"", screen);
 		Assert.Equal("10;13", PlayerPrefs.GetString("EditCastle.gridX"));
 		Play.Run(140);
-		Assert.Equal("", result.text);
+		Assert.Contains("label  Result \"\"", Screen());
 
 		// Lifted off the ground it stays red and nothing is saved.
 		Play.Drag(At(41.5f, 1f), At(41.5f, 4.5f));
 		Assert.Equal(Color.red, Tint(rooms.GetChild(1)));
-		Assert.Equal("建筑摆放不合理，无法保存数据", result.text);
+		Assert.Contains("label  Result \"建筑摆放不合理，无法保存数据\"", Screen());
 		Assert.Equal("0;0", PlayerPrefs.GetString("EditCastle.gridY"));
 
 		// Ctrl+click deletes it; the rest is saved.
@@ -127,6 +129,14 @@ public class ActivityEditorTests : GameTest
 		Assert.Equal(42f, cam.position.x, 1);
 		Play.Drag(new Vector2(100f, 600f), new Vector2(1200f, 600f));
 		Assert.Equal(new Vector3(37f - 18.7f, 8f, -30f), cam.position);
+	}
+
+	// What the host's `screen` prints.
+	string Screen()
+	{
+		int start = _log.ToString().Length;
+		Program.Screen();
+		return _log.ToString().Substring(start);
 	}
 
 	static string Name(Transform menu, int i)

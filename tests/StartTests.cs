@@ -47,5 +47,6 @@ public class StartTests
 		Assert.Contains("label  Level/DragBackground/Level1/Num \"1\"", screens[1]);
 		Assert.Contains("window TopBar", screens[1]);
 		Assert.DoesNotContain("window MainMenu", screens[1]);
+		Assert.DoesNotContain("scene ", text);
 	}
 }
