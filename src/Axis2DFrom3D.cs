@@ -22,9 +22,6 @@ public class Axis2DFrom3D : MonoBehaviour
 	{
 		if (_lifebar == null || !_lifebar.gameObject.activeSelf)
 			return;
-		// Screen pixels to the UI root's virtual screen, whose origin is the screen centre.
-		Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
-		UIManager ui = UIManager.GetInstance();
-		_lifebar.localPosition = new Vector3((screenPos.x / Screen.width - 0.5f) * ui.SceneWight, (screenPos.y / Screen.height - 0.5f) * ui.SceneHeight, 0);
+		_lifebar.localPosition = transform.position.ToUIPos();
 	}
 }

@@ -37,6 +37,14 @@ public static class ExtensionMethods
 		return ray.origin + ray.direction * distance;
 	}
 
+	// A world point to the UI root's virtual screen, whose origin is the screen centre.
+	public static Vector3 ToUIPos(this Vector3 worldPos)
+	{
+		Vector3 screenPos = Camera.main.WorldToScreenPoint(worldPos);
+		UIManager ui = UIManager.GetInstance();
+		return new Vector3((screenPos.x / Screen.width - 0.5f) * ui.SceneWight, (screenPos.y / Screen.height - 0.5f) * ui.SceneHeight, 0);
+	}
+
 	// Gets the component, or adds it with the given enabled state.
 	public static T Get<T>(this GameObject go, bool enable = true) where T : MonoBehaviour
 	{

@@ -5,23 +5,8 @@ using UnityEngine;
 /// Receives the phone SDK's payment result, which the SDK sends with UnitySendMessage to the "Msg"
 /// object's PayResult, and hands it to onCallBack ("0" means paid).
 /// </summary>
-public class Msg : MonoBehaviour
+public class Msg : ToolSingleton<Msg>
 {
-	private static Msg _instance;
-	public static Msg Instance
-	{
-		get
-		{
-			if (_instance == null)
-			{
-				GameObject go = new GameObject("Msg");
-				_instance = go.AddComponent<Msg>();
-				DontDestroyOnLoad(go);
-			}
-			return _instance;
-		}
-	}
-
 	public Action<string> onCallBack;
 
 	public void PayResult(string result)

@@ -23,9 +23,6 @@ public class ToolCountdown : MonoBehaviour
 	void LateUpdate()
 	{
 		spTime.fillAmount = Mathf.Clamp01(1 - (Time.time - _startTime) / _seconds);
-		// Screen pixels to the UI root's virtual screen, whose origin is the screen centre.
-		Vector3 screenPos = Camera.main.WorldToScreenPoint(_worldPos);
-		UIManager ui = UIManager.GetInstance();
-		transform.localPosition = new Vector3((screenPos.x / Screen.width - 0.5f) * ui.SceneWight, (screenPos.y / Screen.height - 0.5f) * ui.SceneHeight, 0);
+		transform.localPosition = _worldPos.ToUIPos();
 	}
 }
