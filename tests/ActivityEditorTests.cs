@@ -99,7 +99,7 @@ public class ActivityEditorTests : GameTest
 		Assert.Equal(Color.red, Tint(rooms.GetChild(1)));
 
 		// The upper one is dragged 3.5 cells right: both fit, the layout is saved.
-		Play.Drag(At(38.5f, 1f), At(42f, 1f));
+		Play.Drag(Play.Field(38.5f, 1f), Play.Field(42f, 1f));
 		Assert.Equal(new Vector3(40f, 0f, 0f), rooms.GetChild(1).position);
 		Assert.Equal(Color.white, Tint(rooms.GetChild(0)));
 		Assert.Equal(Color.white, Tint(rooms.GetChild(1)));
@@ -111,21 +111,21 @@ public class ActivityEditorTests : GameTest
 		Assert.Contains("label  Result \"\"", Screen());
 
 		// Lifted off the ground it stays red and nothing is saved.
-		Play.Drag(At(41.5f, 1f), At(41.5f, 4.5f));
+		Play.Drag(Play.Field(41.5f, 1f), Play.Field(41.5f, 4.5f));
 		Assert.Equal(Color.red, Tint(rooms.GetChild(1)));
 		Assert.Contains("label  Result \"建筑摆放不合理，无法保存数据\"", Screen());
 		Assert.Equal("0;0", PlayerPrefs.GetString("EditCastle.gridY"));
 
 		// Ctrl+click deletes it; the rest is saved.
 		Input.SetKey(KeyCode.LeftControl, true);
-		Play.Tap(At(41.5f, 4f));
+		Play.Tap(Play.Field(41.5f, 4f));
 		Input.SetKey(KeyCode.LeftControl, false);
 		Assert.Equal(1, rooms.childCount);
 		Assert.Equal("20001", PlayerPrefs.GetString("EditCastle.buildingId"));
 
 		// Dragging empty space moves the camera the other way, and no further than its limit.
 		Transform cam = Camera.main.transform;
-		Play.Drag(At(30f, 12f), At(30f, 12f) + new Vector2(-104f, 0f));
+		Play.Drag(Play.Field(30f, 12f), Play.Field(30f, 12f) + new Vector2(-104f, 0f));
 		Assert.Equal(42f, cam.position.x, 1);
 		Play.Drag(new Vector2(100f, 600f), new Vector2(1200f, 600f));
 		Assert.Equal(new Vector3(37f - 18.7f, 8f, -30f), cam.position);
@@ -147,11 +147,6 @@ public class ActivityEditorTests : GameTest
 	static Color Tint(Transform room)
 	{
 		return room.GetComponentInChildren<MeshRenderer>().sharedMaterial.color;
-	}
-
-	static Vector2 At(float x, float y)
-	{
-		return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
 	}
 
 	// The web loader's coroutines, run on the game's coroutine host, fetch from a server on this machine.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Core.MVC;
 using UnityEngine;
 using Xunit;
@@ -64,8 +63,17 @@ public class BattleContentTests : GameTest
 	// The host's tap on the screen point over a point of the field.
 	static void Tap(float x, float y)
 	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
-		Play.Tap(new Vector2(screen.x, screen.y));
+		Play.Tap(Play.Field(x, y));
+	}
+
+	// Five troops dropped on the field at world x 20 down to 16 (y 2), 20 frames apart.
+	static void DropFiveTroops()
+	{
+		for (int i = 0; i < 5; i++)
+		{
+			Tap(20 - i, 2);
+			Play.Run(20);
+		}
 	}
 
 	// The player's troops on the field, the dead ones back in the pool included.
@@ -164,11 +172,7 @@ public class BattleContentTests : GameTest
 	public void EachDefenseKindShootsTheTroopsInRange(int map, int troop, string expected)
 	{
 		Enter(map, troop);
-		for (int i = 0; i < 5; i++)
-		{
-			Tap(20 - i, 2);
-			Play.Run(20);
-		}
+		DropFiveTroops();
 		RunUntilSeen(45 * 30, expected.Split(' '));
 	}
 
@@ -185,11 +189,7 @@ public class BattleContentTests : GameTest
 		ModelGrid grid = ModelBattlefield.Instance.modelGrid;
 		SingleGridInfo cell = grid.GetGridInfoByPos(new Vector3(27.5f, 0.5f, 0));
 		Assert.False(cell.IsEmpty());
-		for (int i = 0; i < 5; i++)
-		{
-			Tap(20 - i, 2);
-			Play.Run(20);
-		}
+		DropFiveTroops();
 		RunUntilSeen(45 * 10, "PunchAttackState");
 		while (wallModel.crtLife == wallModel.maxLife)
 			Play.Run(1);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -14,24 +12,11 @@ public class BattleFlowTests : GameTest
 		get { return Play.Window<UIGame>(WindowID.WindowID_Game); }
 	}
 
-	// The screen point over a point of the field (z = 0).
-	static Vector2 Field(float x, float y)
-	{
-		return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
-	}
-
-	static void EnterLevel1()
-	{
-		Play.Click("Start");
-		Play.Click("Level1");
-		Play.Run(3);
-	}
-
 	[Fact]
 	public void EnteringALevelBuildsTheCastleAndShowsTargetsCostsGoldAndThePicker()
 	{
 		Play.Boot("50001", 120, "VIP", 1);
-		EnterLevel1();
+		Play.EnterLevel(1);
 		ModelCastle castle = ModelBattlefield.Instance.modelCastle;
 		Assert.Equal("1000", ModelBattlefield.Instance.CurMapID);
 		Assert.Equal(2, castle.modelRoomList.Count);
@@ -77,7 +62,7 @@ public class BattleFlowTests : GameTest
 	{
 		// Level 1 was won before, so the map's Start does not refill stamina.
 		Play.Boot("AC_Small_Level", 1, "55001", 2, "50000", 20);
-		EnterLevel1();
+		Play.EnterLevel(1);
 		Play.Click("StartGame");
 		Assert.Equal("Please choose your soldiers first！", Play.Label(Play.Window<UIMessageBox>(WindowID.WindowID_MessageBox), "Center/Content"));
 		Play.Click("MessageBox/Center/LeftBtn");
@@ -105,16 +90,16 @@ public class BattleFlowTests : GameTest
 	public void TapsPlaceTheSelectedTroopAwayFromTheCastleAndADragScrolls()
 	{
 		Play.Boot();
-		EnterLevel1();
+		Play.EnterLevel(1);
 		Play.Click("AttackSelect(Clone)");
 		Play.Click("AttackSelect(Clone)#2");
 		Play.Click("StartGame");
-		Play.Tap(Field(10, 3));
+		Play.Tap(Play.Field(10, 3));
 		Assert.Equal(1, ModelBattlefield.Instance.modelMilitary.UnitCount());
 		Assert.Equal("5", Play.Label(Game, "BottomLeft/AttackItemTable/Item1/count"));
 		Assert.Equal("90", Play.Label(Game, "Top/Countdown/num"));
 		// Within two cells of the castle nothing is placed.
-		Play.Tap(Field(26, 1));
+		Play.Tap(Play.Field(26, 1));
 		Assert.Equal(1, ModelBattlefield.Instance.modelMilitary.UnitCount());
 		Assert.Equal("5", Play.Label(Game, "BottomLeft/AttackItemTable/Item1/count"));
 
@@ -122,7 +107,7 @@ public class BattleFlowTests : GameTest
 		Assert.Equal(10010002, ModelBattlefield.Instance.AttackID);
 		Assert.True(Play.Shown("Game/BottomLeft/AttackItemTable/Item2/frame"));
 		Assert.False(Play.Shown("Game/BottomLeft/AttackItemTable/Item1/frame"));
-		Play.Tap(Field(8, 3));
+		Play.Tap(Play.Field(8, 3));
 		Assert.Equal("3", Play.Label(Game, "BottomLeft/AttackItemTable/Item2/count"));
 		Assert.Equal(2, ModelBattlefield.Instance.modelMilitary.UnitCount());
 		// The bear fell to the ground where it was placed.
@@ -145,14 +130,14 @@ public class BattleFlowTests : GameTest
 		Play.Click("StartGame");
 		Play.Click("SpeedUp");
 		for (int i = 0; i < 6; i++)
-			Play.Tap(Field(24, 3));
+			Play.Tap(Play.Field(24, 3));
 	}
 
 	[Fact]
 	public void AWinShowsUnlockThenTheResultPaysOnceAndAReplayOnlyWhatIsNew()
 	{
 		Play.Boot();
-		EnterLevel1();
+		Play.EnterLevel(1);
 		WinWithBears();
 		// The first core kill of the level unlocks the penguin: Unlock first, then the result.
 		Assert.True(Play.RunUntil(WindowID.WindowID_Unlock, 1200));
@@ -200,14 +185,14 @@ public class BattleFlowTests : GameTest
 	public void EveryTroopSpentAndDeadLosesPaysNothingAndReturnGoesToTheMap()
 	{
 		Play.Boot();
-		EnterLevel1();
+		Play.EnterLevel(1);
 		Play.Click("AttackSelect(Clone)#2");
 		Play.Click("StartGame");
 		Play.Click("SpeedUp");
 		// The four cats one at a time by the boss: each falls to it and the archer tower.
 		for (int cat = 0; cat < 4; cat++)
 		{
-			Play.Tap(Field(37, 3));
+			Play.Tap(Play.Field(37, 3));
 			for (int i = 0; i < 400 && ModelBattlefield.Instance.modelMilitary.UnitCount() > 0; i++)
 				Play.Run(1);
 		}
@@ -233,10 +218,10 @@ public class BattleFlowTests : GameTest
 	public void PauseContinuesRestartsAndReturnsAndSpeedUpDoublesTime()
 	{
 		Play.Boot();
-		EnterLevel1();
+		Play.EnterLevel(1);
 		Play.Click("AttackSelect(Clone)");
 		Play.Click("StartGame");
-		Play.Tap(Field(10, 3));
+		Play.Tap(Play.Field(10, 3));
 		Play.Click("SpeedUp");
 		Assert.Equal(2f, Time.timeScale);
 		Assert.Equal("speed_02", GameObject.Find("TopLeft/SpeedUp").GetComponent<UISprite>().spriteName);

@@ -50,14 +50,14 @@ public class BattleTests : IDisposable
 		TemplateRoom room = new TemplateRoom();
 		room.id = ROOM;
 		room.prefabName = "TestRoom";
-		Row<TemplateRoom>(ROOM, room);
+		Play.Row<TemplateRoom>(ROOM, room);
 
 		TemplateCastleMap map = new TemplateCastleMap();
 		map.id = MAP;
 		map.buildDataId = GROUP;
 		map.buildingId = map.gridX = map.gridY = map.inventory = map.missileCount = map.propCount = "";
 		map.reward1 = map.reward2 = map.reward3 = map.winReward = map.unlock = "";
-		Row<TemplateCastleMap>(MAP, map);
+		Play.Row<TemplateCastleMap>(MAP, map);
 		Row2<TemplateMilitary>(int.Parse(TROOP), 1, Unit(TROOP));
 		Row2<TemplateMilitary>(int.Parse(DEFENDER), 1, Unit(DEFENDER));
 
@@ -83,17 +83,6 @@ public class BattleTests : IDisposable
 		t.bulletID = "0";
 		t.life = 10;
 		return t;
-	}
-
-	static void Row<T>(string id, T row) where T : new()
-	{
-		Dictionary<string, T> table = CsvManager.Instance.GetCsv<T>();
-		if (table == null)
-		{
-			table = new Dictionary<string, T>();
-			CsvManager.Instance.Register<T>(table);
-		}
-		table[id] = row;
 	}
 
 	static void Row2<T>(int key1, int key2, T row) where T : new()

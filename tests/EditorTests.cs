@@ -45,22 +45,13 @@ public class EditorTests : IDisposable
 	public EditorTests()
 	{
 		Play.Boot();
-		Dictionary<string, TemplateEditRoom> table = CsvManager.Instance.GetCsv<TemplateEditRoom>();
-		if (table == null)
-		{
-			table = new Dictionary<string, TemplateEditRoom>();
-			CsvManager.Instance.Register<TemplateEditRoom>(table);
-		}
 		TemplateEditRoom row = new TemplateEditRoom();
 		row.id = WIDE;
 		row.name = "test room";
 		row.prefabName = "TestRoom";
 		row.gridsWidth = 2;
 		row.gridsHeight = 1;
-		table[WIDE] = row;
-		PlayerPrefs.SetString("EditCastle.buildingId", "");
-		PlayerPrefs.SetString("EditCastle.gridX", "");
-		PlayerPrefs.SetString("EditCastle.gridY", "");
+		Play.Row<TemplateEditRoom>(WIDE, row);
 
 		// New rooms go under the middle of the view: grid column 10.
 		_camera = new GameObject("EditCamera");

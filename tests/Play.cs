@@ -66,6 +66,14 @@ public static class Play
 		Engine.Run(2);
 	}
 
+	// From the main menu into level n's battle: Start, the level's button, then three frames.
+	public static void EnterLevel(int level)
+	{
+		Click("Start");
+		Click("Level" + level);
+		Run(3);
+	}
+
 	public static T Window<T>(WindowID id) where T : UIBaseWindow
 	{
 		return UIManager.GetInstance().GetGameWindow(id) as T;
@@ -76,6 +84,12 @@ public static class Play
 		return GameUtility.FindDeepChild<UILabel>(window.gameObject, path).text;
 	}
 
+	// Child n (0-based) of the window's grid, e.g. one of its same-named clones.
+	public static GameObject Child(Component window, string grid, int n)
+	{
+		return GameUtility.FindDeepChild(window.gameObject, grid).GetChild(n).gameObject;
+	}
+
 	public static void Drag(Vector2 from, Vector2 to)
 	{
 		Program.Drag(from, to);
@@ -84,6 +98,24 @@ public static class Play
 	public static void Tap(Vector2 screen)
 	{
 		Program.Tap(screen);
+	}
+
+	// The screen point over a battlefield/world point (z = 0).
+	public static Vector2 Field(float x, float y)
+	{
+		return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
+	}
+
+	// Sets a row of the table of T, registering the table first if there is none.
+	public static void Row<T>(string id, T row) where T : new()
+	{
+		Dictionary<string, T> table = CsvManager.Instance.GetCsv<T>();
+		if (table == null)
+		{
+			table = new Dictionary<string, T>();
+			CsvManager.Instance.Register<T>(table);
+		}
+		table[id] = row;
 	}
 
 	// Runs until the window shows; false if it has not after the given frames.

@@ -4,12 +4,6 @@ using Xunit;
 // Issue 8.1-8.3: the main menu, the level map and the top bar, driven as the host drives them.
 public class ScreensATests : GameTest
 {
-	static bool Shown(string path)
-	{
-		GameObject g = GameObject.Find(path);
-		return g != null && g.activeInHierarchy;
-	}
-
 	static string Map(string path)
 	{
 		return "UIManager/NormalRoot/Level/" + path;
@@ -57,24 +51,24 @@ public class ScreensATests : GameTest
 		Play.Click("Guidance10/Close");
 		UILevelWindow map = Play.Window<UILevelWindow>(WindowID.WindowID_Level);
 		Assert.Equal("1", Play.Label(map, "DragBackground/Level1/Num"));
-		Assert.True(Shown(Map("DragBackground/Level1/Stars/3")));
-		Assert.False(Shown(Map("DragBackground/Level4/Stars/1")));
+		Assert.True(Play.Shown(Map("DragBackground/Level1/Stars/3")));
+		Assert.False(Play.Shown(Map("DragBackground/Level4/Stars/1")));
 		Assert.Equal("11", Play.Label(map, "DragBackground/Level11/Num"));
-		Assert.False(Shown(Map("DragBackground/Level11/Lock")));
+		Assert.False(Play.Shown(Map("DragBackground/Level11/Lock")));
 		Assert.Equal("9", Play.Label(map, "TopLeft/AllStar/Count"));
-		Assert.False(Shown(Map("DragBackground/Cloud1")));
-		Assert.True(Shown(Map("DragBackground/Cloud2")));
-		Assert.True(Shown(Map("BottomRight/MilitaryBtn/flag")));
-		Assert.True(Shown(Map("BottomRight/Achievements/flag")));
-		Assert.True(Shown(Map("BottomRight/BtnStudy/flag")));
+		Assert.False(Play.Shown(Map("DragBackground/Cloud1")));
+		Assert.True(Play.Shown(Map("DragBackground/Cloud2")));
+		Assert.True(Play.Shown(Map("BottomRight/MilitaryBtn/flag")));
+		Assert.True(Play.Shown(Map("BottomRight/Achievements/flag")));
+		Assert.True(Play.Shown(Map("BottomRight/BtnStudy/flag")));
 
 		Play.Click("SelModeBtn");
-		Assert.True(Shown(Map("TopLeft/difficultIcon")));
+		Assert.True(Play.Shown(Map("TopLeft/difficultIcon")));
 		Assert.Equal("difficult", GameObject.Find(Map("BottomLeft/SelModeBtn/Mode")).GetComponent<UISprite>().spriteName);
 		Assert.Equal("2", Play.Label(map, "TopLeft/AllStar/Count"));
-		Assert.True(Shown(Map("DragBackground/Level2/Num")));
-		Assert.True(Shown(Map("DragBackground/Level3/Lock")));
-		Assert.True(Shown(Map("DragBackground/Cloud1")));
+		Assert.True(Play.Shown(Map("DragBackground/Level2/Num")));
+		Assert.True(Play.Shown(Map("DragBackground/Level3/Lock")));
+		Assert.True(Play.Shown(Map("DragBackground/Cloud1")));
 
 		Play.Click("topleft/Return");
 		Assert.NotNull(Play.Window<UIMainMenu>(WindowID.WindowID_MainMenu));
@@ -96,8 +90,8 @@ public class ScreensATests : GameTest
 		Play.Click("Level10");
 		UILevelLock lockWindow = Play.Window<UILevelLock>(WindowID.WindowID_LevelLock);
 		Assert.Equal("2.Bear boxer[ff0000] up to2level", Play.Label(lockWindow, "item2/Label"));
-		Assert.True(Shown("UIManager/PopUpRoot/LevelLock/item1/finish"));
-		Assert.False(Shown("UIManager/PopUpRoot/LevelLock/item2/finish"));
+		Assert.True(Play.Shown("UIManager/PopUpRoot/LevelLock/item1/finish"));
+		Assert.False(Play.Shown("UIManager/PopUpRoot/LevelLock/item2/finish"));
 		Play.Click("LevelLock/Close");
 		Play.Run(10);
 		Assert.False(lockWindow.gameObject.activeSelf);

@@ -7,23 +7,13 @@ using Xunit;
 // through the SDK stand-in, played from the main menu as the host does.
 public class ScreensBTests : GameTest
 {
-	// The window's shop tab, item or exchange button n (0-based) of a grid of same-named clones.
-	static GameObject Child(Component window, string grid, int n)
-	{
-		return GameUtility.FindDeepChild(window.gameObject, grid).GetChild(n).gameObject;
-	}
-
-	// Play.Click (an OnClick message and three frames) on clone n of a grid, which the host's path
-	// cannot tell apart from the first.
+	// Clicks child n (0-based) of the window's grid, a shop tab, item or exchange button among
+	// same-named clones, as Play.Click does: an OnClick message and three frames. (Play.Click's
+	// "name#n" takes the nth shown match of a path; this takes the grid's child by its place.)
 	static void ClickChild(Component window, string grid, int n)
 	{
-		Child(window, grid, n).SendMessage("OnClick");
+		Play.Child(window, grid, n).SendMessage("OnClick");
 		Play.Run(3);
-	}
-
-	static string Text(GameObject go, string path)
-	{
-		return GameUtility.FindDeepChild<UILabel>(go, path).text;
 	}
 
 	static int Pref(int id)
@@ -61,8 +51,8 @@ public class ScreensBTests : GameTest
 		Play.Run(15);
 		UIShop shop = Play.Window<UIShop>(WindowID.WindowID_Shop);
 		string[] prices = API.PriceList.Split('#');
-		Assert.Equal("300", Text(Child(shop, Items, 1), "Count"));
-		Assert.Equal(prices[1], Text(Child(shop, Items, 1), "Money"));
+		Assert.Equal("300", Play.Label(Play.Child(shop, Items, 1).transform, "Count"));
+		Assert.Equal(prices[1], Play.Label(Play.Child(shop, Items, 1).transform, "Money"));
 		Assert.Equal(CsvManager.Instance.GetCsv<TemplateShop>()["50000"].explain, Play.Label(shop, "Center/explain"));
 
 		// Diamonds are bought with money: the SDK answers unpaid and nothing is credited.
@@ -73,10 +63,10 @@ public class ScreensBTests : GameTest
 
 		// 5 bombs cost 45 diamonds: too few, and Yes goes to the diamond tab.
 		ClickChild(shop, Tabs, 1);
-		Assert.Equal("45", Text(Child(shop, Items, 1), "Money"));
+		Assert.Equal("45", Play.Label(Play.Child(shop, Items, 1).transform, "Money"));
 		ClickChild(shop, Items, 1);
 		Play.Click("Center/LeftBtn");
-		Assert.Equal("60", Text(Child(shop, Items, 0), "Count"));
+		Assert.Equal("60", Play.Label(Play.Child(shop, Items, 0).transform, "Count"));
 		Assert.Equal(0, Pref(40000));
 
 		// 1 bomb for 10 diamonds, confirmed.
@@ -86,11 +76,11 @@ public class ScreensBTests : GameTest
 		Play.Click("Center/LeftBtn");
 		Assert.Equal(1, Pref(40000));
 		Assert.Equal(5, Pref(50000));
-		Assert.Equal("1", Text(Child(shop, Tabs, 1), "Count"));
+		Assert.Equal("1", Play.Label(Play.Child(shop, Tabs, 1).transform, "Count"));
 
 		// A gift bag goes to the SDK too.
 		ClickChild(shop, Tabs, 3);
-		Assert.Equal(prices[6], Text(Child(shop, Gifts, 1), "Money"));
+		Assert.Equal(prices[6], Play.Label(Play.Child(shop, Gifts, 1).transform, "Money"));
 		ClickChild(shop, Gifts, 1);
 		Assert.Equal("PayMoney xh_007 3 Great game gift bag USD", LastCall());
 		Assert.Equal(5, Pref(50000));
@@ -178,7 +168,7 @@ public class ScreensBTests : GameTest
 		Play.Click("Start");
 		Play.Click("TopRight/shouchong");
 		UIFirstRecharge first = Play.Window<UIFirstRecharge>(WindowID.WindowID_FirstRecharge);
-		Assert.Equal(" *100", Text(Child(first, "Center/ItemGrid", 0), "Count"));
+		Assert.Equal(" *100", Play.Label(Play.Child(first, "Center/ItemGrid", 0).transform, "Count"));
 		Assert.Equal(3, GameUtility.FindDeepChild(first.gameObject, "Center/ItemGrid").childCount);
 		Assert.Equal("Recharge", Play.Label(first, "Center/BtnGet/Label"));
 		Play.Click("Center/BtnGet");

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Core.MVC;
 using UnityEngine;
 using Xunit;
@@ -8,11 +6,6 @@ using Xunit;
 // level lock) and the intro screens, played from the main menu as the host does.
 public class ScreensCTests : GameTest
 {
-	static GameObject Child(Component window, string grid, int n)
-	{
-		return GameUtility.FindDeepChild(window.gameObject, grid).GetChild(n).gameObject;
-	}
-
 	static bool Shown(Component window, string path)
 	{
 		return GameUtility.FindDeepChild(window.gameObject, path).gameObject.activeInHierarchy;
@@ -26,9 +19,7 @@ public class ScreensCTests : GameTest
 	// Level n with its first two troops, all of them placed left of the castle, at double speed.
 	static void Attack(int level)
 	{
-		Play.Click("Start");
-		Play.Click("Level" + level);
-		Play.Run(3);
+		Play.EnterLevel(level);
 		Play.Click("AttackSelect(Clone)#1");
 		Play.Click("AttackSelect(Clone)#2");
 		Play.Click("StartGame");
@@ -37,7 +28,7 @@ public class ScreensCTests : GameTest
 		{
 			Play.Click("AttackItemTable/Item" + n);
 			for (int i = 0; i < 6; i++)
-				Play.Tap(Camera.main.WorldToScreenPoint(new Vector3(24, 3, 0)));
+				Play.Tap(Play.Field(24, 3));
 		}
 	}
 
@@ -65,11 +56,11 @@ public class ScreensCTests : GameTest
 		Assert.Equal("CatShooter", anim.skeletonDataAsset.name);
 		Assert.Equal("attack", anim.AnimationName);
 		// The cat's upgrade is paid for, the bear's material is missing; troops 6 to 8 unlock later.
-		Assert.True(Shown(Child(win, list, 1).transform, "upgrade"));
-		Assert.False(Shown(Child(win, list, 0).transform, "upgrade"));
-		Assert.False(Shown(Child(win, list, 4).transform, "lock"));
-		Assert.True(Shown(Child(win, list, 5).transform, "lock"));
-		Assert.True(Shown(Child(win, list, 7).transform, "lock"));
+		Assert.True(Shown(Play.Child(win, list, 1).transform, "upgrade"));
+		Assert.False(Shown(Play.Child(win, list, 0).transform, "upgrade"));
+		Assert.False(Shown(Play.Child(win, list, 4).transform, "lock"));
+		Assert.True(Shown(Play.Child(win, list, 5).transform, "lock"));
+		Assert.True(Shown(Play.Child(win, list, 7).transform, "lock"));
 		Play.Click("MoveBtn");
 		Assert.Equal("move", anim.AnimationName);
 
@@ -119,8 +110,8 @@ public class ScreensCTests : GameTest
 		UIStudy win = Play.Window<UIStudy>(WindowID.WindowID_Study);
 		Assert.Equal(3, GameUtility.FindDeepChild(win.gameObject, "ItemGrid").childCount);
 		Assert.Equal("Heal", Play.Label(win, "baseInfo/name"));
-		Assert.Equal("1/3", Play.Label(Child(win, "ItemGrid", 0).transform, "level"));
-		Assert.True(Shown(Child(win, "ItemGrid", 0).transform, "flag"));
+		Assert.Equal("1/3", Play.Label(Play.Child(win, "ItemGrid", 0).transform, "level"));
+		Assert.True(Shown(Play.Child(win, "ItemGrid", 0).transform, "flag"));
 		Play.Click("StudyItem(Clone)#2");
 		Assert.Equal("Rage", Play.Label(win, "baseInfo/name"));
 		Assert.Equal("icon_stuff3", GameUtility.FindDeepChild<UISprite>(win.gameObject, "upgradeInfo/Stuff2/icon").spriteName);
@@ -131,7 +122,7 @@ public class ScreensCTests : GameTest
 		Assert.Equal(2, Pref("30001"));
 		Assert.Equal(15, Pref("50002"));
 		Assert.Equal(2, Pref("50003"));
-		Assert.Equal("2/3", Play.Label(Child(win, "ItemGrid", 0).transform, "level"));
+		Assert.Equal("2/3", Play.Label(Play.Child(win, "ItemGrid", 0).transform, "level"));
 		Assert.Equal("10", Play.Label(win, "upgradeInfo/Stuff1/Label"));
 
 		// 2 → 3 lacks 8 of the second material: 8 x 0.5 diamonds, rounded.
@@ -164,22 +155,22 @@ public class ScreensCTests : GameTest
 		Assert.True(Shown(win, "TabGrid/AchvTab1/flag"));
 		Assert.False(Shown(win, "TabGrid/AchvTab2/flag"));
 		// Of the two core-room achievements only the first is shown, met: 12 of 10.
-		AchvItem core = Child(win, "Scroll View1/ItemGrid1", 1).GetComponent<AchvItem>();
+		AchvItem core = Play.Child(win, "Scroll View1/ItemGrid1", 1).GetComponent<AchvItem>();
 		Assert.Equal("12 / 10", core.lblCount.text);
-		Assert.False(Child(win, "Scroll View1/ItemGrid1", 2).activeSelf);
-		Assert.Equal("0 / 5", Play.Label(Child(win, "Scroll View1/ItemGrid1", 0).transform, "count"));
+		Assert.False(Play.Child(win, "Scroll View1/ItemGrid1", 2).activeSelf);
+		Assert.Equal("0 / 5", Play.Label(Play.Child(win, "Scroll View1/ItemGrid1", 0).transform, "count"));
 
 		Play.Click("btnGet");
 		Assert.Equal(500, Pref("50001"));
 		Assert.Equal(1, Pref("Ach2"));
 		Assert.False(core.gameObject.activeSelf);
-		Assert.Equal("12 / 30", Play.Label(Child(win, "Scroll View1/ItemGrid1", 2).transform, "count"));
+		Assert.Equal("12 / 30", Play.Label(Play.Child(win, "Scroll View1/ItemGrid1", 2).transform, "count"));
 		Assert.False(Shown(win, "TabGrid/AchvTab1/flag"));
 		Assert.False(Shown(map, "BottomRight/Achievements/flag"));
 
 		Play.Click("TabGrid/AchvTab2");
 		Assert.False(Shown(win, "Scroll View1"));
-		Assert.Equal("1 / 2", Play.Label(Child(win, "Scroll View2/ItemGrid2", 0).transform, "count"));
+		Assert.Equal("1 / 2", Play.Label(Play.Child(win, "Scroll View2/ItemGrid2", 0).transform, "count"));
 		Play.Click("btnEsc");
 		Assert.Null(Play.Window<UIAchievements>(WindowID.WindowID_UIAchievements));
 		// Shown again, the claimed reward stays claimed and offers nothing more.

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using UnityEngine;
 using Xunit;
 
 // Issue 7: the game starts as the host starts it. (A table row read through DataManager's own
