@@ -12,11 +12,6 @@ public class UIBaseWindow : MonoBehaviour
 	private BoolDelegate _returnLogic;
 	private bool _isLock = false;
 
-	public WindowID GetID
-	{
-		get { return windowID; }
-	}
-
 	public WindowData WindowData
 	{
 		get { return windowData; }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A short notice that goes away by itself after two seconds and blocks nothing.
 /// </summary>
