@@ -1,6 +1,5 @@
 // Stand-in for NGUI's EventDelegate (NGUI itself cannot run here).
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 // Serializable, so a copied prefab's inspector entries call the copy's own components.
@@ -34,8 +33,8 @@ public class EventDelegate
 		}
 		else if (target != null && !string.IsNullOrEmpty(methodName))
 		{
-			MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			method.Invoke(target, null);
+			// Found and called as SendMessage does: private methods too, an exception is logged.
+			Engine.Call(target, Engine.FindMethod(target.GetType(), methodName, 0), null);
 		}
 	}
 

@@ -15,12 +15,8 @@ internal static class UIDragEvents
 		Vector3 pos = Input.mousePosition;
 		if (Input.GetMouseButtonDown(0))
 		{
-			_target = null;
+			_target = Physics.UnderPointer();
 			_dragging = false;
-			Camera cam = Camera.main;
-			RaycastHit hit;
-			if (cam != null && Physics.Raycast(cam.ScreenPointToRay(pos), out hit, cam.farClipPlane, ~(1 << 2)))
-				_target = hit.collider.gameObject;
 		}
 		else if (Input.GetMouseButton(0) && _target && pos != _last)
 		{

@@ -31,7 +31,6 @@ namespace UnityEngine
 		}
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get { return loadedLevel; } }
 
 		// The scene is loaded at the end of the current frame.

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		private string _folder;
-		private List<Object> _loaded = new List<Object>();
 
 		internal AssetBundle(string folder)
 		{
@@ -33,20 +32,13 @@ namespace UnityEngine
 				SetBytes(asset, File.ReadAllBytes(files[i]));
 				list.Add(asset);
 			}
-			_loaded.AddRange(list);
 			return list.ToArray();
 		}
 
-		// The bundle can load no more; with true, what it loaded is destroyed as well.
+		// The bundle can load no more. The game only unloads with false, which keeps what was loaded.
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			_folder = null;
-			if (unloadAllLoadedObjects)
-			{
-				for (int i = 0; i < _loaded.Count; i++)
-					DestroyImmediate(_loaded[i]);
-			}
-			_loaded.Clear();
 		}
 
 		static void SetBytes(Object asset, byte[] content)

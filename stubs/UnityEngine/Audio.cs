@@ -10,18 +10,13 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public bool mute;
-		private bool _playing;
-
-		public bool isPlaying { get { return _playing; } }
 
 		public void Play()
 		{
-			_playing = true;
 		}
 
 		public void Stop()
 		{
-			_playing = false;
 		}
 
 		public void PlayOneShot(AudioClip clip)

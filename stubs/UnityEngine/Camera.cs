@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		public float depth;
 
 		// The first active camera tagged MainCamera, else the first active camera.
 		public static Camera main
@@ -21,10 +20,11 @@ namespace UnityEngine
 				for (int i = 0; i < Engine.objects.Count; i++)
 				{
 					GameObject g = Engine.objects[i];
-					if (!g || !g.activeInHierarchy)
+					if (!g)
 						continue;
+					// The cheap test first: most objects have no camera.
 					Camera c = g.GetComponent<Camera>();
-					if (c == null || !c.enabled)
+					if (c == null || !c.enabled || !g.activeInHierarchy)
 						continue;
 					if (g.tag == "MainCamera")
 						return c;

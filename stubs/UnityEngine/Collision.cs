@@ -1,17 +1,8 @@
-// Stand-in for UnityEngine.Collision (Unity itself cannot run here): the other collider of a contact.
+// Stand-in for UnityEngine.Collision (Unity itself cannot run here): the argument of OnCollisionEnter;
+// the game reads nothing of it, so it keeps nothing.
 namespace UnityEngine
 {
 	public class Collision
 	{
-		private Collider _collider;
-
-		internal Collision(Collider collider)
-		{
-			_collider = collider;
-		}
-
-		public Collider collider { get { return _collider; } }
-		public GameObject gameObject { get { return _collider.gameObject; } }
-		public Transform transform { get { return _collider.transform; } }
 	}
 }

@@ -21,6 +21,10 @@ namespace UnityEngine
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Behaviour> behaviours = new List<Behaviour>();
+		// In the order of their objects, then of their components: the order a scan of objects finds them in.
+		internal static List<Collider> colliders = new List<Collider>();
+		// Numbers GameObjects in creation order, which is the order of objects.
+		internal static int created;
 		static List<Coroutine> _coroutines = new List<Coroutine>();
 		static List<Timer> _timers = new List<Timer>();
 		static List<Object> _toDestroy = new List<Object>();
@@ -42,6 +46,7 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			behaviours.Clear();
+			colliders.Clear();
 			_coroutines.Clear();
 			_timers.Clear();
 			_toDestroy.Clear();
@@ -112,6 +117,7 @@ namespace UnityEngine
 			}
 			objects.RemoveAll(delegate(GameObject g) { return g.destroyed; });
 			behaviours.RemoveAll(delegate(Behaviour b) { return b.destroyed; });
+			colliders.RemoveAll(delegate(Collider c) { return c.destroyed; });
 			if (_pendingScene != null)
 			{
 				string scene = _pendingScene;

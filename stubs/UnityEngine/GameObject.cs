@@ -13,18 +13,17 @@ namespace UnityEngine
 		// True for the hidden holder of loaded prefabs, which is no scene root.
 		internal bool isAssetHolder;
 		internal bool dying;
+		// Place in creation order (Engine.created).
+		internal int serial;
 		Transform _transform;
 		string _tag = "Untagged";
 
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
+			serial = ++Engine.created;
 			_transform = new Transform();
 			_transform.go = this;
 			components.Add(_transform);
@@ -102,6 +101,14 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.go = this;
 			components.Add(c);
+			if (c is Collider)
+			{
+				// After the colliders of older objects, before those of newer ones.
+				int at = Engine.colliders.Count;
+				while (at > 0 && Engine.colliders[at - 1].go.serial > serial)
+					at--;
+				Engine.colliders.Insert(at, (Collider)c);
+			}
 			Behaviour b = c as Behaviour;
 			if (b != null)
 			{

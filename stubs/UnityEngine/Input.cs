@@ -23,13 +23,10 @@ namespace UnityEngine
 	public struct Touch
 	{
 		internal Vector2 pos;
-		internal Vector2 delta;
 		internal TouchPhase touchPhase;
 
 		public Vector2 position { get { return pos; } }
-		public Vector2 deltaPosition { get { return delta; } }
 		public TouchPhase phase { get { return touchPhase; } }
-		public int fingerId { get { return 0; } }
 	}
 
 	public static class Input
@@ -62,7 +59,6 @@ namespace UnityEngine
 		public static void Press(Vector2 position)
 		{
 			_touch.pos = position;
-			_touch.delta = Vector2.zero;
 			_touch.touchPhase = TouchPhase.Began;
 			_touching = true;
 			_held = true;
@@ -71,7 +67,6 @@ namespace UnityEngine
 
 		public static void MoveTo(Vector2 position)
 		{
-			_touch.delta = _touch.delta + (position - _touch.pos);
 			_touch.pos = position;
 			if (_touching && _touch.touchPhase != TouchPhase.Began)
 				_touch.touchPhase = TouchPhase.Moved;
@@ -100,7 +95,6 @@ namespace UnityEngine
 			_down = false;
 			_up = false;
 			_keysDown.Clear();
-			_touch.delta = Vector2.zero;
 			if (_touch.touchPhase == TouchPhase.Ended)
 				_touching = false;
 			else if (_touching)

@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.Material (Unity itself cannot run here): nothing is drawn, the settings are kept.
+// Stand-in for UnityEngine.Material (Unity itself cannot run here): nothing is drawn; the settings are
+// kept, except the shader, which nothing reads.
 namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 mainTextureScale = new Vector2(1f, 1f);
@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 		}
 	}
 }

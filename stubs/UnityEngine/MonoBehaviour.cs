@@ -39,10 +39,5 @@ namespace UnityEngine
 		{
 			Engine.CancelTimers(this, methodName);
 		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelTimers(this, null);
-		}
 	}
 }

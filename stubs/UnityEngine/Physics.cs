@@ -72,21 +72,16 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		// The enabled colliders on live active objects whose layer is in the mask.
+		// The enabled colliders on live active objects whose layer is in the mask, in object order.
 		static List<Collider> Colliders(int layerMask)
 		{
 			List<Collider> list = new List<Collider>();
-			for (int i = 0; i < Engine.objects.Count; i++)
+			for (int i = 0; i < Engine.colliders.Count; i++)
 			{
-				GameObject g = Engine.objects[i];
-				if (!g || (layerMask & (1 << g.layer)) == 0 || !g.activeInHierarchy)
+				Collider c = Engine.colliders[i];
+				if (c.destroyed || !c.enabled || (layerMask & (1 << c.go.layer)) == 0 || !c.go.activeInHierarchy)
 					continue;
-				for (int k = 0; k < g.components.Count; k++)
-				{
-					Collider c = g.components[k] as Collider;
-					if (c != null && c.enabled)
-						list.Add(c);
-				}
+				list.Add(c);
 			}
 			return list;
 		}
@@ -117,7 +112,8 @@ namespace UnityEngine
 		// A kinematic body does not move and only reports triggers.
 		static void MoveBodies()
 		{
-			List<Collider> all = Colliders(~0);
+			// Made when the first active body needs it; nothing changes the colliders before that.
+			List<Collider> all = null;
 			HashSet<Contact> now = new HashSet<Contact>();
 			for (int i = 0; i < Engine.objects.Count; i++)
 			{
@@ -125,6 +121,8 @@ namespace UnityEngine
 				Rigidbody body = g ? g.GetComponent<Rigidbody>() : null;
 				if (body == null || !g.activeInHierarchy)
 					continue;
+				if (all == null)
+					all = Colliders(~0);
 				if (body.isKinematic)
 				{
 					Touch(body, all, now);
@@ -158,8 +156,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					t.a.gameObject.SendMessage("OnCollisionEnter", new Collision(t.b));
-					t.b.gameObject.SendMessage("OnCollisionEnter", new Collision(t.a));
+					t.a.gameObject.SendMessage("OnCollisionEnter", new Collision());
+					t.b.gameObject.SendMessage("OnCollisionEnter", new Collision());
 				}
 			}
 			_contacts = now;
@@ -194,14 +192,9 @@ namespace UnityEngine
 		{
 			if (Input.GetMouseButtonDown(0))
 			{
-				_mouseTarget = null;
-				Camera cam = Camera.main;
-				RaycastHit hit;
-				if (cam != null && Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, cam.farClipPlane, DefaultRaycastLayers))
-				{
-					_mouseTarget = hit.collider.gameObject;
+				_mouseTarget = UnderPointer();
+				if (_mouseTarget != null)
 					_mouseTarget.SendMessage("OnMouseDown");
-				}
 			}
 			else if (Input.GetMouseButton(0) && _mouseTarget)
 				_mouseTarget.SendMessage("OnMouseDrag");
@@ -211,6 +204,18 @@ namespace UnityEngine
 				_mouseTarget = null;
 				target.SendMessage("OnMouseUp");
 			}
+		}
+
+		// The object whose collider the main camera sees nearest under the pointer (Ignore Raycast
+		// left out), or null. Both the mouse messages and UIDragEvents take it at a press; each asks
+		// for itself, as OnMouseDown may change what the second one sees.
+		internal static GameObject UnderPointer()
+		{
+			Camera cam = Camera.main;
+			RaycastHit hit;
+			if (cam != null && Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, cam.farClipPlane, DefaultRaycastLayers))
+				return hit.collider.gameObject;
+			return null;
 		}
 
 		// A pair of touching colliders, either way round.

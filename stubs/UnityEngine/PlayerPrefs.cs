@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.PlayerPrefs (Unity itself cannot run here).
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -32,8 +31,6 @@ namespace UnityEngine
 							string key = Unescape(parts[0]);
 							if (parts[1] == "i")
 								_values[key] = int.Parse(parts[2], CultureInfo.InvariantCulture);
-							else if (parts[1] == "f")
-								_values[key] = float.Parse(parts[2], CultureInfo.InvariantCulture);
 							else
 								_values[key] = Unescape(parts[2]);
 						}
@@ -69,8 +66,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string value = kv.Value is string ? Escape((string)kv.Value) : ((IFormattable)kv.Value).ToString(null, CultureInfo.InvariantCulture);
+				string type = kv.Value is int ? "i" : "s";
+				string value = kv.Value is int ? ((int)kv.Value).ToString(CultureInfo.InvariantCulture) : Escape((string)kv.Value);
 				sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(value).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -94,35 +91,15 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v = Get(key); return v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v = Get(key); return v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v = Get(key); return v is string ? (string)v : defaultValue; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static bool HasKey(string key)
 		{
 			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key))
-				Write();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Write();
-		}
-
-		// Every change is already on disk.
-		public static void Save()
-		{
 		}
 
 		// Engine.Reset: forget the cache so the next read comes from the file again.

@@ -14,10 +14,5 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return _origin; } }
 		public Vector3 direction { get { return _direction; } }
-
-		public Vector3 GetPoint(float distance)
-		{
-			return _origin + _direction * distance;
-		}
 	}
 }

@@ -16,11 +16,6 @@ namespace UnityEngine
 				MakeOwnCopies();
 				return (Material[])_materials.Clone();
 			}
-			set
-			{
-				_materials = value;
-				_ownCopies = true;
-			}
 		}
 
 		public Material material

@@ -5,8 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -19,11 +17,6 @@ namespace UnityEngine
 		public static string Root;
 
 		internal static string Folder { get { return Root != null ? Root : Application.dataPath + "/Resources"; } }
-
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
 
 		public static T Load<T>(string path) where T : Object
 		{
@@ -43,8 +36,7 @@ namespace UnityEngine
 			Object asset;
 			if (!_cache.TryGetValue(key, out asset))
 			{
-				bool plain = systemTypeInstance.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
-				asset = (Object)(plain ? Activator.CreateInstance(systemTypeInstance, true) : RuntimeHelpers.GetUninitializedObject(systemTypeInstance));
+				asset = (Object)Serializer.Create(systemTypeInstance);
 				asset.name = Path.GetFileName(path);
 				_cache[key] = asset;
 			}

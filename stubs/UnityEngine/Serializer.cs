@@ -42,6 +42,14 @@ namespace UnityEngine
 			return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t);
 		}
 
+		// A new object of the type: by its no-arg constructor, private too, if it has one, else uninitialized.
+		internal static object Create(Type t)
+		{
+			if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return Activator.CreateInstance(t, true);
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+		}
+
 		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in SerializedFields(from.GetType()))
@@ -78,8 +86,7 @@ namespace UnityEngine
 			}
 			if (t.IsClass && t != typeof(string))
 			{
-				object b = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+				object b = Create(t);
 				CopyFields(v, b, map);
 				return b;
 			}

@@ -64,8 +64,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		// Setting the parent keeps the world position, rotation and scale, as Unity's `parent =` does.
 		public Transform parent
@@ -105,17 +103,6 @@ namespace UnityEngine
 		{
 			parentValue = p;
 			p.children.Add(this);
-		}
-
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (t.parentValue != null)
-					t = t.parentValue;
-				return t;
-			}
 		}
 
 		public int childCount { get { return children.Count; } }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		static HttpClient _http;
 
 		private byte[] _bytes = new byte[0];
-		private string _error;
 		private AssetBundle _assetBundle;
 
 		public WWW(string url)
@@ -27,8 +26,6 @@ namespace UnityEngine
 						_assetBundle = new AssetBundle(path);
 					else if (File.Exists(path))
 						_bytes = File.ReadAllBytes(path);
-					else
-						_error = "Couldn't open file " + path;
 				}
 				else if (url.StartsWith("http://") || url.StartsWith("https://"))
 				{
@@ -36,18 +33,15 @@ namespace UnityEngine
 						_http = new HttpClient();
 					_bytes = _http.GetByteArrayAsync(url).GetAwaiter().GetResult();
 				}
-				else
-					_error = "Unsupported URL " + url;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				_error = e.Message;
+				// A failed request leaves no bytes, as a missing file or another scheme does.
 			}
 		}
 
 		public byte[] bytes { get { return _bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(_bytes); } }
-		public string error { get { return _error; } }
 		public AssetBundle assetBundle { get { return _assetBundle; } }
 	}
 }
