@@ -3,7 +3,6 @@
 //   run N | click <path>[#n] | tap x y | drag x1 y1 x2 y2 | key <KeyCode> [down|up] | screen | load <SceneName> | quit
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -102,25 +101,6 @@ public static class Program
 		Engine.Step();
 	}
 
-	static bool Is(Type t, string name)
-	{
-		for (; t != null; t = t.BaseType)
-		{
-			if (t.Name == name)
-				return true;
-		}
-		return false;
-	}
-
-	static object Member(object o, string name)
-	{
-		PropertyInfo p = o.GetType().GetProperty(name);
-		if (p != null)
-			return p.GetValue(o, null);
-		FieldInfo f = o.GetType().GetField(name);
-		return f != null ? f.GetValue(o) : null;
-	}
-
 	// Each active window (a component deriving from UIBaseWindow): its labels, sprites and clickables;
 	// then, under the scene's name, those of the scene's own UI outside UIManager (roots with a widget).
 	public static void Screen()
@@ -128,7 +108,7 @@ public static class Program
 		int windows = 0;
 		foreach (KeyValuePair<string, GameObject> w in Active(null, null))
 		{
-			if (Array.Find(w.Value.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIBaseWindow"); }) == null)
+			if (w.Value.GetComponent<UIBaseWindow>() == null)
 				continue;
 			windows++;
 			Console.WriteLine("window " + w.Value.name + " (" + w.Key + ")");
@@ -139,7 +119,7 @@ public static class Program
 		string heading = "scene " + Application.loadedLevelName + "\n";
 		foreach (GameObject g in Engine.Roots())
 		{
-			List<string> lines = Array.Exists(g.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIManager"); }) ? new List<string>() : Lines(g.transform, g.name);
+			List<string> lines = g.GetComponent<UIManager>() != null ? new List<string>() : Lines(g.transform, g.name);
 			if (lines.Exists(delegate(string l) { return !l.StartsWith("  button"); }))
 			{
 				Console.Write(heading + string.Concat(lines));
@@ -155,12 +135,12 @@ public static class Program
 		{
 			foreach (Component c in kv.Value.GetComponents<Component>())
 			{
-				if (Is(c.GetType(), "UILabel") && ((Behaviour)c).enabled)
-					lines.Add("  label  " + kv.Key + " \"" + Member(c, "text") + "\"\n");
-				else if (Is(c.GetType(), "UISprite") && ((Behaviour)c).enabled)
-					lines.Add("  sprite " + kv.Key + " " + Member(c, "spriteName") + "\n");
+				if (c is UILabel && ((UILabel)c).enabled)
+					lines.Add("  label  " + kv.Key + " \"" + ((UILabel)c).text + "\"\n");
+				else if (c is UISprite && ((UISprite)c).enabled)
+					lines.Add("  sprite " + kv.Key + " " + ((UISprite)c).spriteName + "\n");
 			}
-			if (Array.Exists(kv.Value.GetComponents<Component>(), delegate(Component c) { return Is(c.GetType(), "UIButton") || Is(c.GetType(), "UIEventListener") || Is(c.GetType(), "Collider"); }))
+			if (kv.Value.GetComponent<UIButton>() != null || kv.Value.GetComponent<UIEventListener>() != null || kv.Value.GetComponent<Collider>() != null)
 				lines.Add("  button " + kv.Key + "\n");
 		}
 		return lines;

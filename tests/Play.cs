@@ -126,11 +126,11 @@ public static class Play
 		return UIManager.GetInstance().GetGameWindow(id) != null;
 	}
 
-	// Whether the object at that path (as GameObject.Find takes it) is there and shown.
+	// Whether the object at that path (as GameObject.Find takes it) is there and shown: Find only
+	// returns objects active in the hierarchy (their parents included).
 	public static bool Shown(string path)
 	{
-		GameObject g = GameObject.Find(path);
-		return g != null && g.activeInHierarchy;
+		return GameObject.Find(path) != null;
 	}
 }
 

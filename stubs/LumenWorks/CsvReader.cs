@@ -8,17 +8,16 @@ namespace LumenWorks.Framework.IO.Csv
 	public class CsvReader
 	{
 		TextFieldParser mParser;
-		bool mHasHeaders;
 		string[] mHeaders;
 		string[] mRecord;
 
+		// The game always passes hasHeaders true: the first row is always taken as the headers.
 		public CsvReader(TextReader reader, bool hasHeaders)
 		{
 			mParser = new TextFieldParser(reader);
 			mParser.TextFieldType = FieldType.Delimited;
 			mParser.SetDelimiters(",");
 			mParser.HasFieldsEnclosedInQuotes = true;
-			mHasHeaders = hasHeaders;
 		}
 
 		// The header row is read on first need, so it can be asked for before the first record.
@@ -26,7 +25,7 @@ namespace LumenWorks.Framework.IO.Csv
 		{
 			if (mHeaders != null)
 				return;
-			if (mHasHeaders && !mParser.EndOfData)
+			if (!mParser.EndOfData)
 				mHeaders = mParser.ReadFields();
 			else
 				mHeaders = new string[0];
@@ -37,8 +36,6 @@ namespace LumenWorks.Framework.IO.Csv
 			get
 			{
 				ReadHeaders();
-				if (!mHasHeaders && mRecord != null)
-					return mRecord.Length;
 				return mHeaders.Length;
 			}
 		}

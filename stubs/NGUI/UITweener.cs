@@ -9,26 +9,21 @@ public abstract class UITweener : MonoBehaviour
 	{
 		Once,
 		Loop,
-		PingPong,
 	}
 
 	public Style style = Style.Once;
 	public float duration = 1f;
-	public float delay = 0f;
-	// NGUI tweens run on real time, so they still play while a pause sets Time.timeScale to 0.
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float mFactor = 0f;
 	int mDirection = 1;
-	bool mStarted = false;
-	float mStartTime = 0f;
 
 	static int sFrame = 0;
 	static float sRealTime = 0f;
 	static float sRealDelta = 0f;
 
-	// The unscaled length of the current frame, from realtimeSinceStartup.
+	// The unscaled length of the current frame, from realtimeSinceStartup: NGUI tweens run on real
+	// time, so they still play while a pause sets Time.timeScale to 0.
 	static float RealDeltaTime()
 	{
 		int frame = Time.frameCount;
@@ -47,34 +42,12 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? RealDeltaTime() : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
-		if (!mStarted)
-		{
-			mStarted = true;
-			mStartTime = time + delay;
-		}
-		if (time < mStartTime)
-			return;
-
+		float delta = RealDeltaTime();
 		mFactor += (duration > 0f ? delta / duration : 1f) * mDirection;
 		if (style == Style.Loop)
 		{
 			if (mFactor > 1f || mFactor < 0f)
 				mFactor -= (float)Math.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 2f - mFactor;
-				mDirection = -mDirection;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mDirection = -mDirection;
-			}
 		}
 		else
 		{
@@ -108,7 +81,6 @@ public abstract class UITweener : MonoBehaviour
 	// Puts the tween back at the start of its current direction.
 	public void ResetToBeginning()
 	{
-		mStarted = false;
 		mFactor = mDirection < 0 ? 1f : 0f;
 		OnUpdate(mFactor);
 	}
