@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using Core;
 using LumenWorks.Framework.IO.Csv;
@@ -14,7 +15,7 @@ public class DataManager : ToolSingleton<DataManager>
                     "jar:file://" + Application.dataPath + "!/assets/";
 #elif UNITY_ANDROID
                 //for editor
-                "file://" + System.IO.Directory.GetCurrentDirectory() + "Resources";
+                "file://" + System.IO.Directory.GetCurrentDirectory() + "/Resources/";
 #else
                 //for iPhone
                 "file://" + Application.streamingAssetsPath + "/";
@@ -131,10 +132,10 @@ public class DataManager : ToolSingleton<DataManager>
             TemplateBullet t = new TemplateBullet();
             t.id = cr[colIndex++];
             t.prefab = cr[colIndex++];
-            t.speed = float.Parse(cr[colIndex++]);
+            t.speed = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
             t.damage = int.Parse(cr[colIndex++]);
             t.param1 = int.Parse(cr[colIndex++]);
-            t.param2 = float.Parse(cr[colIndex++]);
+            t.param2 = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
             dirT.Add(t.id, t);
 		}
 		
@@ -249,7 +250,7 @@ public class DataManager : ToolSingleton<DataManager>
 			t.width = int.Parse(cr[colIndex++]);
 			t.height = int.Parse(cr[colIndex++]);
 			t.icon = cr[colIndex++];
-			t.param = float.Parse(cr[colIndex++]);
+			t.param = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
 			t.activate = int.Parse(cr[colIndex++]);
 			dirT.Add(t.id, t);
 		}
@@ -349,7 +350,7 @@ public class DataManager : ToolSingleton<DataManager>
 			t.coreLife = int.Parse(cr[colIndex++]);
 			t.coreMaterial = cr[colIndex++];
 			t.defense = int.Parse(cr[colIndex++]);
-			t.attackInterval = float.Parse(empty2number(cr[colIndex++])); 
+			t.attackInterval = float.Parse(empty2number(cr[colIndex++]), CultureInfo.InvariantCulture); 
 			t.bulletId = int.Parse(empty2number(cr[colIndex++]));
 			t.dropGold = int.Parse(empty2number(cr[colIndex++]));
 
@@ -409,11 +410,11 @@ public class DataManager : ToolSingleton<DataManager>
             t.description = cr[colIndex++];
             t.nextDesc = cr[colIndex++]; 
             t.range = int.Parse(cr[colIndex++]);
-            t.cdTime = float.Parse(cr[colIndex++]);
-            t.intervalTime = float.Parse(cr[colIndex++]); 
+            t.cdTime = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
+            t.intervalTime = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture); 
             t.count = int.Parse(cr[colIndex++]);
             t.effectParam = cr[colIndex++];
-            t.continueTime = float.Parse(empty2number(cr[colIndex++]));
+            t.continueTime = float.Parse(empty2number(cr[colIndex++]), CultureInfo.InvariantCulture);
             t.upgradeNeed = cr[colIndex++];
             t.buyCount = cr[colIndex++];
 
@@ -470,14 +471,14 @@ public class DataManager : ToolSingleton<DataManager>
             t.group = int.Parse(cr[colIndex++]);
             t.level = int.Parse(cr[colIndex++]);
             t.prefab = cr[colIndex++];
-            t.attackRange = float.Parse(cr[colIndex++]);
+            t.attackRange = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
             t.bulletID = cr[colIndex++];
             t.minDamage = int.Parse(cr[colIndex++]);
             t.maxDamage = int.Parse(cr[colIndex++]);
             t.defense = int.Parse(cr[colIndex++]);
             t.life = int.Parse(cr[colIndex++]);
-            t.attackInterval = float.Parse(cr[colIndex++]);
-            t.moveSpeed = float.Parse(cr[colIndex++]);
+            t.attackInterval = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
+            t.moveSpeed = float.Parse(cr[colIndex++], CultureInfo.InvariantCulture);
             t.icon = cr[colIndex++];
             t.unlock = int.Parse(cr[colIndex++]);
             t.description = cr[colIndex++];

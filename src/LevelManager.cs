@@ -112,7 +112,7 @@ public class LevelManager : ToolSingleton<LevelManager>{
             int total = 0;
             for (int i = 0; i <= ToolSingleton<LevelManager>.Instance.ActiveLevel; i++)
             {
-                total += PlayerPrefs.GetInt(i.ToString(), 0);
+                total += PlayerPrefs.GetInt((UILevelWindow.IsGeneral() ? i : 2000 + i).ToString(), 0);
             }
             if (total < int.Parse(tcm.condition2))
             {

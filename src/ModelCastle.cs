@@ -185,8 +185,7 @@ public class ModelCastle : Model
 
 	/// <summary>
 	/// Pays only the star slots between the old and new star count. For example, going from 1 to 3
-	/// stars pays slots 1 and 2. This assumes those slots were filled in Init, because a null slot
-	/// throws.
+	/// stars pays slots 1 and 2. A slot whose reward string was empty in Init pays nothing.
 	/// </summary>
 	public void GetStarReward(int beforStar, int curStar)
 	{
@@ -197,6 +196,8 @@ public class ModelCastle : Model
 
 		for (int i = beforStar; i < 3 && i < curStar; i++)
 		{
+			if (rewardList[i] == null)
+				continue;
 			foreach (var reward in rewardList[i])
 			{
 				GetReward(reward.type, reward.param1, reward.param2);

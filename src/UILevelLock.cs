@@ -101,10 +101,11 @@ public class UILevelLock : UIBaseWindow, IWindowAnimation
         if (cm.condition2 != string.Empty)
         {
             int total = 0;
-            // Sums stars from keys 0 through ActiveLevel, which are the general-mode keys only.
+            // Sums stars of levels 0 through ActiveLevel, keyed by the bare level in general mode and
+            // by 2000 plus the level otherwise.
             for (int i = 0; i <= ToolSingleton<LevelManager>.Instance.ActiveLevel; i++)
             {
-                total += PlayerPrefs.GetInt(i.ToString(), 0);
+                total += PlayerPrefs.GetInt((UILevelWindow.IsGeneral() ? i : 2000 + i).ToString(), 0);
             }
 
             // condition2 holds the required star total and must parse as an integer.

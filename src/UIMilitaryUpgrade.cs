@@ -211,11 +211,12 @@ public class UIMilitaryUpgrade : UIBaseWindow
 		if (allGoldCount < needGoldCount)
 		{
 			int lessCount = needGoldCount - allGoldCount;
-			rate = (float)lessCount / (float)needGoldCount;
+			rate += (float)lessCount / (float)needGoldCount;
 			idArray.Add(lessCount);
 			idIconArray.Add(ConstantFun.GetItemIcon(50001));
 		}
 
+		// rate is the missing share of the material plus the missing share of the gold.
 		// The price is needDiamond * rate plus 0.5, truncated, so it rounds to nearest with a
 		// minimum of 1. Example: 30 diamonds with 2 of 5 materials missing gives 30 * 0.4 = 12,
 		// plus 0.5 = 12.5, charged as 12.
@@ -231,7 +232,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
 				UIManager.GetInstance().HideWindow(WindowID.WindowID_DiamondExchange);
 				// With too few diamonds the shop opens with the diamond id as data, and nothing is
 				// spent.
-				if (needDiamond > diamondCount)
+				if ((int)needDiamond > diamondCount)
 				{
 					ShowWindowData data = new ShowWindowData();
 					data.data = diamondId;

@@ -33,7 +33,7 @@ public class UpgradeItem : AttackSelect
 		int unLock = format.unlock;
 		// Both the lock and the upgrade marker use that row's unlock value.
 		objlock.SetActive(ToolSingleton<LevelManager>.Instance.GetNormalAcLevel() + 1 < unLock);
-		if (curLevel < maxLevel && ToolSingleton<LevelManager>.Instance.GetNormalAcLevel() + 1 >= unLock)
+		if (PlayerPrefs.GetInt(GetId() + "level", 1) < maxLevel && ToolSingleton<LevelManager>.Instance.GetNormalAcLevel() + 1 >= unLock)
 		{
 			int haveGoldCount = PlayerPrefs.GetInt(50001.ToString(), 0);
 			int haveCount = PlayerPrefs.GetInt(itemId.ToString(), 0);

@@ -34,6 +34,7 @@ public class ViewEditRoom : View {
 
 	protected override void OnDestroy ()
 	{
+		Destroy(mat);
 		mat = null;
 		base.OnDestroy ();
 	}
@@ -80,9 +81,8 @@ public class ViewEditRoom : View {
 	/// <param name="vec">Vec.</param>
 	public static Vector2i WorldPosToGridPos(Vector3 vec)
 	{
-		// The int cast truncates toward zero, so x 27.9 gives grid 0 and x 26.5 gives grid 0 too,
-		// not -1.
-		return new Vector2i((int)((vec.x - OFFSET_X) / GRID_SIZE),(int)(vec.y / GRID_SIZE));
+		// Rounds down, so x 27.9 gives grid 0 and x 26.5 gives grid -1.
+		return new Vector2i((int)System.Math.Floor((vec.x - OFFSET_X) / GRID_SIZE),(int)System.Math.Floor(vec.y / GRID_SIZE));
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 
 public class DataTests : GameTest
@@ -20,6 +21,27 @@ public class DataTests : GameTest
 		// A missing key is null, as LevelManager.UnlockCondition and the level lock expect.
 		Assert.Null(CsvManager.Instance.GetData<TemplateCastleMap>("1079"));
 		Assert.Null(CsvDoubleKeyManager.Instance.GetData<EffectProp>(30001, 4));
+	}
+
+	// A phone set to a comma-decimal language reads the tables' dot decimals the same.
+	[Fact]
+	public void DotDecimalsReadTheSameUnderACommaDecimalCulture()
+	{
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Play.Boot();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
+		}
+		Assert.Equal(1.5f, CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(10010001, 1).attackRange);
+		Assert.Equal(1.2f, CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(10010002, 1).attackInterval);
 	}
 
 	// Every map the game can enter names only rows that exist; a missing one throws mid-level

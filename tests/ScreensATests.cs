@@ -103,6 +103,25 @@ public class ScreensATests : GameTest
 		Assert.Null(Play.Window<UILevelWindow>(WindowID.WindowID_Level));
 	}
 
+	// Hard level 2 (map 2001) set to want 3 stars: the normal mode's stars don't count, the hard ones do.
+	[Fact]
+	public void AHardLevelsStarConditionCountsTheHardStars()
+	{
+		Play.Boot("AC_Small_Level", 5, "Difficult_Level", 1, "0", 3, "1", 3);
+		CsvManager.Instance.GetData<TemplateCastleMap>("2001").condition2 = "3";
+		Play.Click("Start");
+		Play.Click("SelModeBtn");
+		Play.Click("Level2");
+		UILevelLock lockWindow = Play.Window<UILevelLock>(WindowID.WindowID_LevelLock);
+		Assert.Equal("[ff0000] collect  3", Play.Label(lockWindow, "item1/Label"));
+		Play.Click("LevelLock/Close");
+		Play.Run(10);
+
+		PlayerPrefs.SetInt("2000", 3);
+		Play.Click("Level2");
+		Assert.Equal("2001", ModelBattlefield.Instance.CurMapID);
+	}
+
 	[Fact]
 	public void APlayableLevelEntersTheBattle()
 	{

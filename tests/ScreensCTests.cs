@@ -100,6 +100,23 @@ public class ScreensCTests : GameTest
 		Assert.NotNull(Play.Window<UILevelWindow>(WindowID.WindowID_Level));
 	}
 
+	// The bear's level 2 wants 5 materials and 300 gold: with none of the first and 100 gold the
+	// diamonds pay for both shares, 20 x (5/5 + 200/300), rounded.
+	[Fact]
+	public void MilitaryUpgradeShortOfMaterialAndGoldChargesForBoth()
+	{
+		Play.Boot("AC_Small_Level", 7, "50001", 100, "50000", 100);
+		Play.Click("Start");
+		Play.Click("BottomRight/MilitaryBtn");
+		Play.Run(30);
+		Play.Click("upgradeBtn");
+		Assert.Equal("33", Play.Label(Play.Window<UIDiamondExchange>(WindowID.WindowID_DiamondExchange), "Center/Diamond/count"));
+		Play.Click("Center/Btns/LeftBtn");
+		Assert.Equal(2, Pref("10010001level"));
+		Assert.Equal(67, Pref("50000"));
+		Assert.Equal(0, Pref("50001"));
+	}
+
 	[Fact]
 	public void StudyUpgradesWithMaterialsThenWithDiamondsForTheShortfall()
 	{
@@ -235,6 +252,23 @@ public class ScreensCTests : GameTest
 		Play.Run(20);
 		Assert.Null(Play.Window<UILevelLock>(WindowID.WindowID_LevelLock));
 		Assert.NotNull(Play.Window<UIResult>(WindowID.WindowID_Result));
+	}
+
+	// Level 4 (map 1003) with its second star's reward left empty: the other stars still pay.
+	[Fact]
+	public void AStarWithNoRewardPaysNothingAndTheOthersStillPay()
+	{
+		Play.Boot("AC_Small_Level", 3, "55001", 30);
+		CsvManager.Instance.GetData<TemplateCastleMap>("1003").reward2 = "";
+		Attack(4);
+		Assert.True(Play.RunUntil(WindowID.WindowID_Unlock, 2500));
+		Play.Click("Unlock/Button");
+		Play.Run(20);
+		UIResult result = Play.Window<UIResult>(WindowID.WindowID_Result);
+		Assert.Equal("+5", Play.Label(result, "Battle/jiangli/diamondIcon/diamondText"));
+		Assert.Equal(5, Pref("50000"));
+		Assert.Equal(0, Pref("50002"));
+		Assert.Equal(3, Pref("3"));
 	}
 
 	// Level 3 (map 1002) has strategy 1.
