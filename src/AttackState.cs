@@ -45,6 +45,12 @@ public abstract class AttackState : StateBase<ViewUnit>
 		if (t.AttackEff) {
 			t.AttackEff.gameObject.SetActive(false);
 		}
+		// A slow-down ends with the attack, so it cannot outlast it in other states.
+		if (_subAttackSpeed) {
+			_subAttackSpeed = false;
+			_subValue = 0f;
+			t.myAnimation.timeScale = 1f;
+		}
 	}
 
 	public override void Excute(ViewUnit t, float deltaTime)
@@ -88,9 +94,9 @@ public abstract class AttackState : StateBase<ViewUnit>
 		_subStartTime = Time.time;
 		_subAttackSpeed = true;
 		_subContinueTime = time;
-		// With interval 2 and percent 0.5, _subValue is 3, so attacks wait 5 s and the animation
+		// With interval 2 and percent 0.5, _subValue is 1, so attacks wait 3 s and the animation
 		// plays at half speed.
-		_subValue = _interval + _interval * percent;
+		_subValue = _interval * percent;
 		owner.myAnimation.timeScale = 1f - percent;
 	}
 

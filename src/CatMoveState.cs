@@ -20,6 +20,7 @@ public class CatMoveState : MoveState {
 		float wallDis = 0f;
 		float unitDis = 0f;
 		float gateDis = 0f;
+		_target = null;
 		_attackPos = Vector3.zero;
 		// The first ray checks layers 11, 14 and 15. A hit without a ViewUnit is a child collider,
 		// and its parent becomes the target.
@@ -68,7 +69,7 @@ public class CatMoveState : MoveState {
 			}
 		}
 		
-		// Distances stay zero when nothing was hit, and only then is the target cleared.
+		// Distances stay zero when nothing was hit, and the target then stays cleared.
 		if (unitDis < 0.00001f && wallDis < 0.00001f && gateDis < 0.00001f) {
 			_target = null;
 		}
@@ -80,8 +81,8 @@ public class CatMoveState : MoveState {
 			t.StateMgr.ChangeState(t.GetState(StateEnum.State_Fall));
 			return;
 		}
-		// A target that has been deactivated triggers a fresh search.
-		if (_target != null && !_target.activeSelf) {
+		// A missing target, or one that has been deactivated, triggers a fresh search.
+		if (_target == null || !_target.activeSelf) {
 			SearchTarget();
 		}
 		if (_target != null && Vector3.Distance(t.transform.position, _attackPos) <= _distance) {

@@ -58,13 +58,13 @@ public class CtrScreenBeClick : Controller
         }
         else if (ConstantFun.IsMissile(attackID))
         {
-            // A missile with no stock opens the shop, and flow still goes on to CreateMilitary
-            // below.
+            // A missile with no stock opens the shop and launches nothing.
             if (!ModelBattlefield.Instance.modelInventory.CanUseInventory(attackID))
             {
                 ShowWindowData showData = new ShowWindowData();
                 showData.data = attackID;
                 UIManager.GetInstance().ShowWindow(WindowID.WindowID_Shop, showData);
+                return;
             }
         }
         else if (ConstantFun.IsProp(attackID) && !ModelBattlefield.Instance.modelInventory.CanUseInventory(attackID))
@@ -125,10 +125,10 @@ public class CtrScreenBeClick : Controller
                                  PlayerPrefs.SetInt(diamondID.ToString(),ownDiamond-(int)needDiamond);
                              }
                           });
-               
+               // The dialog only buys the gold; the prop is used with the next tap.
+               return;
         }
-        // Every path that does not return ends here, including after opening the shop or the
-        // exchange dialog.
+        // Every path that does not return ends here.
         ModelBattlefield.Instance.modelMilitary.CreateMilitary(attackID, scenePos);
         var gameWindow = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
         if (gameWindow != null&&ToolSingleton<ManagerGameState>.Instance.GetState==GameState.GS_Game_Play)

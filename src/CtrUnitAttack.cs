@@ -50,8 +50,8 @@ public class CtrUnitAttack : Controller
         modelUnit.GetAttack(damage);
 
         var game = (UIGame)UIManager.GetInstance().GetGameWindow(WindowID.WindowID_Game);
-        // game is used without a null check, unlike UnitDieHandle.
-        game.UpdateHPBar(modelUnit.CurLife, modelUnit.MaxLife);
+        if (game != null)
+            game.UpdateHPBar(modelUnit.CurLife, modelUnit.MaxLife);
     }
 
     void AttackBossHandle(object[] objs)

@@ -58,9 +58,14 @@ public abstract class DefenseAIAttack : DefenseAIBase
         if (ToolSingleton<ManagerGameState>.Instance.GetState == GameState.GS_Game_Play)
         {
 
-            // AimTarget runs first on every frame so turning carries on between shots; the
-            // interval is only checked after aiming succeeds.
-            if (AimTarget() && Time.time - _lastTime > _interval)
+            // A destroyed target ends the attack before its transform is read. AimTarget runs
+            // first on every frame so turning carries on between shots; the interval is only
+            // checked after aiming succeeds.
+            if (_objTarget == null)
+            {
+                JobFinished();
+            }
+            else if (AimTarget() && Time.time - _lastTime > _interval)
             {
                 if (CheckTargetAvailable())
                 {

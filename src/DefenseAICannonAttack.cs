@@ -22,7 +22,7 @@ public class DefenseAICannonAttack : DefenseAIAttack
         gunAim = _tsfTarget.position - mainGun.position;
         gunQuaternion = Quaternion.LookRotation(gunAim);
 
-        turretAim = _tsfTarget.position - mainGun.position;
+        turretAim = _tsfTarget.position - turret.position;
         // Flattening the turret aim to the horizontal plane limits the turret to yaw only.
         turretAim.y = 0f;
         turretQuaternion = Quaternion.LookRotation(turretAim);

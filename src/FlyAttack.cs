@@ -28,13 +28,14 @@ public class FlyAttack : AttackState
 	protected override void AttackTarget()
 	{
 		base.AttackTarget();
-		// The bullet leaves 1 s after the animation starts. DelayFire reads _targetObj at that
-		// moment.
+		// The bullet leaves 1 s after the animation starts, if the target is still there then.
 		ToolSingleton<ManagerTimer>.Instance.addTimeCallBack(1.0f, DelayFire);
 	}
 	
 	public IEnumerator DelayFire(object args)
 	{
+		if (!CheckTargetAvailable())
+			yield break;
 		GameObject objBullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(_modelBullet.PrefabPath);
 		// The bullet stays inactive while it is initialised and placed, then is activated at the
 		// owner's attackPos.

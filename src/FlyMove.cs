@@ -50,6 +50,10 @@ public class FlyMove : MoveState {
 	
 	public override void Excute(ViewUnit t, float deltaTime)
 	{
+		// With no target yet, the search runs again each frame.
+		if (_target == null) {
+			SearchTarget();
+		}
 		// _moveDistance is a unit direction here, so the speed is _moveSpeed per second.
 		t.GetController.Move(_moveDistance * _moveSpeed * deltaTime);
 

@@ -47,6 +47,12 @@ public class HedgehogMove : MoveState
             return;
         }
 
+        // With no front target yet, the search runs again each frame.
+        if (_targets[0] == null)
+        {
+            SearchTarget();
+        }
+
         if (_targets[0] != null && Vector3.Distance(_findPoint.position, _attackPos) <= _distance)
         {
             _targets[1] = null;

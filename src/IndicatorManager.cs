@@ -59,6 +59,12 @@ public class IndicatorManager : MonoBehaviour
             return;
         }
         
+        // The previous tower's indicator is hidden before the new tower's one shows.
+        if (_rangeIndicator) _rangeIndicator.gameObject.SetActive(false);
+        if (_rangeIndicatorCone) _rangeIndicatorCone.gameObject.SetActive(false);
+        if (_rangeIndicatorRect) _rangeIndicatorRect.gameObject.SetActive(false);
+        if (_rangeEmpty) _rangeEmpty.gameObject.SetActive(false);
+
         selectedTower = tower;
         // A far-future clear time keeps Time.time - clearTime negative, so the indicator stays up
         // until the next clear.

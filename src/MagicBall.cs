@@ -31,11 +31,12 @@ public class MagicBall : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops motion and particles only.
+	/// Stops motion and particles and hides the ball, so it hits nothing more until the next Move.
 	/// </summary>
 	public void Disappear()
 	{
 		rigidbody.velocity = Vector3.zero;
 		particle.Stop();
+		gameObject.SetActive(false);
 	}
 }

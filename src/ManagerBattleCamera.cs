@@ -255,10 +255,10 @@ public class ManagerBattleCamera : MonoBehaviour
 			_camPos.z += speed * Time.deltaTime;
 			_camPos.z = Mathf.Clamp(_camPos.z, scrollFar, scrollNear);
 			
-			_oldPos = LimitPosArea(_camPos);
-			if(transform.position != _oldPos)
+			_camPos = LimitPosArea(_camPos);
+			if(transform.position != _camPos)
 			{
-				transform.position = _oldPos;
+				transform.position = _camPos;
 			}
 			else
 			{
@@ -274,10 +274,10 @@ public class ManagerBattleCamera : MonoBehaviour
 			float speed = -10f;
 			_camPos = transform.position;
 			_camPos.x += speed * Time.deltaTime;		
-			_oldPos = LimitPosArea(_camPos);
-			if(transform.position != _oldPos)
+			_camPos = LimitPosArea(_camPos);
+			if(transform.position != _camPos)
 			{
-				transform.position = _oldPos;
+				transform.position = _camPos;
 			}
 			else
 			{
@@ -291,10 +291,10 @@ public class ManagerBattleCamera : MonoBehaviour
 			float speed = 10f;
 			_camPos = transform.position;
 			_camPos.x += speed * Time.deltaTime;			
-			_oldPos = LimitPosArea(_camPos);
-			if(transform.position != _oldPos)
+			_camPos = LimitPosArea(_camPos);
+			if(transform.position != _camPos)
 			{
-				transform.position = _oldPos;
+				transform.position = _camPos;
 			}
 			else
 			{

@@ -33,16 +33,20 @@ public class MortarAttack : TowerAttack
 
     protected override bool CheckTargetAvailable()
     {
-        return true;
+        return _objTarget != null && _objTarget.GetComponent<ViewUnit>().isAlive;
     }
 
     public override void Excute(ViewBuilding t, float deltaTime)
     {
-        // Aim and availability checks are bypassed; only the interval controls the shot.
+        // Aiming is bypassed; the interval controls the shot, and a target that died or is gone
+        // by then gets none.
         if (Time.time - _lastTime > _interval)
         {
-            AttackTarget();
-            _lastTime = Time.time;
+            if (CheckTargetAvailable())
+            {
+                AttackTarget();
+                _lastTime = Time.time;
+            }
             t.StateMgr.ChangePreviousState();
         }
     }

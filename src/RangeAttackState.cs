@@ -41,6 +41,8 @@ public class RangeAttackState : AttackState
 
     public IEnumerator DelayFire(object args)
     {
+        if (!CheckTargetAvailable())
+            yield break;
         GameObject objBullet = ToolSingleton<AssetPrefabFactory>.Instance.GetAsset(_modelBullet.PrefabPath);
         // The bullet stays inactive until its model, position and target are set, so it never runs
         // half set up.

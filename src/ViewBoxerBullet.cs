@@ -26,9 +26,6 @@ public class ViewBoxerBullet : View
 	private void Start()
 	{
 		_myTransform = transform;
-		// The start position is taken in Start, so the push direction is measured from where the
-		// bullet was when it first ran.
-		_startPos = this.transform.position;
 	}
 
 	private void Update()
@@ -133,6 +130,9 @@ public class ViewBoxerBullet : View
 		_distance = distance;
 
 		_targetView = target.GetComponent<ViewUnit>();
+		// The push direction is measured from where this shot leaves, as a pooled bullet is fired
+		// again from other towers.
+		_startPos = transform.position;
 
 		isTrack = true;
 		transform.LookAt(_target.transform.position);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using Core.MVC;
 using Core.Asset;
 
@@ -50,28 +51,30 @@ public class ViewFireBullet : View
 		}
 
 		// Rays start at fixed points from SetTarget and grow with the distance flown, so they
-		// cover the whole path so far.
+		// cover the whole path so far. A collider crossed by more than one ray is hit once a frame.
+		List<Collider> colliderHurted = new List<Collider>();
 		RaycastHit[] hits = Physics.RaycastAll(_endPos,Vector3.right * _direction, distance, 1 << 10);
 		for( int n=0;n<hits.Length;n++)
 		{
 			View hitView = hits[n].transform.gameObject.transform.GetComponent<View>();
-			if(hitView == null)
+			if(hitView == null || colliderHurted.Contains(hits[n].collider))
 			{
 				continue;
 			}
+			colliderHurted.Add(hits[n].collider);
 			Model hitTarget = hits[n].transform.gameObject.transform.GetComponent<View>().MyModel;
 			Core.MVC.NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,hitTarget,((ModelBullet)_myModel).damage);
 		}
 
-		// A unit crossed by more than one ray gets a damage event for each of them.
 		hits = Physics.RaycastAll(_startPos,Vector3.right * _direction, distance, 1 << 10);
 		for( int n=0;n<hits.Length;n++)
 		{
 			View hitView = hits[n].transform.gameObject.transform.GetComponent<View>();
-			if(hitView == null)
+			if(hitView == null || colliderHurted.Contains(hits[n].collider))
 			{
 				continue;
 			}
+			colliderHurted.Add(hits[n].collider);
 			Model hitTarget = hits[n].transform.gameObject.transform.GetComponent<View>().MyModel;
 			Core.MVC.NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,hitTarget,((ModelBullet)_myModel).damage);
 		}
@@ -80,10 +83,11 @@ public class ViewFireBullet : View
 		for( int n=0;n<hits.Length;n++)
 		{
 			View hitView = hits[n].transform.gameObject.transform.GetComponent<View>();
-			if(hitView == null)
+			if(hitView == null || colliderHurted.Contains(hits[n].collider))
 			{
 				continue;
 			}
+			colliderHurted.Add(hits[n].collider);
 			Model hitTarget = hits[n].transform.gameObject.transform.GetComponent<View>().MyModel;
 			Core.MVC.NotifyManager.RaiseEvent(EventTypes.UnitBeAttacked,hitTarget,((ModelBullet)_myModel).damage);
 		}

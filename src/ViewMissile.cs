@@ -46,10 +46,13 @@ public class ViewMissile : View {
 		}
 		float angle= Mathf.Atan(tan);
 		// Atan returns an angle between -90 and 90 degrees, so the cosine and velocityX are never
-		// negative.
+		// negative; the velocity is turned round for a target to the left.
 		float velocityX = Mathf.Cos(angle) * v;
 		float velocityY = Mathf.Sin(angle) * v;
 		Vector3 velocity = new Vector3(velocityX, velocityY);
+		if(distance.x < 0){
+			velocity *= -1;
+		}
 		transform.position = from;
 		rigidbody.velocity = velocity;
 		rigidbody.useGravity = true;

@@ -24,8 +24,8 @@ public class ViewMortarBullet : View
 	private float yAxis;
 	
 	/// <summary>
-	/// Peak height above the fire point; it is raised when the target is higher, so the arc can
-	/// still reach it.
+	/// Peak height above the fire point; each shot raises it from 12 when the target is higher, so
+	/// the arc can still reach it.
 	/// </summary>
 	private float hight = 12;
 	
@@ -46,6 +46,7 @@ public class ViewMortarBullet : View
 		theModel.SetActive(true);
 		tailEff.Play();
 		
+		hight = 12;
 		if(_targetPos.y - _firePos.y > hight)
 		{
 			hight = _targetPos.y - _firePos.y;

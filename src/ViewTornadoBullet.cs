@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using Core.MVC;
 using Core.Asset;
 
@@ -15,14 +16,17 @@ public class ViewTornadoBullet : ViewFireBullet
 			return;
 		}
 		
+		// A collider crossed by both rays is pushed and hit once a frame.
+		List<Collider> colliderHurted = new List<Collider>();
 		RaycastHit[] hits = Physics.RaycastAll(_endPos,Vector3.right * _direction, distance, 1 << 10);
 		for( int n=0;n<hits.Length;n++)
 		{
 			View hitView = hits[n].transform.gameObject.transform.GetComponent<View>();
-			if(hitView == null)
+			if(hitView == null || colliderHurted.Contains(hits[n].collider))
 			{
 				continue;
 			}
+			colliderHurted.Add(hits[n].collider);
 			Model hitTarget = hits[n].transform.gameObject.transform.GetComponent<View>().MyModel;
 
 			// The push length is the whole flight length, not the part flown so far.
@@ -68,10 +72,11 @@ public class ViewTornadoBullet : ViewFireBullet
 		for( int n=0;n<hits.Length;n++)
 		{
 			View hitView = hits[n].transform.gameObject.transform.GetComponent<View>();
-			if(hitView == null)
+			if(hitView == null || colliderHurted.Contains(hits[n].collider))
 			{
 				continue;
 			}
+			colliderHurted.Add(hits[n].collider);
 			Model hitTarget = hits[n].transform.gameObject.transform.GetComponent<View>().MyModel;
 			
 			float repelDis = _distance;

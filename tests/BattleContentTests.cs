@@ -88,6 +88,18 @@ public class BattleContentTests : GameTest
 		return troops;
 	}
 
+	// The shots of that name now flying or bursting.
+	static List<GameObject> Shots(string name)
+	{
+		List<GameObject> shots = new List<GameObject>();
+		foreach (GameObject root in Engine.Roots())
+		{
+			if (root.name == name && root.activeSelf)
+				shots.Add(root);
+		}
+		return shots;
+	}
+
 	static int CastleLife()
 	{
 		int life = 0;
@@ -261,5 +273,68 @@ public class BattleContentTests : GameTest
 		Select(40000);
 		Tap(28.5f, 1);
 		Assert.NotNull(Play.Window<UIBaseWindow>(WindowID.WindowID_Shop));
+	}
+
+	// Flies sting the targets tower, each sting leaving 1 s after its attack starts; once the
+	// tower's core has fallen, the stings still winding up at it are not launched.
+	[Fact]
+	public void FliesLaunchNoStingsAtAFallenCore()
+	{
+		Enter(1006, FLY);
+		for (int i = 0; i < 5; i++)
+		{
+			Tap(20 - i, 4);
+			Play.Run(20);
+		}
+		RunUntilSeen(45 * 20, "CoreDestory 21012");
+		List<GameObject> flying = Shots("FlySting(Clone)");
+		for (int i = 0; i < 45; i++)
+		{
+			Play.Run(1);
+			List<GameObject> now = Shots("FlySting(Clone)");
+			Assert.True(now.TrueForAll(delegate(GameObject s) { return flying.Contains(s); }));
+			flying = now;
+		}
+	}
+
+	// The artillery's fire bullet sweeps three rays along its path each frame; a troop they cross
+	// takes its 1 damage once a frame, not once for each ray. (Three troops, so none stands at z 0,
+	// where a ray would also meet its walking capsule.)
+	[Fact]
+	public void AFireBulletHitsATroopOnceAFrame()
+	{
+		Enter(1003, BEAR);
+		Dictionary<object, int> hits = new Dictionary<object, int>();
+		int most = 0;
+		NotifyManager.AddEventHandler(EventTypes.UnitBeAttacked, delegate(object[] objs)
+		{
+			if ((int)objs[1] == 1)
+				most = Math.Max(most, hits[objs[0]] = hits.ContainsKey(objs[0]) ? hits[objs[0]] + 1 : 1);
+		});
+		for (int i = 0; i < 3; i++)
+		{
+			Tap(20 - i, 2);
+			Play.Run(20);
+		}
+		for (int i = 0; i < 45 * 20; i++)
+		{
+			hits.Clear();
+			Play.Run(1);
+		}
+		Assert.Equal(1, most);
+	}
+
+	// A bomb thrown at a point on the ground left of where bombs leave (x 12.08) flies left and bursts
+	// there.
+	[Fact]
+	public void ABombThrownToTheLeftBurstsWhereTapped()
+	{
+		Enter(1000, BEAR);
+		Vector3 burst = Vector3.zero;
+		NotifyManager.AddEventHandler(EventTypes.MissileExplode, delegate(object[] objs) { burst = (Vector3)objs[0]; });
+		Select(40000);
+		Tap(8, 0);
+		RunUntilSeen(90, "MissileExplode");
+		Assert.InRange(burst.x, 7f, 9f);
 	}
 }

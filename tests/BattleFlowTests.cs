@@ -94,6 +94,15 @@ public class BattleFlowTests : GameTest
 		Play.Click("AttackSelect(Clone)");
 		Play.Click("AttackSelect(Clone)#2");
 		Play.Click("StartGame");
+		// A missile with no stock: its button and a tap open the shop, and the tap does not start
+		// the countdown.
+		Play.Click("missile1");
+		Play.Click("Shop/topLeft/Close");
+		Play.Tap(Play.Field(10, 3));
+		Assert.NotNull(Play.Window<UIShop>(WindowID.WindowID_Shop));
+		Assert.False(Play.Shown("Game/Top/Countdown"));
+		Play.Click("Shop/topLeft/Close");
+		Play.Click("Item1");
 		Play.Tap(Play.Field(10, 3));
 		Assert.Equal(1, ModelBattlefield.Instance.modelMilitary.UnitCount());
 		Assert.Equal("5", Play.Label(Game, "BottomLeft/AttackItemTable/Item1/count"));
@@ -121,6 +130,74 @@ public class BattleFlowTests : GameTest
 		Play.Drag(new Vector2(900, 400), new Vector2(500, 400));
 		Assert.InRange(Camera.main.transform.position.x - x, 12f, 13.5f);
 		Assert.Equal(2, ModelBattlefield.Instance.modelMilitary.UnitCount());
+	}
+
+	// Level 2 (map 1001): a cannon tower on the room at x 27, the archer tower on the core room at x 30;
+	// Rage has no free use and costs 150 gold.
+	[Fact]
+	public void ATowerTapShowsOnlyItsRangeAndAPropShortOfGoldIsBoughtThenUsedWithTheNextTap()
+	{
+		Play.Boot("AC_Small_Level", 1, "55001", 30, "50000", 100);
+		Play.EnterLevel(2);
+		Play.Click("AttackSelect(Clone)");
+		Play.Click("StartGame");
+		// The archer tower's circle, then the cannon's cone in its place.
+		Play.Tap(Play.Field(31.5f, 3));
+		Assert.True(Play.Shown("RangeIndicator(Clone)"));
+		Play.Tap(Play.Field(28.5f, 2.5f));
+		Assert.True(Play.Shown("RangeIndicatorCone(Clone)"));
+		Assert.False(Play.Shown("RangeIndicator(Clone)"));
+
+		// The tap offers the 150 gold for 2 diamonds and uses nothing yet, so the countdown waits.
+		Play.Click("effectProp2");
+		Play.Tap(Play.Field(10, 3));
+		UIStaminaExchange exchange = Play.Window<UIStaminaExchange>(WindowID.WindowID_StaminaExchange);
+		Assert.Equal("150", Play.Label(exchange, "Center/Stuff/count"));
+		Assert.Equal("2", Play.Label(exchange, "Center/Diamond/count"));
+		Assert.False(Play.Shown("Game/Top/Countdown"));
+		Play.Click("StaminaExchange/Center/Btns/LeftBtn");
+		Assert.Equal(150, PlayerPrefs.GetInt("50001"));
+		Assert.Equal(98, PlayerPrefs.GetInt("50000"));
+		Play.Tap(Play.Field(10, 3));
+		Assert.Equal(0, PlayerPrefs.GetInt("50001"));
+		Assert.Equal("90", Play.Label(Game, "Top/Countdown/num"));
+	}
+
+	// Level 8 (map 1007): the hailstone tower slows a troop's attacks by 30% for 2 s. The penguin
+	// strikes every 1.2 s, and 1.56 s apart while slowed, as long as it keeps attacking.
+	[Fact]
+	public void ASlowedTroopStrikesAtItsIntervalLengthenedByThePercent()
+	{
+		Play.Boot("AC_Small_Level", 7, "55001", 30);
+		Play.EnterLevel(8);
+		// Three kinds, the penguin first so that it is the one placed.
+		Play.Click("AttackSelect(Clone)#2");
+		Play.Click("AttackSelect(Clone)#1");
+		Play.Click("AttackSelect(Clone)#3");
+		Play.Click("StartGame");
+		Play.Tap(Play.Field(20, 2));
+		ViewUnit penguin = System.Array.Find(GameObject.Find("ViewBattlefield").GetComponentsInChildren<ViewUnit>(),
+			delegate(ViewUnit u) { return u.gameObject.layer == 10; });
+		// The longest time between two strikes with no other state in between, and the strikes
+		// landed while slowed.
+		float last = -1, longest = 0;
+		int slowed = 0;
+		Core.MVC.NotifyManager.AddEventHandler(EventTypes.UnitAttack, delegate(object[] objs)
+		{
+			if (last >= 0)
+				longest = Mathf.Max(longest, Time.time - last);
+			if (last >= 0 && penguin.isSubAttackSpeed())
+				slowed++;
+			last = Time.time;
+		});
+		for (int i = 0; i < 45 * 15 && penguin.isAlive; i++)
+		{
+			Play.Run(1);
+			if (!(penguin.StateMgr.GetCurState() is MeleeAttack))
+				last = -1;
+		}
+		Assert.True(slowed > 1);
+		Assert.InRange(longest, 1.5f, 1.6f);
 	}
 
 	// Six bears at the double speed from x = 24 take the castle (the core room's core falls).
