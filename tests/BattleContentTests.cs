@@ -281,11 +281,7 @@ public class BattleContentTests : GameTest
 	public void FliesLaunchNoStingsAtAFallenCore()
 	{
 		Enter(1006, FLY);
-		for (int i = 0; i < 5; i++)
-		{
-			Tap(20 - i, 4);
-			Play.Run(20);
-		}
+		DropFiveTroops();
 		RunUntilSeen(45 * 20, "CoreDestory 21012");
 		List<GameObject> flying = Shots("FlySting(Clone)");
 		for (int i = 0; i < 45; i++)
