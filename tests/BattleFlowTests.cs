@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 9.1-9.3, 9.7, 9.8: a battle from the level map to its result, played as the host plays it. Level 1
+// A battle from the level map to its result, played as the host plays it. Level 1
 // is map 1000: a room and the core room side by side from grid x 5 (world x 27), an archer tower on the
 // core room, the goblin boss at world x 34; six bears and four cats; targets: the core, 60% of the castle,
 // a win within 60 s.

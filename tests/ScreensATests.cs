@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 8.1-8.3: the main menu, the level map and the top bar, driven as the host drives them.
+// The main menu, the level map and the top bar, driven as the host drives them.
 public class ScreensATests : GameTest
 {
 	static string Map(string path)

@@ -3,7 +3,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using Xunit;
 
-// Issue 7: the game starts as the host starts it. (A table row read through DataManager's own
+// The game starts as the host starts it. (A table row read through DataManager's own
 // path, WWW → AssetBundle → CsvReader, is DataTests.TablesLoadFromTheBundleWithQuotedFieldsAndBothKeys.)
 public class StartTests
 {
