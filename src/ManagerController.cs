@@ -42,11 +42,11 @@ public class ManagerController {
         gameControllers.Add(new CtrExitGame());
         gameControllers.Add(new CtrSpoilsChange());
         
-        _controllerMap.Add(0, mainControllers);
-        _controllerMap.Add(1, gameControllers);
+        _controllerMap.Add((int)ControllerType.CTRT_GLOBAL, mainControllers);
+        _controllerMap.Add((int)ControllerType.CTRT_BATTLEFIELD_PLAY, gameControllers);
         // Scenes 1 and 5 share the same list object, so entering either one initialises or
         // releases the very same controller instances.
-        _controllerMap.Add(5, gameControllers);
+        _controllerMap.Add((int)ControllerType.CTRT_ACTIVITY_PLAY, gameControllers);
     }
 
     public void InitCTR(int sceneID) {
