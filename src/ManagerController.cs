@@ -57,9 +57,9 @@ public class ManagerController {
         }
     }
 
-    public void ReleaseCTR(int sceneName) {
-        for (int i = 0; i < _controllerMap[sceneName].Count; i++) {
-            _controllerMap[sceneName][i].Release();
+    public void ReleaseCTR(int sceneID) {
+        for (int i = 0; i < _controllerMap[sceneID].Count; i++) {
+            _controllerMap[sceneID][i].Release();
         }
     }
 }
