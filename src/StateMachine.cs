@@ -17,7 +17,7 @@ public class StateMachine<T>
 	private StateBase<T> _previousState;
 	private StateBase<T> _globalState;
 
-	private GameObject[] _objArray;
+	private GameObject[] _targets;
 
 	public StateMachine(T t)
 	{
@@ -29,16 +29,16 @@ public class StateMachine<T>
 
 	public void SetTargets(GameObject[] gos)
 	{
-		_objArray = gos;
+		_targets = gos;
 	}
 	
 	public GameObject GetTarget(int index)
 	{
 		// SetTargets must be called first. An index past the end returns null.
-		if (index >= _objArray.Length) {
+		if (index >= _targets.Length) {
 			return null;
 		}
-		return _objArray[index];
+		return _targets[index];
 	}
 
 	public void SetCurrentState(StateBase<T> state)
