@@ -14,8 +14,6 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
 		public static float Distance(Vector2 a, Vector2 b)
