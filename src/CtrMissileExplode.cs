@@ -65,12 +65,12 @@ public class CtrMissileExplode : Controller
             // half-size.
             if (Physics.Raycast(pos+Vector3.left*theMissile.width, Vector3.right, out hit, theMissile.width*2, 1 << 11))
             {
-                ModelUnit modelTarget=((GameObject)hit.transform.gameObject).GetComponent<View>().MyModel as ModelUnit;
+                ModelUnit modelTarget=hit.transform.gameObject.GetComponent<View>().MyModel as ModelUnit;
                 ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelTarget, theMissile.damage);
             }
             else if(Physics.Raycast(pos + Vector3.up * theMissile.height,Vector3.down, out hit,theMissile.height * 2, 1 << 11))
             {
-                ModelUnit modelTarget=((GameObject)hit.transform.gameObject).GetComponent<View>().MyModel as ModelUnit;
+                ModelUnit modelTarget=hit.transform.gameObject.GetComponent<View>().MyModel as ModelUnit;
                 ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelTarget, theMissile.damage);
             }
             Debug.DrawLine(pos+Vector3.up*theMissile.height,pos-Vector3.up*theMissile.height);

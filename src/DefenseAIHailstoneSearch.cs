@@ -23,7 +23,7 @@ public class DefenseAIHailstoneSearch : DefenseAISearch
 
                 // Box colliders are skipped by type name; a collider subclass with another name is
                 // not filtered.
-                if(((System.Object)_colliders[i]).GetType().Name.Equals("BoxCollider"))
+                if(_colliders[i].GetType().Name.Equals("BoxCollider"))
                 {
                     continue;
                 }

@@ -32,7 +32,7 @@ public class DefenseAITimboSearch : DefenseAITargetsSearch
 	    {
 			for (int i = 0; i < _areaColliders.Count; i++) 
 			{
-				if(((System.Object)_areaColliders[i]).GetType().Name.Equals("BoxCollider"))
+				if(_areaColliders[i].GetType().Name.Equals("BoxCollider"))
 				{
 					continue;
 				}
@@ -57,7 +57,7 @@ public class DefenseAITimboSearch : DefenseAITargetsSearch
 	    {
 			for (int i = 0; i < _areaColliders.Count; i++) 
 			{
-				if(((System.Object)_areaColliders[i]).GetType().Name.Equals("BoxCollider"))
+				if(_areaColliders[i].GetType().Name.Equals("BoxCollider"))
 				{
 					continue;
 				}

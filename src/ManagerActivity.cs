@@ -56,7 +56,7 @@ public class ManagerActivity : BattleBase
         ManagerController.Instance.InitCTR((int)ControllerType.CTRT_ACTIVITY_PLAY);
 
         //进入新场景
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.ChangeSceneBegin, SceneNames.SceneActivity, ManagerGameState.Instance.LevelType.ToString() + "|" + ManagerGameState.Instance.DifficultType.ToString());
+        NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneActivity, ManagerGameState.Instance.LevelType.ToString() + "|" + ManagerGameState.Instance.DifficultType.ToString());
     }
     
     public override void GameOver()
@@ -77,6 +77,6 @@ public class ManagerActivity : BattleBase
         ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_ACTIVITY_PLAY);
 
         AssetPrefabFactory.Instance.Clean();
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "Activity");
+        NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "Activity");
     }
 }

@@ -149,8 +149,8 @@ public class ManagerBattleCamera : MonoBehaviour
 			_mouseState = MouseState.None;
 			
 			//防止对点击事件的截取，发出指引有可能点击暂停界面上的恢复按钮
-            NotifyManager.RaiseEvent((System.Enum)EventTypes.GuideMouse, Input.mousePosition);
-		    NotifyManager.RaiseEvent((System.Enum)EventTypes.MouseStateChange, _mouseState);
+            NotifyManager.RaiseEvent(EventTypes.GuideMouse, Input.mousePosition);
+		    NotifyManager.RaiseEvent(EventTypes.MouseStateChange, _mouseState);
 		}
 		
 		//===============执行摄像机拖拽&&执行长按方法================================
@@ -163,7 +163,7 @@ public class ManagerBattleCamera : MonoBehaviour
 				
 				//计算方向信息
 				bool bDir = (Input.mousePosition.x < _oldPos.x) ? true : false;
-                NotifyManager.RaiseEvent((System.Enum)EventTypes.MouseStateChange, _mouseState, bDir);
+                NotifyManager.RaiseEvent(EventTypes.MouseStateChange, _mouseState, bDir);
 			}
 			
 			//长按监听逻辑
@@ -171,8 +171,8 @@ public class ManagerBattleCamera : MonoBehaviour
 			{
 				_mouseState = MouseState.LongPress;
 				_lastLongPreesSend = Time.time;
-                NotifyManager.RaiseEvent((System.Enum)EventTypes.ClickMouse, Input.mousePosition);
-				NotifyManager.RaiseEvent((System.Enum)EventTypes.MouseStateChange, _mouseState);
+                NotifyManager.RaiseEvent(EventTypes.ClickMouse, Input.mousePosition);
+				NotifyManager.RaiseEvent(EventTypes.MouseStateChange, _mouseState);
 			}
 		}
 		
@@ -197,7 +197,7 @@ public class ManagerBattleCamera : MonoBehaviour
 			if(Time.time - _lastLongPreesSend > longPressDelta)
 			{
 				_lastLongPreesSend = Time.time;
-                NotifyManager.RaiseEvent((System.Enum)EventTypes.LongPress, Input.mousePosition);
+                NotifyManager.RaiseEvent(EventTypes.LongPress, Input.mousePosition);
 			}
 		}
 	}
@@ -209,20 +209,20 @@ public class ManagerBattleCamera : MonoBehaviour
 			
 		if(_mouseState == MouseState.Click)
 		{
-            NotifyManager.RaiseEvent((System.Enum)EventTypes.ClickMouse, Input.mousePosition);
+            NotifyManager.RaiseEvent(EventTypes.ClickMouse, Input.mousePosition);
 		}
 		
 		_isOneTouchBegin = false;
 		
 		_mouseState = MouseState.None;
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.MouseStateChange, _mouseState);
+        NotifyManager.RaiseEvent(EventTypes.MouseStateChange, _mouseState);
 	}
 	
 	//用来判定长按和点击行为
 	private void OneTouchBegin()
 	{
 		_mouseState = MouseState.Click;
-	    NotifyManager.RaiseEvent((System.Enum)EventTypes.MouseStateChange, _mouseState);
+	    NotifyManager.RaiseEvent(EventTypes.MouseStateChange, _mouseState);
 		
 		_oldTime = Time.time;
 		
@@ -263,7 +263,7 @@ public class ManagerBattleCamera : MonoBehaviour
 			else
 			{
 				_bPreview = false;
-                NotifyManager.RaiseEvent((System.Enum)EventTypes.CameraMoveToFarthest);
+                NotifyManager.RaiseEvent(EventTypes.CameraMoveToFarthest);
 			}
 			return;
 		}
@@ -282,7 +282,7 @@ public class ManagerBattleCamera : MonoBehaviour
 			else
 			{
 				_bMoveToLeft = false;
-                NotifyManager.RaiseEvent((System.Enum)EventTypes.CameraMoveToLeft);
+                NotifyManager.RaiseEvent(EventTypes.CameraMoveToLeft);
 			}
 			return;
 		}
@@ -299,7 +299,7 @@ public class ManagerBattleCamera : MonoBehaviour
 			else
 			{
 				_bMoveToRight = false;
-                NotifyManager.RaiseEvent((System.Enum)EventTypes.CameraMoveToRight);
+                NotifyManager.RaiseEvent(EventTypes.CameraMoveToRight);
 			}
 			return;
 		}

@@ -79,7 +79,7 @@ public class ManagerBattlefield : BattleBase
         ManagerController.Instance.InitCTR((int)ControllerType.CTRT_BATTLEFIELD_PLAY);
 
         //进入新场景
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.ChangeSceneBegin, SceneNames.SceneBattlefield, string.Empty);
+        NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneBattlefield, string.Empty);
     }
 
     public override void Restart()
@@ -92,7 +92,7 @@ public class ManagerBattlefield : BattleBase
 		ManagerController.Instance.InitCTR((int)ControllerType.CTRT_BATTLEFIELD_PLAY);
 
         //进入新场景
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.ChangeSceneBegin, SceneNames.SceneBattlefield, string.Empty);
+        NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneBattlefield, string.Empty);
     }
 
     public void ReturnUILevel()
@@ -101,7 +101,7 @@ public class ManagerBattlefield : BattleBase
         ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_BATTLEFIELD_PLAY);
 
         AssetPrefabFactory.Instance.Clean();
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.ChangeSceneBegin, SceneNames.SceneLevel,"Level");
+        NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel,"Level");
     }
 
     public override void GameOver()

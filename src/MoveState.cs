@@ -143,7 +143,7 @@ public class MoveState : StateBase<ViewUnit>
         // ray; a hit sends the unit left.
         if (Mathf.Abs(maxLeftDistance - maxRightDistance) <= 0.0001f)
         {
-            Quaternion q = Quaternion.AngleAxis(45, Vector3.back * (int)-1);
+            Quaternion q = Quaternion.AngleAxis(45, Vector3.back * -1);
             Vector3 dir = q * Vector3.up;
 
             if (Physics.Raycast(_findPoint.position, dir, out hit, 10f, _layer))

@@ -268,7 +268,7 @@ public class ViewBlock : View
         Transform tsf = _axisTrans.Lifebar.transform.GetChild(1); //姑且认为reduce是第二个分支
 
         //                      当前血量          血量比            需要变化量   最大血量    本来本量值
-        tsf.gameObject.transform.localScale = new Vector3((float)((MyModel as ModelBlock).crtLife / (float)(MyModel as ModelBlock).maxLife), tsf.gameObject.transform.localScale.y, tsf.gameObject.transform.localScale.z);
+        tsf.gameObject.transform.localScale = new Vector3((MyModel as ModelBlock).crtLife / (float)(MyModel as ModelBlock).maxLife, tsf.gameObject.transform.localScale.y, tsf.gameObject.transform.localScale.z);
         // The reduce bar's x scale is set to current over max life, so 30 of 120 life gives 0.25.
         _axisTrans.SetShow(true);
 
