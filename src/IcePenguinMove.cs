@@ -61,19 +61,19 @@ public class IcePenguinMove : MoveState
 
         FindDirection(owner);
 
-        float newHitDistance1 = 0;
-        float newHitDistance2 = 0;
-        float newHitDistance3 = 0;
+        float wallDis = 0;
+        float unitDis = 0;
+        float gateDis = 0;
 
         // Zero marks no attack point yet; later comparisons measure distance from this value.
         _attackPos = Vector3.zero;
 
         if (Physics.Raycast(_findPoint.position, Vector3.right * (int)_direction, out _hit, owner.MaxSearchDistance, 51200))
         {
-            newHitDistance2 = Vector3.Distance(_hit.point, _findPoint.position);
+            unitDis = Vector3.Distance(_hit.point, _findPoint.position);
         }
 
-        if (newHitDistance2 != 0.0f)
+        if (unitDis != 0.0f)
         {
             if (_hit.transform.gameObject.GetComponent<ViewUnit>())
             {
@@ -89,14 +89,14 @@ public class IcePenguinMove : MoveState
 
         if (Physics.Raycast(_findPoint.position, Vector3.right * (int)_direction, out _hit, owner.MaxSearchDistance, 65536))
         {
-            newHitDistance1 = Vector3.Distance(_hit.point, _findPoint.position);
+            wallDis = Vector3.Distance(_hit.point, _findPoint.position);
         }
 
-        if (newHitDistance1 != 0.0f)
+        if (wallDis != 0.0f)
         {
             // The second layer's hit replaces the first when the first is further than the wall
             // gap plus radius, or when the first ray missed.
-            if (newHitDistance2 - (newHitDistance1 - owner.MinWallDistance) > _radius || newHitDistance2 <= 0)
+            if (unitDis - (wallDis - owner.MinWallDistance) > _radius || unitDis <= 0)
             {
                 _target = _hit.transform.parent.gameObject;
                 _attackPos = _hit.point;
@@ -105,13 +105,13 @@ public class IcePenguinMove : MoveState
 
         if (Physics.Raycast(_findPoint.position, Vector3.right * (int)_direction, out _hit, owner.MaxSearchDistance, 131072))
         {
-            newHitDistance3 = Vector3.Distance(_hit.point, _findPoint.position);
+            gateDis = Vector3.Distance(_hit.point, _findPoint.position);
         }
 
-        if (newHitDistance3 > 0.0f)
+        if (gateDis > 0.0f)
         {
             // A farther hit on the blocking layer is ignored when a nearer target already exists.
-            if (_target != null && newHitDistance3 > Vector3.Distance(_attackPos, _findPoint.position))
+            if (_target != null && gateDis > Vector3.Distance(_attackPos, _findPoint.position))
             {
                 return true;
             }
@@ -121,7 +121,7 @@ public class IcePenguinMove : MoveState
 
             // Something on the 65536 layer in front of the blocker is preferred over the blocker
             // itself.
-            if (Physics.Raycast(_findPoint.position, Vector3.right * (int)_direction, out _hit, newHitDistance3, 65536))
+            if (Physics.Raycast(_findPoint.position, Vector3.right * (int)_direction, out _hit, gateDis, 65536))
             {
                 _target = _hit.transform.parent.gameObject;
                 _attackPos = _hit.point;
@@ -129,7 +129,7 @@ public class IcePenguinMove : MoveState
         }
 
         // With no hits at all, any target left from an earlier search is dropped.
-        if (newHitDistance2 < 0.00001f && newHitDistance1 < 0.00001f && newHitDistance3 < 0.00001f)
+        if (unitDis < 0.00001f && wallDis < 0.00001f && gateDis < 0.00001f)
         {
             _target = null;
         }
