@@ -13,7 +13,7 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
     protected float _radius;
     protected float _lastTime;
     protected float _interval;
-    protected Vector3 fb;
+    protected Vector3 _aimPos;
 
     public override void Enter(ViewBuilding t, StateParam param)
     {
@@ -29,11 +29,11 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
 		// Targets below the building use a point 1.5 units higher.
 		if(_tsfTarget.position.y < t.transform.position.y)
 		{
-			fb = _tsfTarget.position + new Vector3(0, 1.5f, 0);
+			_aimPos = _tsfTarget.position + new Vector3(0, 1.5f, 0);
 		}
 		else
 		{
-	        fb = _tsfTarget.position;
+	        _aimPos = _tsfTarget.position;
 		}
 		
     }
@@ -52,11 +52,11 @@ public abstract class TowerAttack : StateBase<ViewBuilding>
 				
 				if(_tsfTarget.position.y < t.transform.position.y)
 				{
-					fb = _tsfTarget.position + new Vector3(0, 1.5f, 0);
+					_aimPos = _tsfTarget.position + new Vector3(0, 1.5f, 0);
 				}
 				else
 				{
-			        fb = _tsfTarget.position;
+			        _aimPos = _tsfTarget.position;
 				}
 				
                 _lastTime = Time.time;
