@@ -22,7 +22,7 @@ public class FlyMove : MoveState {
 	/// <summary>
 	/// Empty, because the heading comes from SearchTarget.
 	/// </summary>
-	protected override void FindDirection(ViewUnit obj)
+	protected override void FindDirection(ViewUnit unit)
 	{
 		
 	}

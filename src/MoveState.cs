@@ -75,16 +75,16 @@ public class MoveState : StateBase<ViewUnit>
     /// Chooses a walking direction from the left and right rays, then pushes the unit away from a
     /// near wall.
     /// </summary>
-    protected virtual void FindDirection(ViewUnit obj)
+    protected virtual void FindDirection(ViewUnit unit)
     {
         RaycastHit hit;
-        float maxLeftDistance = obj.MaxSearchDistance;
-        float maxRightDistance = obj.MaxSearchDistance;
+        float maxLeftDistance = unit.MaxSearchDistance;
+        float maxRightDistance = unit.MaxSearchDistance;
 
         bool leftBlocked = false;
         bool rightBlocked = false;
 
-        if (Physics.Raycast(_findPoint.position, Vector3.left, out hit, obj.MaxSearchDistance, _layer))
+        if (Physics.Raycast(_findPoint.position, Vector3.left, out hit, unit.MaxSearchDistance, _layer))
         {
             // The distance to the first hit caps the follow-up blocker ray, so only a blocker in
             // front of that hit counts.
@@ -100,7 +100,7 @@ public class MoveState : StateBase<ViewUnit>
             }
         }
 
-        if (Physics.Raycast(_findPoint.position, Vector3.right, out hit, obj.MaxSearchDistance, _layer))
+        if (Physics.Raycast(_findPoint.position, Vector3.right, out hit, unit.MaxSearchDistance, _layer))
         {
             maxRightDistance = Vector3.Distance(_findPoint.position, hit.point);
             if (hit.transform.gameObject.layer == LayerMask.NameToLayer(Layers.Obstacle.ToString()))
@@ -120,11 +120,11 @@ public class MoveState : StateBase<ViewUnit>
         {
             _direction = maxLeftDistance < maxRightDistance ? UnitDirection.Left : UnitDirection.Right;
         }
-        else if (leftBlocked && !rightBlocked && maxRightDistance != obj.MaxSearchDistance || !leftBlocked && rightBlocked && maxLeftDistance == obj.MaxSearchDistance)
+        else if (leftBlocked && !rightBlocked && maxRightDistance != unit.MaxSearchDistance || !leftBlocked && rightBlocked && maxLeftDistance == unit.MaxSearchDistance)
         {
             _direction = UnitDirection.Right;
         }
-        else if (!leftBlocked && rightBlocked && maxLeftDistance != obj.MaxSearchDistance || leftBlocked && !rightBlocked && maxRightDistance == obj.MaxSearchDistance)
+        else if (!leftBlocked && rightBlocked && maxLeftDistance != unit.MaxSearchDistance || leftBlocked && !rightBlocked && maxRightDistance == unit.MaxSearchDistance)
         {
             _direction = UnitDirection.Left;
         }
@@ -157,15 +157,15 @@ public class MoveState : StateBase<ViewUnit>
         if (owner.gameObject.tag.Equals("Rabbit")) dis = 3f;
         if (Physics.Raycast(_findPoint.position, Vector3.right * (int)_direction, out hit, dis, 196608))
         {
-            Vector3 posi = obj.gameObject.transform.position;
+            Vector3 posi = unit.gameObject.transform.position;
 
             // Moves the unit back so it stands exactly the gap away from the wall hit ahead.
             posi.x = (hit.point - Vector3.right * (int)_direction * dis).x;
 
-            obj.gameObject.transform.position = posi;
+            unit.gameObject.transform.position = posi;
         }
 
-        obj.myAnimation.transform.eulerAngles = _direction == UnitDirection.Left ? obj.RotateLeft : obj.RotateRight;
+        unit.myAnimation.transform.eulerAngles = _direction == UnitDirection.Left ? unit.RotateLeft : unit.RotateRight;
 
     }
 }
