@@ -97,14 +97,14 @@ public class CtrMagicAttack:Controller
         }
 
         // Layers 14 to 18 are building colliders; only the nearest one is hit, once.
-        Collider[] _colliders2 = Physics.OverlapSphere(pos, range, 1 << 14 | 1 << 15 | 1 << 16 | 1 << 17 | 1 << 18);
-        if (_colliders2.Length==0)
+        Collider[] buildingColliders = Physics.OverlapSphere(pos, range, 1 << 14 | 1 << 15 | 1 << 16 | 1 << 17 | 1 << 18);
+        if (buildingColliders.Length==0)
         {
             yield break;
         }
         // Aggregate keeps the collider closest to pos; the Length check above is needed because
         // Aggregate throws on an empty array.
-        Collider nearestCollider = _colliders2.Aggregate((crtMin, next) => 
+        Collider nearestCollider = buildingColliders.Aggregate((crtMin, next) => 
             Vector3.Distance(next.transform.position, pos) < Vector3.Distance(crtMin.transform.position, pos) ? next : crtMin);
         
         // Building colliders sit on a child object, so the ViewBlock is read from the parent.

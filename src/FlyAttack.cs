@@ -20,9 +20,9 @@ public class FlyAttack : AttackState
 	/// </summary>
 	protected override bool CheckTargetAvailable()
 	{
-		bool btmp = _targetObj != null && ((_targetBlock && _targetBlock.isAlive) || (_targetUnit && _targetUnit.isAlive));
-		bool vtmp = Vector3.Distance(_attackPos, owner.transform.position) <= _distance + 0.5f;
-		return btmp && vtmp;
+		bool targetAlive = _targetObj != null && ((_targetBlock && _targetBlock.isAlive) || (_targetUnit && _targetUnit.isAlive));
+		bool inRange = Vector3.Distance(_attackPos, owner.transform.position) <= _distance + 0.5f;
+		return targetAlive && inRange;
 	}
 	
 	protected override void AttackTarget()

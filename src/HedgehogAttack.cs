@@ -30,29 +30,29 @@ public class HedgehogAttack : AttackState
         {
             return false;
         }
-        bool flag = false;
+        bool available = false;
         for (int i = 0; i < _targetsObj.Length; ++i)
         {
             // Once a live target is found the rest are skipped, so the first live entry decides
             // the result.
-            if (_targetsObj[i] == null || flag) continue;
+            if (_targetsObj[i] == null || available) continue;
             if (_targetsObj[i].GetComponent<ViewBlock>())
             {
-                flag = _targetsObj[i].GetComponent<ViewBlock>().isAlive;
+                available = _targetsObj[i].GetComponent<ViewBlock>().isAlive;
             }
             else if(_targetsObj[i].GetComponent<ViewUnit>())
             {
-                flag = _targetsObj[i].GetComponent<ViewUnit>().isAlive;
+                available = _targetsObj[i].GetComponent<ViewUnit>().isAlive;
                 // A unit target more than one unit beyond attack range counts as gone and stops
                 // the scan.
-                if (flag && Vector3.Distance(_targetsObj[i].transform.position, owner.transform.position) > _distance + 1)
+                if (available && Vector3.Distance(_targetsObj[i].transform.position, owner.transform.position) > _distance + 1)
                 {
-                    flag = false;
+                    available = false;
                     break;
                 }
             }
         }
-        return flag;
+        return available;
     }
 
     protected override void AttackTarget()

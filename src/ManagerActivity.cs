@@ -46,8 +46,8 @@ public class ManagerActivity : BattleBase
         {
             //活动关卡初始化
             string[] mapIds = ActivityConfig.Instance().get(ManagerGameState.Instance.LevelType, ManagerGameState.Instance.DifficultType, "mapId").Split('<');
-            int temp = UnityEngine.Random.Range(0, mapIds.Length);
-            ModelBattlefield.Instance.Init(mapIds[temp]);
+            int mapIndex = UnityEngine.Random.Range(0, mapIds.Length);
+            ModelBattlefield.Instance.Init(mapIds[mapIndex]);
         }
         else
         {

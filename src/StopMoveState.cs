@@ -21,9 +21,9 @@ public class StopMoveState : StateBase<ViewUnit>
         string path = "Bullet/Prefab/";
         path += "effect_duyepao";
         GameObject go = ToolSingleton<AssetPrefabFactory>.Instance.GetInvisibleAsset(path);
-        ViewFrozenEffect vs = go.GetComponent<ViewFrozenEffect>();
-        vs.Init(_lastTime, path, null);
-        vs.transform.position = t.gameObject.transform.position;
+        ViewFrozenEffect effect = go.GetComponent<ViewFrozenEffect>();
+        effect.Init(_lastTime, path, null);
+        effect.transform.position = t.gameObject.transform.position;
         go.SetActive(true);
     }
 
