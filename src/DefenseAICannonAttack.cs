@@ -55,9 +55,9 @@ public class DefenseAICannonAttack : DefenseAIAttack
     {
         // The slope test allows a rise of at most 0.47 per unit of horizontal distance, about 25
         // degrees.
-        var tanAlpha = Mathf.Abs(_targetPos.y - _attackPoint.position.y) /
+        var withinSlope = Mathf.Abs(_targetPos.y - _attackPoint.position.y) /
                        Mathf.Abs(_targetPos.x - _attackPoint.position.x) <= 0.47f;
         return _objTarget != null && _objTarget.GetComponent<ViewUnit>().isAlive
-        && Vector3.Distance(_targetPos, _attackPoint.position) < _radius && tanAlpha;
+        && Vector3.Distance(_targetPos, _attackPoint.position) < _radius && withinSlope;
     }
 }
