@@ -72,10 +72,10 @@ public class CtrUnitBeAttacked : Controller
         Collider[] _colliders = Physics.OverlapSphere(pos,bullet.param1, 1 << 10);
        foreach (Collider col in _colliders)
        {
-           ModelUnit modelBlcok=col.gameObject.GetComponent<View>().MyModel as ModelUnit;
-		   if(modelBlcok==null)
+           ModelUnit modelTarget=col.gameObject.GetComponent<View>().MyModel as ModelUnit;
+		   if(modelTarget==null)
                continue;
-		   ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelBlcok,bullet.damage);
+		   ModelBattlefield.Instance.modelMilitary.UnitGetAttack(modelTarget,bullet.damage);
        }
     }
 
