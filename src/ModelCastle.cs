@@ -253,9 +253,9 @@ public class ModelCastle : Model
 				rewardInfo.gold += param1;
 				break;
 			case 5:
-				int goldId = 55000;
+				int maxStaminaId = 55000;
 				rewardInfo.gold += param1;
-				PlayerPrefs.SetInt(goldId.ToString(), PlayerPrefs.GetInt(goldId.ToString(), 0) + param1);
+				PlayerPrefs.SetInt(maxStaminaId.ToString(), PlayerPrefs.GetInt(maxStaminaId.ToString(), 0) + param1);
 				break;
 		}
 	}
