@@ -5,12 +5,12 @@ public class CtrSpoilsChange:Controller
 {
     void SpoilsChangeHandler(object[] objs)
     {
-        int defaultMoney=(int)objs[0];
+        int dropGold=(int)objs[0];
         // The sound plays only when the amount is nonzero, but RobGold is always called.
-        if(defaultMoney !=0)
+        if(dropGold !=0)
         ToolSingleton<ManagerSound>.Instance.PlaySound("Sound/battle/steal_coins_01");
         
-        ModelBattlefield.Instance.modelRecord.RobGold(defaultMoney);
+        ModelBattlefield.Instance.modelRecord.RobGold(dropGold);
     }
     
     public override void RegistEventHandle()
