@@ -58,7 +58,7 @@ public class BattleResult : MonoBehaviour
         // Tears down the battle before switching to the upgrade scene.
         UIEventListener.Get(_goButton).onClick=(go)=>{
             ModelBattlefield.Instance.DestorySelf();
-            ManagerController.Instance.ReleaseCTR(1);
+            ManagerController.Instance.ReleaseCTR((int)ControllerType.CTRT_BATTLEFIELD_PLAY);
             ToolSingleton<AssetPrefabFactory>.Instance.Clean();
             NotifyManager.RaiseEvent(EventTypes.ChangeSceneBegin, SceneNames.SceneLevel, "MilitaryUpgrade2");
         };
