@@ -15,12 +15,12 @@ public class ManagerEditCamera : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        NotifyManager.AddEventHandler((System.Enum)EditorEvents.CameraMove, CameraMove);
+        NotifyManager.AddEventHandler(EditorEvents.CameraMove, CameraMove);
     }
 
     void OnDestroy()
     {
-        NotifyManager.RemoveEventHandler((System.Enum)EditorEvents.CameraMove, CameraMove);
+        NotifyManager.RemoveEventHandler(EditorEvents.CameraMove, CameraMove);
     }
 
     void CameraMove(object[] objs)

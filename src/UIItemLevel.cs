@@ -114,7 +114,7 @@ public class UIItemLevel : MonoBehaviour {
         }
         ToolSingleton<ManagerSound>.Instance.PlaySound(UISound.UI_Click_Enter);
         // 进入关卡
-        NotifyManager.RaiseEvent((System.Enum)EventTypes.EnterLevel, level);
+        NotifyManager.RaiseEvent(EventTypes.EnterLevel, level);
     }
 
     // 关卡评价
