@@ -107,15 +107,15 @@ public class UIResult : UIBaseWindow , IWindowAnimation
         _battleResult.Result(gameUI.GameTarget.GetTargetFinishCount());
         gameUI.HideCountdown();
         // Next level needs both a selected level below GetMaxLevel and RoomCoreDestory set.
-        bool lastLevel = ToolSingleton<LevelManager>.Instance.SelSmallLevel < ToolSingleton<LevelManager>.Instance.GetMaxLevel() && ModelBattlefield.Instance.modelCastle.RoomCoreDestory ;
+        bool hasNextLevel = ToolSingleton<LevelManager>.Instance.SelSmallLevel < ToolSingleton<LevelManager>.Instance.GetMaxLevel() && ModelBattlefield.Instance.modelCastle.RoomCoreDestory ;
         if (UILevelWindow.IsGeneral())
         {
-            _btnNextLevel.SetActive(lastLevel);
+            _btnNextLevel.SetActive(hasNextLevel);
         }
         else {
             // Outside general mode, the button is also capped by GetNormalAcLevel.
             int maxLevel = ToolSingleton<LevelManager>.Instance.GetNormalAcLevel();
-            _btnNextLevel.SetActive(lastLevel && ToolSingleton<LevelManager>.Instance.SelSmallLevel < maxLevel);
+            _btnNextLevel.SetActive(hasNextLevel && ToolSingleton<LevelManager>.Instance.SelSmallLevel < maxLevel);
         }
 
         // Drop the copy from the last show so repeated shows never stack clones.
