@@ -254,8 +254,8 @@ public class UILevelWindow:UIBaseWindow
 			}
 			
 			// Example: item 5 reads key "5" in normal mode and "2005" in hard mode.
-			int star = IsGeneral() ? item.Level : 2000 + item.Level;
-			starCount += PlayerPrefs.GetInt(star.ToString(), 0);
+			int starKey = IsGeneral() ? item.Level : 2000 + item.Level;
+			starCount += PlayerPrefs.GetInt(starKey.ToString(), 0);
 		}
 		// Example: with ActiveLevel 15 and 30 items, the scroll bar is set to 0.5.
 		_scrollBar.value = (float)ToolSingleton<LevelManager>.Instance.ActiveLevel/(float)arrayItem.Length;
@@ -303,9 +303,9 @@ public class UILevelWindow:UIBaseWindow
 			{
 				// The balance under key 50001 is compared against goldCount, and the item stock
 				// against itemCount.
-				int starCount = PlayerPrefs.GetInt(50001.ToString() , 0);
+				int ownGold = PlayerPrefs.GetInt(50001.ToString() , 0);
 				int itemNum = PlayerPrefs.GetInt(itemId.ToString() , 0);
-				if( starCount >= goldCount && itemNum >= itemCount)
+				if( ownGold >= goldCount && itemNum >= itemCount)
 				{
 					//显示小红点
 					return true;
@@ -350,8 +350,8 @@ public class UILevelWindow:UIBaseWindow
 					case 2:
 						// Type 2 reads the key's "level" pref, defaulting to 1 as in the military
 						// check.
-						int datalock = PlayerPrefs.GetInt(conditions[1] + "level", 1);
-						if(datalock >= int.Parse(conditions[2]))
+						int militaryLevel = PlayerPrefs.GetInt(conditions[1] + "level", 1);
+						if(militaryLevel >= int.Parse(conditions[2]))
 						{					
 							return true;
 						}
@@ -430,7 +430,7 @@ public class UILevelWindow:UIBaseWindow
 			}
 			EffectProp cvo = CsvDoubleKeyManager.Instance.GetData<EffectProp>(enumerator.Current.Key, curLevel);
 			//在升级的条件下当前拥有的相应物品是否足够
-			float ownRatio = 0f;
+			float shortfall = 0f;
 			// upgradeNeed holds key;count pairs, so i steps by 2 and i+1 is the required count.
 			string[] upgLst = cvo.upgradeNeed.Split(';');
 			for(int i = 0, j = upgLst.Length; i < j; i += 2)
@@ -442,12 +442,12 @@ public class UILevelWindow:UIBaseWindow
 					// Each shortfall is weighted by the StuffExchange row at the item key minus
 					// 50001.
 					float need = (required - owned) * StuffExchange.Instance().getFloat(int.Parse(upgLst[i]) - 50001, "ratio");
-					ownRatio += need;
+					shortfall += need;
 				}
 			}
 			
 			// The flag is shown once any research has no weighted shortfall.
-			if(ownRatio <= 0)
+			if(shortfall <= 0)
 			{
 				return true;
 			}
