@@ -40,8 +40,8 @@ public class AttackItemSelect : UIView
 			// The maximum is the value stored under 55000 plus the configured "max". For example,
 			// 5 + 20 = 25. No exchange is requested at or above it.
 			int maxStamina =PlayerPrefs.GetInt(55000.ToString(), 0)+StaminaConfig.Instance().getInt("max");
-			int cstamina = 55001;
-			int curStamina = PlayerPrefs.GetInt(cstamina.ToString(), 0);
+			int staminaId = 55001;
+			int curStamina = PlayerPrefs.GetInt(staminaId.ToString(), 0);
 			if(curStamina >= maxStamina)
 				return;
 			NotifyManager.RaiseEvent(EventTypes.StaminaExchange,StaminaConfig.Instance().getInt("staminaCount"));	

@@ -20,9 +20,8 @@ public class CtrUILogic : Controller
     {
         int stamina=(int)objs[0];
         // Diamond cost is stamina times buyCount, truncated, e.g. 10 x 1.5 = 15, and 3 x 0.5 = 1.
-        float deltaNum=StaminaConfig.Instance().getFloat("buyCount");
-        float temp=stamina * deltaNum;
-        int needDiamond=(int)temp;
+        float diamondPerStamina=StaminaConfig.Instance().getFloat("buyCount");
+        int needDiamond=(int)(stamina * diamondPerStamina);
         UIManager.GetInstance().ShowStaminaExchange(stamina, needDiamond, "icon_tili",
                           delegate 
                           { 

@@ -45,9 +45,9 @@ public class UITopbar : UIBaseWindow
         {
 
             int maxStamia = PlayerPrefs.GetInt(55000.ToString(), 0) + StaminaConfig.Instance().getInt("max");
-            int stamina_count = 55001;
-            int full_time = PlayerPrefs.GetInt(stamina_count.ToString(), 0);
-            if (full_time >= maxStamia)
+            int staminaId = 55001;
+            int curStamina = PlayerPrefs.GetInt(staminaId.ToString(), 0);
+            if (curStamina >= maxStamia)
             {
                 UIManager.GetInstance().ShowMessageBox("Now don't need to buy");
                 return;
