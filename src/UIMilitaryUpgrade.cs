@@ -297,21 +297,21 @@ public class UIMilitaryUpgrade : UIBaseWindow
 	public void Update()
 	{
 		Transform root = UIManager.GetInstance().GetTargetRoot(UIWindowType.PopUp);
-		bool flag = true;
+		bool noPopUp = true;
 		for (int i = 0, count = root.childCount; i < count; ++i)
 		{
-			Transform tebTarget = root.GetChild(i);
-			if (tebTarget.gameObject.activeSelf)
+			Transform child = root.GetChild(i);
+			if (child.gameObject.activeSelf)
 			{
-				flag = false;
+				noPopUp = false;
 				break;
 			}
 		}
-		if (flag && _objAnimation.gameObject.layer != LayerMask.NameToLayer(Layers.Military.ToString()))
+		if (noPopUp && _objAnimation.gameObject.layer != LayerMask.NameToLayer(Layers.Military.ToString()))
 		{
 			_objAnimation.gameObject.layer = LayerMask.NameToLayer(Layers.Military.ToString());
 		}
-		else if (!flag && _objAnimation.gameObject.layer != LayerMask.NameToLayer(Layers.UI.ToString()))
+		else if (!noPopUp && _objAnimation.gameObject.layer != LayerMask.NameToLayer(Layers.UI.ToString()))
 		{
 			_objAnimation.gameObject.layer = LayerMask.NameToLayer(Layers.UI.ToString());
 		}
@@ -407,8 +407,8 @@ public class UIMilitaryUpgrade : UIBaseWindow
 	{
 		foreach (GameObject obj in _mObjList)
 		{
-			int _id = obj.GetComponent<UpgradeItem>().GetId();
-			if (_id == id)
+			int itemId = obj.GetComponent<UpgradeItem>().GetId();
+			if (itemId == id)
 			{
 				BtnClick(obj, id);
 				break;
