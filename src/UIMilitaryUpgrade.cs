@@ -50,7 +50,7 @@ public class UIMilitaryUpgrade : UIBaseWindow
 		InitWindowData();
 
 		windowID = WindowID.WindowID_MilitaryUpgrade;
-		RegisterReturnLogic(new BoolDelegate(RetrunPreLogic));
+		RegisterReturnLogic(RetrunPreLogic);
 
 		_mObjList = new List<GameObject>();
 		_militaryList = GameUtility.FindDeepChild<UIGrid>(gameObject, "Bottom/MilitaryList");
