@@ -83,7 +83,6 @@ public class UIAchievements : UIBaseWindow
 				if(PlayerPrefs.GetInt("Ach"+pair.Key.ToString(),0)>0) continue;
 				// 不加入已经完成的成就
 				GameObject item_ = NGUITools.AddChild(_itemGrid[index-1].gameObject,_itemPrefab);
-				UIDragScrollView dragItemScroll= item_.GetComponent<UIDragScrollView>();
 				AchvItem achItem_ = item_.GetComponent<AchvItem>();
 				achItem_.Init(pair.Value);
 				achItem_.gameObject.SetActive(true);
@@ -226,9 +225,9 @@ public class UIAchievements : UIBaseWindow
 				});
 				ach_.gameObject.SetActive(true); 
 				//更新进度条	 
-				bool tf =ach_.UpdateProgressBar();
+				bool claimable =ach_.UpdateProgressBar();
 				//功能TAB页签的完成成就，标记完成
-				if( tf && !finishiList.ContainsKey(ach_.GetType)){
+				if( claimable && !finishiList.ContainsKey(ach_.GetType)){
 					finishiList.Add(ach_.GetType,1);
 				}
 			});
