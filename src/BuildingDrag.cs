@@ -32,14 +32,14 @@ public class BuildingDrag : MonoBehaviour {
 	{
 		// Holds the screen offset since OnDragStart reset it.
 		_detaPos +=	deta;
-		Vector3 temp = _detaPos;
-		temp.z = -Camera.main.transform.position.z;
+		Vector3 offset = _detaPos;
+		offset.z = -Camera.main.transform.position.z;
 		// Using z = -camera z puts the point on the plane at world z 0 for a camera facing along
 		// z. Subtracting the screen origin's world point turns the screen offset into a world
 		// offset.
-		temp = Camera.main.ScreenToWorldPoint(temp) - Camera.main.ScreenToWorldPoint(new Vector3(0,0,-Camera.main.transform.position.z));
+		offset = Camera.main.ScreenToWorldPoint(offset) - Camera.main.ScreenToWorldPoint(new Vector3(0,0,-Camera.main.transform.position.z));
 		//触发多个条件，更新周边对象
-		NotifyManager.RaiseEvent(EditorEvents.EditDragBuiding, temp, deta);
+		NotifyManager.RaiseEvent(EditorEvents.EditDragBuiding, offset, deta);
 	}
 
 	void OnDragStart()
@@ -73,11 +73,11 @@ public class BuildingDrag : MonoBehaviour {
 	{
 		// Ctrl plus left click raises a delete at the clicked point.
 		if(Input.GetKey(KeyCode.LeftControl) && Input.GetMouseButtonDown(0)){
-			Vector3 temp = Input.mousePosition;
-			temp.z = -Camera.main.transform.position.z;
-			temp = Camera.main.ScreenToWorldPoint(temp); 
+			Vector3 pos = Input.mousePosition;
+			pos.z = -Camera.main.transform.position.z;
+			pos = Camera.main.ScreenToWorldPoint(pos); 
 			//触发多个条件，更新周边对象
-			NotifyManager.RaiseEvent(EditorEvents.EditDeleteBuiding, temp);
+			NotifyManager.RaiseEvent(EditorEvents.EditDeleteBuiding, pos);
 		}
 	}  
 	
