@@ -119,16 +119,16 @@ public class UILevelLock : UIBaseWindow, IWindowAnimation
         {
             // condition1 is "unitId;level"; both parts must parse and the template for that pair
             // must exist.
-            string[] array = cm.condition1.Split(new char[] { ';' });
-            _militaryId = int.Parse(array[0]);
-            TemplateMilitary tm = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_militaryId, int.Parse(array[1]));
+            string[] condition = cm.condition1.Split(new char[] { ';' });
+            _militaryId = int.Parse(condition[0]);
+            TemplateMilitary tm = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(_militaryId, int.Parse(condition[1]));
             string name = tm.name;
             string icon = tm.icon;
 
             // Unit level is read from PlayerPrefs key unitId + "level", defaulting to 1.
-            bMiFinish = PlayerPrefs.GetInt(array[0] + "level", 1) >= int.Parse(array[1]);
-            _militaryLevel.text = "2." + (bMiFinish ? name + "up to" + array[1] + "level" :
-                name + "[ff0000] up to" + array[1] + "level");
+            bMiFinish = PlayerPrefs.GetInt(condition[0] + "level", 1) >= int.Parse(condition[1]);
+            _militaryLevel.text = "2." + (bMiFinish ? name + "up to" + condition[1] + "level" :
+                name + "[ff0000] up to" + condition[1] + "level");
             _militaryFinish.SetActive(bMiFinish);
             _btnGoTo.SetActive(!bMiFinish);
             _militaryIcon.spriteName = icon;
