@@ -229,10 +229,10 @@ public class UIGame : UIBaseWindow
 
         _hpBar.gameObject.SetActive(false);
 		int bossId = ModelBattlefield.Instance.modelCastle.GetBossId ();
-		TemplateMilitary tm1 = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary> (bossId, 1);
+		TemplateMilitary boss = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary> (bossId, 1);
         // Boss bar starts full using the level-1 template for the castle's boss; it stays hidden
         // until StartGame.
-        _hpBar.InitBoosBar(tm1.life, tm1.life, tm1.icon);
+        _hpBar.InitBoosBar(boss.life, boss.life, boss.icon);
         int missileCount = ModelBattlefield.Instance.modelInventory.GetCount((int)EntityType.AGAIN_MISSILE);
         // With missiles owned, the weapon picker is replaced by the missile panel and its count.
         if (missileCount > 0)
