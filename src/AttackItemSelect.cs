@@ -67,15 +67,15 @@ public class AttackItemSelect : UIView
 		keyList.AddRange(((ModelInventory)_myModel)._inventoryCount.Keys);
 		
 		foreach(int itemId in keyList){
-			GameObject template = NGUITools.AddChild(_militoryGrid.gameObject,itemPrefab);
-			template.SetActive(true);
-			AttackSelect attackSel = template.GetComponent<AttackSelect>();
+			GameObject itemObj = NGUITools.AddChild(_militoryGrid.gameObject,itemPrefab);
+			itemObj.SetActive(true);
+			AttackSelect attackSel = itemObj.GetComponent<AttackSelect>();
 			int amount = ((ModelInventory)_myModel)._inventoryCount[itemId];
 			TemplateMilitary temMilitary = CsvDoubleKeyManager.Instance.GetData<TemplateMilitary>(itemId,1);
 			attackSel.Init(itemId, amount, ((ModelInventory)_myModel).GetIcon(itemId),false,temMilitary.unlock);
-			UIBtnListener clickHandler = UIBtnListener.Get(template);
+			UIBtnListener clickHandler = UIBtnListener.Get(itemObj);
 			clickHandler.SetClickListener(BtnClick, itemId);
-			_mObjList.Add(template);
+			_mObjList.Add(itemObj);
 		}
 		
 		_militoryGrid.Reposition();
