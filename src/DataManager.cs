@@ -31,14 +31,12 @@ public class DataManager : ToolSingleton<DataManager>
 
     IEnumerator LoadMainGameObject(string path)
     {
-        string temppath = path + "csv.assetbundle";
-        WWW bundle = new WWW(temppath);
+        WWW bundle = new WWW(path + "csv.assetbundle");
         yield return bundle;
         UnityEngine.Object[] objs = bundle.assetBundle.LoadAll(typeof(CsvData));
         for (int i = 0, max = objs.Length; i < max; ++i)
         {
-            UnityEngine.Object obj = objs[i];
-            CsvData csv = obj as CsvData;
+            CsvData csv = objs[i] as CsvData;
             MemoryStream ms = new MemoryStream(csv.content);
             if (ms == null)
             {
@@ -46,7 +44,7 @@ public class DataManager : ToolSingleton<DataManager>
                 continue;
             }
             StreamReader sr = new StreamReader(ms, Encoding.Default, true);
-            TextReader tr = sr as TextReader;
+            TextReader tr = sr;
             if (tr == null)
             {
                 Debug.LogWarning("text reader is null");
