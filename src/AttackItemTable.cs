@@ -298,10 +298,10 @@ public class AttackItemTable : UIView
     /// </summary>
     public void GameStart()
     {
-        int index = _itemDic.Count;
+        int selectedCount = _itemDic.Count;
         _itemDic.Clear();
         int militaryTotal=0;
-		for (int i = 0; i < index; i++)
+		for (int i = 0; i < selectedCount; i++)
         {
             // The first _itemDic.Count slots hold the selection, because AddItem and
             // UpdateItemList fill slots from index 0.
