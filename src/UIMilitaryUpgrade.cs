@@ -272,9 +272,9 @@ public class UIMilitaryUpgrade : UIBaseWindow
 	{
 		base.ShowWindow(data);
 		_objAnimation.gameObject.layer = LayerMask.NameToLayer(Layers.Military.ToString());
-		foreach (Transform obj in _upgradeEff.transform)
+		foreach (Transform child in _upgradeEff.transform)
 		{
-			obj.gameObject.layer = LayerMask.NameToLayer(Layers.Military.ToString());
+			child.gameObject.layer = LayerMask.NameToLayer(Layers.Military.ToString());
 		}
 		_upgradeEff.SetActive(false);
 		// data must be a boxed int unit id. If no item matches, nothing is selected. Without data
