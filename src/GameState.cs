@@ -1,4 +1,4 @@
-// GS_NONE (0) means "no pending state"; UIPause tests the paused-from state against 2 (GS_Game_Play).
+// GS_NONE (0) means "no pending state"; UIPause tests the paused-from state against GS_Game_Play.
 public enum GameState
 {
 	GS_NONE = 0,

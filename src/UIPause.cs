@@ -115,7 +115,7 @@ public class UIPause : UIBaseWindow, IWindowAnimation
 
         // data must be a boxed int. Null or another type throws here.
         int state = (int)data;
-        if (state == 2)
+        if (state == (int)GameState.GS_Game_Play)
         {
             mGameState = 1;
         }
