@@ -60,10 +60,7 @@ public class IndicatorManager : MonoBehaviour
         }
         
         // The previous tower's indicator is hidden before the new tower's one shows.
-        if (_rangeIndicator) _rangeIndicator.gameObject.SetActive(false);
-        if (_rangeIndicatorCone) _rangeIndicatorCone.gameObject.SetActive(false);
-        if (_rangeIndicatorRect) _rangeIndicatorRect.gameObject.SetActive(false);
-        if (_rangeEmpty) _rangeEmpty.gameObject.SetActive(false);
+        HideIndicators();
 
         selectedTower = tower;
         // A far-future clear time keeps Time.time - clearTime negative, so the indicator stays up
@@ -142,23 +139,15 @@ public class IndicatorManager : MonoBehaviour
         if (selectedTower != null && (Time.time - clearTime > 1))
         {
             selectedTower = null;
-
-            if (_rangeIndicator)
-            {
-                _rangeIndicator.gameObject.SetActive(false);
-            }
-            if (_rangeIndicatorCone)
-            {
-                _rangeIndicatorCone.gameObject.SetActive(false);
-            }
-            if (_rangeIndicatorRect)
-            {
-                _rangeIndicatorRect.gameObject.SetActive(false);
-            }
-            if (_rangeEmpty)
-            {
-                _rangeEmpty.gameObject.SetActive(false);
-            }
+            HideIndicators();
         }
+    }
+
+    void HideIndicators()
+    {
+        if (_rangeIndicator) _rangeIndicator.gameObject.SetActive(false);
+        if (_rangeIndicatorCone) _rangeIndicatorCone.gameObject.SetActive(false);
+        if (_rangeIndicatorRect) _rangeIndicatorRect.gameObject.SetActive(false);
+        if (_rangeEmpty) _rangeEmpty.gameObject.SetActive(false);
     }
 }
